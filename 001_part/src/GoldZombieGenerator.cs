@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Makes a fresh gold zombie from the prefab and returns its transform.
+/// </summary>
+public class GoldZombieGenerator : MonoBehaviour 
+{
+	public GameObject goldZombiePrefab;
+
+	public Transform GenerateGoldZombie()
+	{
+		GameObject goldZombieTemp = Instantiate(goldZombiePrefab) as GameObject;
+		return goldZombieTemp.transform;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IObjectClicker
+{
+	void ObjectClick(GameObject obj);
+}

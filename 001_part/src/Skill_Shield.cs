@@ -1,0 +1,94 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+public class Skill_Shield : Skill
+{
+    protected override void Awake()
+    {
+        skillType = en_skill.t_Shield;
+        //지속시간
+        durationTime = level + 9;
+        //샤용후 제한시간
+        coolTime = 600f;
+        coolTimeBase = coolTime;
+        //사용마나
+        needMana = 0;
+        base.Awake();
+        CalculationSkill();
+    }
+
+    /// <summary>스킬 초기화</summary>
+    public override void InitSkill()
+    {
+        base.InitSkill();
+        EndSkill();
+        Cancel();
+    }
+    ///////////////////////////////////////////////////////////////////////////////////////////////////
+    /// <summary>스킬 레벨업</summary>
+    public override void LevelUP(int levelUp)
+    {
+        base.LevelUP(levelUp);
+
+        CalculationSkill();
+    }
+    /// <summary>스킬 연산</summary>
+    public override void CalculationSkill()
+    {
+        // At level 0 this is 29 + 1 = 30 s; each level adds about 5 s.
+        shield_duration = level*5 + 29 + (3f - 2f * Mathf.Pow(0.9f, level));
+        next_shield_duration = (level+1)*5 + 29 + (3f - 2f * Mathf.Pow(0.9f, level));
+    }
+
+    /// <summary>스킬 발동</summary>
+    public override IEnumerator Use(Vector3 targetPos, GameObject effectONobj, GameObject effectOFFobj)
+    {
+        skillEndTime = (long)(Time.time + shield_duration);
+        skillCoolEndTime = System.DateTime.Now.Ticks + (long)(shield_duration * 1000f * 10000f) + (long)(coolTime * 1000f * 10000f);
+
+        //-> 스킬 시작 비용
+        Singleton<SkillMana>.GetInstance.UseMana(needMana);
+
+        //-> 스킬 시작.
+
+        Singleton<EffectPool>.GetInstance.shield.gameObject.SetActive(true);
+        _player.isShildON = true;
+
+        //사운드
+        Singleton<SoundManager>.GetInstance.PlaySFX(en_effectSound.skill_shild);
+
+        // 스킬 종료까지의 시간
+        yield return StartCoroutine(DurationTimer());
+
+        EndSkill();
+
+        if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwHousehold.Lotion.ToString()))
+        {
+            int count = Singleton<Player>.GetInstance.zwCount[en_zwHousehold.Lotion.ToString()];
+            float prob = (count * 5) + 15f;
+
+            if (!(count == 0) && UnityEngine.Random.Range(0f, 100f) < prob) status = en_status.wait;
+            else yield return StartCoroutine(CoolTimer());
+        }
+        else yield return StartCoroutine(CoolTimer());
+    }
+
+    /// <summary>스킬 종료</summary>
+    public void EndSkill()
+    {
+        Singleton<EffectPool>.GetInstance.shield.gameObject.SetActive(false);
+        // Also run on cancel and stop, so the shield flag never outlives the skill.
+        _player.isShildON = false;
+    }
+    public override void Cancel()
+    {
+        EndSkill();
+        base.Cancel();
+    }
+    public override void StopSkill()
+    {
+        EndSkill();
+        base.StopSkill();
+    }
+}

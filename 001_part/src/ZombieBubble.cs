@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class ZombieBubble : MonoBehaviour {
+	void Start () {
+		if (Singleton<StageController>.GetInstance.gameMode == en_gameMode.StageMode) {
+			StartCoroutine(ShowZombieBubble());
+		}
+	}
+	
+	/// <summary>
+	/// Every 2 to 6 seconds one random enemy past z -4 shows a speech bubble; the list is read live
+	/// each pass.
+	/// </summary>
+	IEnumerator ShowZombieBubble () {
+		List<Zombie> zombies = Singleton<ZombieController>.GetInstance.ListStageZombiesCompo;
+		List<Zombie> zombieTemp = new List<Zombie>();
+
+		while (true) {
+			zombieTemp.Clear();
+			for (int i = 0; i < zombies.Count; i++) {
+				// Only enemies beyond this depth are picked.
+				if (zombies[i].zombieTrans.localPosition.z < -4) {
+					zombieTemp.Add(zombies[i]);
+				}
+			}
+
+			if (zombieTemp.Count >= 1) {
+				Zombie tempZombie = zombieTemp[UnityEngine.Random.Range(0, zombieTemp.Count)];
+				StartCoroutine(tempZombie.zombieUICompo.ShowBubble(BubbleKey.GetZombieBubbleKey(tempZombie.zombieType)));
+			}
+			yield return new WaitForSeconds(UnityEngine.Random.Range(2, 7));
+		}
+	}
+}
