@@ -146,7 +146,7 @@ public class AchievementsManager : Singleton<AchievementsManager>
 		{
 			// In training mode these combat counters are ignored, so training cannot advance them.
 			if(
-			achiveId == en_achievememtId.bossMonsterKillCount ||
+			achiveId == en_achievememtId.bossKillCount ||
 			achiveId == en_achievememtId.shotCount ||
 			achiveId == en_achievememtId.slashCount ||
 			achiveId == en_achievememtId.skillUseCount ||

@@ -1,6 +1,6 @@
 using UnityEngine;
 using BigNumbers;
-using StaticSet;
+using static StaticSet;
 
 public class BonusCitizen : MonoBehaviour {
 	public en_citizen citizenType;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using BigNumbers;
-using StaticSet;
+using static StaticSet;
 
 public class BonusStagePlayer : Singleton<BonusStagePlayer> {
 

@@ -45,11 +45,11 @@ public class EndingUI : MonoBehaviour
     //UI activate
     public void FadeInOutCutScene(EndingController.en_ending cutScene)
     {
-        // Only paper_1, noteDesc and gunners pick a sprite; any other value leaves this null and
+        // Only zombieDie, noteDesc and gunners pick a sprite; any other value leaves this null and
         // the activation below throws.
         TweenAlpha tweenObj = null;
 
-        if(cutScene == EndingController.en_ending.paper_1)    tweenObj = spriteEnding0.GetComponent<TweenAlpha>();
+        if(cutScene == EndingController.en_ending.zombieDie)    tweenObj = spriteEnding0.GetComponent<TweenAlpha>();
         else if(cutScene == EndingController.en_ending.noteDesc)          
         { 
             tweenObj = spriteEnding2_0.GetComponent<TweenAlpha>();

@@ -8,13 +8,16 @@ public class NetworkManager : Singleton<NetworkManager>
 	public bool internetConnection;
 	public delegate void Callback(string result, string sku);
 	
-	public readonly string IAP_ADDRESS = "http://dev.game-server.example:20080/zombie_server/chk_payment.php";
-	public readonly string COUPON_ADDRESS = "http://account.game-account.example:8080/libraries/get_game_event_code.php";
+	// Server and ping addresses come from the settings ZOMBIE_SERVER_HOST (host:port) and ZOMBIE_PING_HOST; unset keeps the named ones.
+	static readonly string SERVER_HOST = System.Environment.GetEnvironmentVariable("ZOMBIE_SERVER_HOST");
+	static readonly string PING_ADDRESS = System.Environment.GetEnvironmentVariable("ZOMBIE_PING_HOST") ?? "8.8.8.8";
+	public readonly string IAP_ADDRESS = "http://" + (SERVER_HOST ?? "dev.game-server.example:20080") + "/zombie_server/chk_payment.php";
+	public readonly string COUPON_ADDRESS = "http://" + (SERVER_HOST ?? "account.game-account.example:8080") + "/libraries/get_game_event_code.php";
 	
 	public IEnumerator CheckConnection()
 	{
 		float startTime = Time.realtimeSinceStartup;
-		Ping ping = new Ping("8.8.8.8");
+		Ping ping = new Ping(PING_ADDRESS);
 		internetConnection = false;
 		
 		WaitForSeconds waitSec = new WaitForSeconds(1.0f);
@@ -30,7 +33,7 @@ public class NetworkManager : Singleton<NetworkManager>
 			{
 				internetConnection = false;
 				Singleton<DialogManager>.GetInstance.NotificationMessage(Localization.Get("failedConnection"));
-				ping = new Ping("8.8.8.8");
+				ping = new Ping(PING_ADDRESS);
 			}
 			yield return waitSec;
 		}

@@ -5,7 +5,6 @@ using System.Text;
 using BigNumbers;
 using UnityEngine;
 
-using Mono.Xml;
 
 public class ResultBoard : MonoBehaviour {
 	

@@ -182,7 +182,7 @@ public class StageInfo : MonoBehaviour
     }
     
     
-    public string GetZombieHp (int day, en_zombieType zombieType, bool isBoss)
+    public string GetZombieHp (int day, en_zombieType zombieType, bool isBoss = false)
     {
         // Even days after day 1 use the previous odd day's health, so health rises only every
         // other day; for example day 4 uses day 3.
@@ -217,7 +217,7 @@ public class StageInfo : MonoBehaviour
     }
 
     
-    public string GetZombieGold (int day, en_zombieType zombieType, bool isBoss)
+    public string GetZombieGold (int day, en_zombieType zombieType, bool isBoss = false)
     {
         float[] goldVariation = new float[] {1, 1, 0.5f, 1.2f, 1.3f, 2.5f, 1.8f, 1.8f, 2f, 10f};
 

@@ -89,8 +89,8 @@ public class TimeTravel : MonoBehaviour
     
 	public void OnClickButtonEvent()
 	{
-		// Only allowed when the player status is None. Time is frozen before the dialog opens.
-		if(Player.GetInstance.status == en_status.None)
+		// Only allowed while playing (not after every gunner fell). Time is frozen before the dialog opens.
+		if(Player.GetInstance.status == en_gameStatus.playing)
 		{
 			Time.timeScale = 0f;
 			

@@ -495,7 +495,7 @@ public class Zombie : MonoBehaviour {
 	/// Moves the enemy from the stage lists to the pool lists at once so other code stops targeting
 	/// it before the animations finish.
 	/// </summary>
-	public IEnumerator Death (Gunner gunner, bool isFinger = false) {
+	public IEnumerator Death (Gunner gunner = null, bool isFinger = false) {
 		zombieState = en_zombieAnimation.die;
 
 		Singleton<ZombiePool>.GetInstance.ListPoolZombies.Add(zombieTrans);

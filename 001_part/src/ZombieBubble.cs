@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class ZombieBubble : MonoBehaviour {
 	void Start () {
-		if (Singleton<StageController>.GetInstance.gameMode == en_gameMode.StageMode) {
+		if (Singleton<StageController>.GetInstance.gameMode == en_mode.Normal) {
 			StartCoroutine(ShowZombieBubble());
 		}
 	}

@@ -67,7 +67,7 @@ public class ZombieWare : MonoBehaviour {
 					spriteNoti[i].gameObject.SetActive(true);
 				}
 				
-				if(cloths == en_zwCloths.none || cloths == en_zwCloths.All) continue;
+				if(cloths == en_zwCloths.None || cloths == en_zwCloths.All) continue;
 				// An item is owned only when all of its bits are set. The byte casts mean the flag
 				// values must fit in 8 bits.
 				if(((byte)_player.zwCloths & (byte)cloths) == (byte)cloths) {
@@ -101,7 +101,7 @@ public class ZombieWare : MonoBehaviour {
 					spriteNoti[i].gameObject.SetActive(true);
 				}
 
-				if(accessorys == en_zwAccessorys.none || accessorys == en_zwAccessorys.All) continue;
+				if(accessorys == en_zwAccessorys.None || accessorys == en_zwAccessorys.All) continue;
 				if(((byte)_player.zwAccessorys & (byte)accessorys) == (byte)accessorys) {
 					temp_spriteName.Append("zw_Accessorys_");
 					temp_spriteName.Append(i+1);
@@ -128,7 +128,7 @@ public class ZombieWare : MonoBehaviour {
 				}
 				
 				
-				if(electronics == en_zwElectronics.none || electronics == en_zwElectronics.All) continue;
+				if(electronics == en_zwElectronics.None || electronics == en_zwElectronics.All) continue;
 				if(((byte)_player.zwElectronics & (byte)electronics) == (byte)electronics) {
 					temp_spriteName.Append("zw_Electronics_");
 					temp_spriteName.Append(i+1);
@@ -153,7 +153,7 @@ public class ZombieWare : MonoBehaviour {
 					spriteNoti[i].gameObject.SetActive(true);
 				}
 				
-				if(Household == en_zwHousehold.none || Household == en_zwHousehold.All) continue;
+				if(Household == en_zwHousehold.None || Household == en_zwHousehold.All) continue;
 				if(((byte)_player.zwHousehold & (byte)Household) == (byte)Household) {
 					temp_spriteName.Append("zw_Household_");
 					temp_spriteName.Append(i+1);
@@ -180,7 +180,7 @@ public class ZombieWare : MonoBehaviour {
 				}
 				
 				
-				if(Medicines == en_zwMedicines.none || Medicines == en_zwMedicines.All) continue;
+				if(Medicines == en_zwMedicines.None || Medicines == en_zwMedicines.All) continue;
 				if(((byte)_player.zwMedicines & (byte)Medicines) == (byte)Medicines) {
 					temp_spriteName.Append("zw_Medicines_");
 					temp_spriteName.Append(i+1);
@@ -207,7 +207,7 @@ public class ZombieWare : MonoBehaviour {
 				}
 
 				
-				if(Foods == en_zwFoods.none || Foods == en_zwFoods.All) continue;
+				if(Foods == en_zwFoods.None || Foods == en_zwFoods.All) continue;
 				if(((byte)_player.zwFoods & (byte)Foods) == (byte)Foods) {
 					temp_spriteName.Append("zw_Foods_");
 					temp_spriteName.Append(i+1);

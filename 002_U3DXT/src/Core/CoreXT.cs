@@ -43,6 +43,25 @@ namespace U3DXT.Core {
 
 		static GameObject _gameObj = null;
 		
+		/// <summary>
+		/// Runs once; later calls return at once. Makes the shared game object that carries CoreXT and
+		/// on device starts the native side and both caches; then checks the trial.
+		/// </summary>
+		public static void _Init() {
+			if (_gameObj != null) {
+				return;
+			}
+			_gameObj = new GameObject("U3DXT");
+			_gameObj.AddComponent<CoreXT>();
+			DontDestroyOnLoad(_gameObj);
+			if (IsDevice) {
+				UP_CoreXT_init();
+				_ObjectCache._Init();
+				_CallbackCache._Init();
+			}
+			_CheckTrial();
+		}
+		
 		
 		/// <summary>
 		/// Does nothing off device. On a trial or beta build it adds at most one watermark label to

@@ -11,6 +11,7 @@ namespace U3DXT.iOS.Native.Foundation {
 	public partial class NSNotificationEventArgs : EventArgs {
 		private string _name;
 		private Dictionary<object, object> _userInfo;
+		public NSNotification notification { get; private set; }
 		
 		/// <summary>
 		/// Only the notification is stored here; _name and _userInfo are not set by this

@@ -13,6 +13,7 @@ namespace U3DXT.iOS.Native.Foundation {
 		/// is given.
 		/// </summary>
 		public NSObject(_IosBaseClass._NewHelper helper) : base(_IosBaseClass._newHelper) {}
+		public NSObject(_IosBaseClass._NewHelper helper, string uuid) : this(helper) { _Init("NSObject", uuid); }
 	}
 	
 	public class NSURL : NSObject {
@@ -21,6 +22,7 @@ namespace U3DXT.iOS.Native.Foundation {
 		/// before the first native call.
 		/// </summary>
 		static NSURL() { if (U3DXT.iOS.Native.Internals._CoreInit._initialized) {}; }
+		public NSURL(_IosBaseClass._NewHelper helper, string uuid) : base(helper) { _Init("NSURL", uuid); }
 		[DllImport ("__Internal")] protected static extern string UP_NSURL_alloc_initWithString_(string className, string URLString);
 
 		public NSURL(string URLString) : base(_IosBaseClass._newHelper) {
@@ -38,6 +40,7 @@ namespace U3DXT.iOS.Native.Foundation {
 	
 	public class NSURLRequest : NSObject {
 		static NSURLRequest() { if (U3DXT.iOS.Native.Internals._CoreInit._initialized) {}; }
+		public NSURLRequest(_IosBaseClass._NewHelper helper, string uuid) : base(helper) { _Init("NSURLRequest", uuid); }
 		[DllImport ("__Internal")] protected static extern string UP_NSURLRequest_alloc_initWithURL_(string className, string URL);
 		
 		public NSURLRequest(NSURL URL) : base(_IosBaseClass._newHelper) {

@@ -25,6 +25,11 @@ namespace U3DXT.iOS.Native.UIKit
 		public UIResponder(_IosBaseClass._NewHelper helper) : base(helper)
 		{
 		}
+
+		public UIResponder(_IosBaseClass._NewHelper helper, string uuid) : base(helper)
+		{
+			_Init("UIResponder", uuid);
+		}
 		
 	}
 }

@@ -30,6 +30,11 @@ namespace U3DXT.iOS.Native.UIKit
 		{
 		}
 
+		public UIView(_IosBaseClass._NewHelper helper, string uuid) : base(helper)
+		{
+			_Init("UIView", uuid);
+		}
+
 		#region Properties
 		/// <summary>
 		/// A rectangle defining the bounds of the receiver.

@@ -32,6 +32,11 @@ namespace U3DXT.iOS.Native.UIKit
 		{
 		}
 
+		public UIViewController(_IosBaseClass._NewHelper helper, string uuid) : base(helper)
+		{
+			_Init("UIViewController", uuid);
+		}
+
 		#region Properties
 		/// <summary>
 		/// The root view of the view controller’s view hierarchy.

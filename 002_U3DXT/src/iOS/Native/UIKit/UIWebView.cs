@@ -19,6 +19,11 @@ namespace U3DXT.iOS.Native.UIKit
 			}
 		}
 
+		public UIWebView(_IosBaseClass._NewHelper helper, string uuid) : base(helper)
+		{
+			_Init("UIWebView", uuid);
+		}
+
 		/// <summary>
 		/// Used to create a new UIWebView instance.
 		/// </summary>
@@ -114,6 +119,7 @@ namespace U3DXT.iOS.Native.UIKit
 
 		public partial class DidFailLoadEventArgs : EventArgs
 		{
+			public NSError error { get; private set; }
 			public DidFailLoadEventArgs (NSError error)
 			{
 				this.error = error;

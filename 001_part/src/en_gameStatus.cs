@@ -1,0 +1,5 @@
+public enum en_gameStatus
+{
+	playing,
+	gameover
+}

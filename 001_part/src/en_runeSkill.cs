@@ -1,0 +1,8 @@
+public enum en_runeSkill
+{
+	maxMana,
+	manaRecovery,
+	dragSkillCool,
+	touchSkillCool,
+	skillDuration
+}

@@ -1,0 +1,6 @@
+public enum en_shotType
+{
+	nomalShot,
+	missShot,
+	cirticalShot
+}

@@ -1,0 +1,5 @@
+public enum en_skillType
+{
+	dragSkill,
+	touchSkill
+}

@@ -1,0 +1,3 @@
+namespace U3DXT.iOS.Native.CoreGraphics
+{
+}

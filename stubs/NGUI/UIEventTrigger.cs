@@ -1,0 +1,17 @@
+// Stand-in for NGUI's UIEventTrigger: runs its onClick delegates when the object is clicked.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIEventTrigger : MonoBehaviour
+{
+	public static UIEventTrigger current;
+
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	protected void OnClick()
+	{
+		current = this;
+		EventDelegate.Execute(onClick);
+		current = null;
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for Unity's engine (UnityEngine): Color, an RGBA float colour.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+public struct Color
+{
+	public float r, g, b, a;
+
+	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+	public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+	public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+	public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+	public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
+	public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+
+
+	public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
+	public static bool operator !=(Color a, Color b) { return !(a == b); }
+
+	public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+	public static implicit operator Color32(Color c)
+	{
+		return new Color32((byte)Math.Round(Mathf.Clamp01(c.r) * 255f), (byte)Math.Round(Mathf.Clamp01(c.g) * 255f),
+			(byte)Math.Round(Mathf.Clamp01(c.b) * 255f), (byte)Math.Round(Mathf.Clamp01(c.a) * 255f));
+	}
+
+	public override bool Equals(object o) { return o is Color && this == (Color)o; }
+	public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+	public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+}
+}

@@ -1,0 +1,14 @@
+// Stand-in for Unity's engine (UnityEngine): Color32, an RGBA byte colour.
+using System;
+
+namespace UnityEngine
+{
+public struct Color32
+{
+	public byte r, g, b, a;
+
+	public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+	public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
+}
+}
