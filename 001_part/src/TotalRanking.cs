@@ -1,65 +1,12 @@
-using UnityEngine;
-using System.Collections.Generic;
-using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 
-/// <summary>
-/// The all-time ranking of the highest day reached (Google Play Games leaderboard). The score is
-/// posted and the list loaded once per opening of the ranking; RankingTabButton.HideRanking clears
-/// the flag.
-/// </summary>
-public class TotalRanking : MonoBehaviour
+/// <summary>The all-time ranking of the highest day reached.</summary>
+public class TotalRanking : LeaderboardTab
 {
-	public UIGrid grid;
-	public TotalItemUser itemUser;		// 한 줄 (복사해서 사용)
-
 	public bool isUpdateTotalScore = false;
-
-	private readonly string leaderboardId = "leaderboard_highest_day";
-	private List<GameObject> listItem = new List<GameObject>();
 
 	public void ShowTotalRankTab()
 	{
-		if (isUpdateTotalScore)
-		{
-			return;
-		}
-		if (!Social.localUser.authenticated)
-		{
-			Singleton<GameServiceManager>.GetInstance.SignInGoogle(ShowTotalRankTab);
-			return;
-		}
-		isUpdateTotalScore = true;
-
-		PlayGamesPlatform.Instance.ReportScore(Singleton<StageController>.GetInstance.highestDay, leaderboardId, (bool success) => {
-			PlayGamesPlatform.Instance.LoadScores(leaderboardId, LeaderboardStart.TopScores, 50, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, SetRankList);
-		});
-	}
-
-	private void SetRankList(LeaderboardScoreData data)
-	{
-		foreach (GameObject item in listItem)
-		{
-			Destroy(item);
-		}
-		listItem.Clear();
-
-		if (!data.Valid)
-		{
-			return;
-		}
-		foreach (PlayGamesScore score in data.Scores)
-		{
-			GameObject item = NGUITools.AddChild(grid.gameObject, itemUser.gameObject);
-			TotalItemUser user = item.GetComponent<TotalItemUser>();
-			bool isMyRank = score.userID == Social.localUser.id;
-
-			user.SetRank(score.rank);
-			user.SetScore(score.value.ToString());
-			user.SetName(isMyRank ? Social.localUser.userName : score.userID);
-			user.SetBGColor(isMyRank, score.rank);
-			listItem.Add(item);
-		}
-		grid.Reposition();
+		isUpdateTotalScore = ShowRankTab(isUpdateTotalScore, LeaderboardTimeSpan.AllTime, ShowTotalRankTab);
 	}
 }

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Boots the game through host/'s scenes, as the program does, with its own PlayerPrefs folder;
+/// the test then acts through Program.Do steps as a player would.
+/// </summary>
+public abstract class GameRun : IDisposable
+{
+	protected readonly string prefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected GameRun()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", prefsDir);
+		Engine.Reset();
+	}
+
+	/// <summary>Launches the game ("Intro") and runs the steps (frames:N, call:..., touch:..., ...).</summary>
+	protected void Start(params string[] steps)
+	{
+		Program.Boot();
+		Steps(steps);
+	}
+
+	protected void Steps(params string[] steps)
+	{
+		foreach (string s in steps)
+			Program.Do(s);
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(prefsDir))
+			Directory.Delete(prefsDir, true);
+	}
+}
