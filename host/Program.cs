@@ -41,7 +41,7 @@ public static class Program
 			Engine.Run(int.Parse(p[1]));
 			break;
 		case "call":
-			Call(p[1], p.Length > 2 ? p[2] : null);
+			Engine.Deliver(() => Call(p[1], p.Length > 2 ? p[2] : null));
 			Engine.Step();
 			break;
 		case "touch":
@@ -49,22 +49,25 @@ public static class Program
 			fingerTarget = p.Length > 2 ? GameObject.Find(p[2]) : FingerTarget();
 			dragged = false;
 			Input.SetMouse(finger, true);
-			UICamera.Press(fingerTarget, finger, true);
+			Engine.Deliver(() => UICamera.Press(fingerTarget, finger, true));
 			Engine.Step();
 			break;
 		case "drag":
 			Vector2 to = Point(p[1]);
 			Input.SetMouse(to, true);
-			UICamera.Drag(fingerTarget, to, to - finger);
+			Engine.Deliver(() => UICamera.Drag(fingerTarget, to, to - finger));
 			finger = to;
 			dragged = true;
 			Engine.Step();
 			break;
 		case "release":
 			Input.SetMouse(finger, false);
-			UICamera.Press(fingerTarget, finger, false);
-			if (!dragged)
-				UICamera.Click(fingerTarget);
+			Engine.Deliver(() =>
+			{
+				UICamera.Press(fingerTarget, finger, false);
+				if (!dragged)
+					UICamera.Click(fingerTarget);
+			});
 			Engine.Step();
 			break;
 		default:

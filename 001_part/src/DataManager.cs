@@ -105,10 +105,7 @@ public class DataManager : MonoBehaviour
 		for(int i = 0; i < _loadObject.stageData.gunnerDNA.Length; i++){
 			_loadObject.stageData.gunnerDNA[i] = gunnerDNA[i].ToString();
 		}		
-		// The saved card count includes the scratch cards from this run's rank. The in-memory
-		// normalScratchCard is left unchanged, so every save adds the run's cards again on top of
-		// that value.
-		_loadObject.stageData.normalScratchCard = (normalScratchCard + (Int64)Singleton<BonusPlayer>.GetInstance.GetScratchCardNum()).ToString();
+		_loadObject.stageData.normalScratchCard = normalScratchCard.ToString();
 		_loadObject.stageData.premiumScratchCard = premiumScratchCard.ToString();
 		Singleton<GameDataManager>.GetInstance.Save(_loadObject);
 	}

@@ -78,9 +78,9 @@ using UnityEngine;
 			headshotPosition= new TweenPosition[5];
 			headshotAlpha= new TweenAlpha[5];
 
-		// The bonus stage has no headshot or miss groups, so those arrays stay empty of components
-		// there.
-		if(Application.loadedLevelName.Equals("BonusStage"))
+		// The bonus stage (BonusStage2) has no headshot or miss groups, so those arrays stay empty
+		// of components there.
+		if(Application.loadedLevelName.Equals("BonusStage2"))
 			return;
 		
 			Transform tmep = GameObject.Find ("HeadshotDamageGroup").transform;

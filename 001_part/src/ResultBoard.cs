@@ -328,6 +328,7 @@ public class ResultBoard : MonoBehaviour {
 		item.highLight.SetActive(true);
 		yield return new WaitForSeconds(0.1f);
 		item.highLight.SetActive(false);
+		item.GiveCompensationItem();
 		// Moving the item from _itemList to _GetItemList raises the price of the next gamble.
 		_GetItemList.Add(item);
 		_itemList.Remove(item);

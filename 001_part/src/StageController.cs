@@ -113,6 +113,8 @@ public class StageController : Singleton<StageController>
 			gameObject.GetComponent<Zombie>().InitZombie(loadObject.stageData.listStageZombie[i]);
 			_zombieController.ListStageZombiesCompo.Add(gameObject.GetComponent<Zombie>());
 			_zombieController.ListStageZombies.Add(gameObject.transform);
+			// InitZombie leaves it immortal, as a spawn does until ZombieMoveStart.
+			StartCoroutine(ZombieMoveStart(gameObject.GetComponent<Zombie>()));
 		}
 	}
 

@@ -45,6 +45,8 @@ public static class Engine
 	public static void RegisterPrefab(string path, Action<GameObject> fill) { prefabs[path] = fill; }
 
 	public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
+	/// <summary>A player's input (click, touch) handled inside the frame, as Unity does: the scene loads it asks for wait for the frame's end (the next Step).</summary>
+	public static void Deliver(Action input) { inFrame = true; try { input(); } finally { inFrame = false; } }
 
 	/// <summary>One frame: time advances; Start; Update; Invokes; coroutines; LateUpdate; then Destroy queue and scene loads.</summary>
 	public static void Step()
@@ -56,6 +58,7 @@ public static class Engine
 			Component c = live[i];
 			if (!c.started && c.awoken && !c.destroyed && c.IsOn && c.go.activeInHierarchy) { c.started = true; Call(c, c.msgs.Start); }
 		}
+		Triggers();
 		Each(m => m.Update);
 		for (int i = 0, n = invokes.Count; i < n; i++)
 		{
@@ -88,6 +91,7 @@ public static class Engine
 	{
 		foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
 		version++;
+		touching.Clear();
 		objects.Clear(); live.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); loads.Clear(); built.Clear();
 		building = inFrame = false;
 		Resources.cache.Clear();
@@ -213,6 +217,37 @@ public static class Engine
 		}
 		foreach (Transform ch in g.transform.children.ToArray())
 			if (ch.go.self && !ch.go.destroyed) HierarchyActive(ch.go, on);
+	}
+
+	// ---------------- triggers ----------------
+
+	static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+	/// <summary>Physics' part of the frame: OnTriggerEnter(other) to both objects when an enabled collider starts to overlap an enabled trigger.</summary>
+	static void Triggers()
+	{
+		List<Collider> on = LiveList<Collider>.Active().FindAll(c => c.enabled);
+		HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+		for (int i = 0; i < on.Count; i++)
+			for (int j = 0; j < on.Count; j++)
+			{
+				Collider t = on[i], o = on[j];
+				if (!t.isTrigger || i == j || (o.isTrigger && j < i)) continue;
+				Bounds a = t.bounds, b = o.bounds;
+				if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+				now.Add((t, o));
+				if (touching.Contains((t, o))) continue;
+				SendTrigger(t, o);
+				SendTrigger(o, t);
+			}
+		touching = now;
+	}
+
+	static void SendTrigger(Collider to, Collider other)
+	{
+		if (to.destroyed || !to.gameObject.activeInHierarchy) return;
+		foreach (Component c in to.go.comps.ToArray())
+			if (c is MonoBehaviour && !c.destroyed) Call(c, FindMethod(c.GetType(), "OnTriggerEnter", 1), new object[] { other });
 	}
 
 	// ---------------- coroutines and invoke ----------------

@@ -129,15 +129,17 @@ public sealed class GameObject : Object
 	}
 	public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-	/// <summary>An active object by name, or by path "a/b/c" from a root object ("/a/b" too).</summary>
+	/// <summary>An active object by name, or by path "a/b/c" from an object named a ("/a/b/c": a is a root).</summary>
 	public static GameObject Find(string name)
 	{
 		if (name.IndexOf('/') >= 0)
 		{
+			// A leading '/' names a root object; otherwise the first name may be at any depth.
+			bool root = name[0] == '/';
 			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject g in Engine.objects)
 			{
-				if (g.destroyed || g.tr.parentT != null || g.name != parts[0] || !g.activeInHierarchy) continue;
+				if (g.destroyed || (root && g.tr.parentT != null) || g.name != parts[0] || !g.activeInHierarchy) continue;
 				Transform t = parts.Length > 1 ? g.tr.Find(parts[1]) : g.tr;
 				if (t != null && t.go.activeInHierarchy) return t.go;
 			}
