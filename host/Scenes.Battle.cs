@@ -310,7 +310,20 @@ public static partial class Scenes
 		loading.tween_LoadingBG.AddOnFinished(new EventDelegate(loading, "CompleteTween"));
 		StageResetUI reset = Add<StageResetUI>("StageResetUI", ui);
 		reset.topBG = Obj("TopBG", reset.transform, typeof(TweenAlpha));
+
+		// ---- what each area's jobs add to the UI (Scenes.Battle.<area>.cs) ----
+		BattleUIUpgrades(ui, dm);
+		BattleUISkills(ui, dm);
+		BattleUICollections(ui, dm);
+		BattleUIServices(ui, dm);
+		BattleUIGuidance(ui, dm);
 	}
+
+	static partial void BattleUIUpgrades(Transform ui, DialogManager dm);
+	static partial void BattleUISkills(Transform ui, DialogManager dm);
+	static partial void BattleUICollections(Transform ui, DialogManager dm);
+	static partial void BattleUIServices(Transform ui, DialogManager dm);
+	static partial void BattleUIGuidance(Transform ui, DialogManager dm);
 
 	/// <summary>A zombie body: collider tagged "zombie", Animation, a hit point and its ZombieUI.</summary>
 	static void ZombieBody(GameObject z)
