@@ -6,15 +6,6 @@ using Xunit;
 /// <summary>JOBS E26-E27: the two bonus stages, entered from the battle and back with the rewards.</summary>
 public class BonusTests : GameRun
 {
-	/// <summary>A returning player (prologue and first-battle tutorial done) in the battle.</summary>
-	Player ToBattle()
-	{
-		PlayerPrefs.SetInt("prologueSkip", 1);
-		PlayerPrefs.SetInt("battleTutoSkip", 1);
-		Start("frames:600", "call:NoticeManager.OnClickConfrim", "frames:60");
-		return Object.FindObjectOfType<Player>();
-	}
-
 	/// <summary>Taps the tutorial button when it shows, and each lane's button as its zombie reaches the line.</summary>
 	void PlayOnBeat()
 	{

@@ -23,6 +23,15 @@ public abstract class GameRun : IDisposable
 		Steps(steps);
 	}
 
+	/// <summary>A returning player (prologue and first-battle tutorial done) in the battle, notice confirmed.</summary>
+	protected Player ToBattle()
+	{
+		PlayerPrefs.SetInt("prologueSkip", 1);
+		PlayerPrefs.SetInt("battleTutoSkip", 1);
+		Start("frames:600", "call:NoticeManager.OnClickConfrim", "frames:60");
+		return UnityEngine.Object.FindObjectOfType<Player>();
+	}
+
 	protected void Steps(params string[] steps)
 	{
 		foreach (string s in steps)
