@@ -31,7 +31,7 @@ public static class Program
 		Application.LoadLevel("Intro");
 	}
 
-	/// <summary>One step: frames:N, call:Type.Method[:arg], touch:x,y[:Object], drag:x,y, release.</summary>
+	/// <summary>One step: frames:N, call:Type.Method[:arg], touch:x,y[:Object], drag:x,y, release, key:Name.</summary>
 	public static void Do(string step)
 	{
 		string[] p = step.Split(new[] { ':' }, 3);
@@ -68,6 +68,10 @@ public static class Program
 				if (!dragged)
 					UICamera.Click(fingerTarget);
 			});
+			Engine.Step();
+			break;
+		case "key":
+			Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
 			Engine.Step();
 			break;
 		default:

@@ -75,9 +75,9 @@ public static partial class Scenes
 		pl.listGunner = new System.Collections.Generic.List<Gunner>();
 		for (int i = 0; i < gunnerClasses.Length; i++)
 		{
-			// They stand on the end line (z = -5.5) of the zombies' walk, side by side.
+			// They stand on the end line (z = -5.5 from the zombie field) of the zombies' walk, side by side.
 			Gunner g = (Gunner)Obj(gunnerClasses[i].Name, player.transform, gunnerClasses[i]).GetComponent(gunnerClasses[i]);
-			g.transform.localPosition = new Vector3(-1.2f + 0.6f * i, 0f, -6f);
+			g.transform.localPosition = new Vector3(-1.2f + 0.6f * i, 0f, 0f);
 			g.target = None<Transform>();
 			pl.listGunner.Add(g);
 		}
@@ -86,6 +86,8 @@ public static partial class Scenes
 		GameObject stage = Obj("StageController", null, typeof(StageController), typeof(StageInfo));
 		ZombieController zc = Add<ZombieController>("ZombieController", null);
 		zc.stageZombieTrans = zc.transform;
+		// The zombies' field lies past the drag skills' drop line (ItemDrag: floor z > 2.5).
+		zc.transform.position = new Vector3(0f, 0f, 6f);
 		ZombiePool pool = Add<ZombiePool>("ZombiePool", null);
 		pool.transformPool = Obj("Pool", pool.transform).transform;
 		foreach (en_zombieType t in Enum.GetValues(typeof(en_zombieType)))
@@ -111,11 +113,29 @@ public static partial class Scenes
 			ct.citizenType = (en_citizen)i;
 			ct.poolTrans = cm.citizenPool.transform;
 			ct.uiCompo = Add<CitizenUI>("CitizenUI", c.transform);
+			ct.uiCompo.bubbleLabel = Obj("Bubble", ct.uiCompo.transform, typeof(UILabel), typeof(UILocalize)).GetComponent<UILabel>();
+			ct.giftObject = Obj("Gift", c.transform, typeof(UISprite));
+			ct.brainParticle = Obj("BrainParticle", c.transform);
+			Obj("Particle", ct.brainParticle.transform, typeof(ParticleSystem));
+			ct.runSpeed = 3f;
 			cm.citizenPool.citizenArr[i] = ct;
 			c.SetActive(false);
 		}
 		Obj("BackgroundManager", null, typeof(BackgroundManager));
-		Obj("EndingController", null, typeof(EndingController));
+		// The ending: a fading widget per cut (EndingUI), the skip button and the black cover.
+		EndingController ending = Add<EndingController>("EndingController", null);
+		ending.endingUICompo = Add<EndingUI>("EndingUI", ending.transform);
+		foreach (FieldInfo f in typeof(EndingUI).GetFields())
+		{
+			GameObject w = Obj(f.Name, ending.endingUICompo.transform, f.FieldType, typeof(TweenAlpha));
+			f.SetValue(ending.endingUICompo, w.GetComponent(f.FieldType));
+			w.SetActive(false);
+		}
+		ending.skipButton = Obj("Button_skipEnding", ending.transform);
+		Button(ending.skipButton, ending, "OnClickSkipButton");
+		ending.blackBG = Obj("BlackBG", ending.transform);
+		ending.skipButton.SetActive(false);
+		ending.blackBG.SetActive(false);
 
 		// ---- effects (particle pools indexed by the code) ----
 		EffectPool fx = Add<EffectPool>("EffectPool", null);
@@ -167,6 +187,12 @@ public static partial class Scenes
 		top.goldScale = top.label_Gold.gameObject.AddComponent<TweenScale>();
 		Obj("SlashMeter", t);
 		top.quickZombie = Add<QuickZombieButton>("QuickZombie", t);
+		// Training mode's exit button (shown in place of the speed button).
+		top.exitButton = Obj("ExitButton", t);
+		Button(top.exitButton, top.quickZombie, "OnClckExit");
+		top.exitButton.SetActive(false);
+		top.scratchCardEffect = Obj("ScratchCardEffect", t);
+		Obj("Particle", top.scratchCardEffect.transform, typeof(ParticleSystem));
 		top.waveBubble = Many<UISprite>(3, t, "WaveBubble");
 		top.waveIcon = Many<UISprite>(3, t, "WaveIcon");
 		top.waveIconGlow = Many<UISprite>(3, t, "WaveIconGlow");
@@ -259,6 +285,8 @@ public static partial class Scenes
 				d.SetActive(false);
 			}
 		dm.dialog_bossWarning.AddComponent<Animator>();
+		dm.dialog_clearDayItem.AddComponent<TweenScale>();
+		dm.dialog_clearDayItem.AddComponent<ClearDayItemController>();
 		FillGoldZombieDialog(dm.dialog_GoldZombie);
 		dm.dialog_gunnerInfo = Obj("dialog_gunnerInfo", dm.transform, typeof(UIPanel), typeof(GunnerInfo)).GetComponent<GunnerInfo>();
 		dm.dialog_gunnerInfo.gameObject.SetActive(false);
@@ -329,6 +357,8 @@ public static partial class Scenes
 	static void ZombieBody(GameObject z)
 	{
 		z.tag = "zombie";
+		// It faces the gunners (its forward is -z), so a push in its own axes (ShockWave) sends it back.
+		z.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		z.AddComponent<SphereCollider>().radius = 0.3f;
 		z.AddComponent<Animation>();
 		Obj("HitPoint", z.transform);
@@ -342,15 +372,37 @@ public static partial class Scenes
 	// ================= Resources templates =================
 	static void RegisterBattlePrefabs()
 	{
-		// Zombies: 3DModelPrefab/Zombies/<type>/<type><n>, n = 0..12 (StageInfo's variations).
+		// Zombies: 3DModelPrefab/Zombies/<type>/<type><n>, n = 0..12 (StageInfo's variations). The
+		// "die" clip's end event takes a dead boss off the stage; a plain zombie's own sinking
+		// (DieZombieAni, 2.5 s) puts it away before the clip ends.
 		foreach (en_zombieType t in Enum.GetValues(typeof(en_zombieType)))
 			for (int n = 0; n < 13; n++)
-				Engine.RegisterPrefab("3DModelPrefab/Zombies/" + t + "/" + t + n, ZombieBody);
+				Engine.RegisterPrefab("3DModelPrefab/Zombies/" + t + "/" + t + n, z =>
+				{
+					// The hunchback's class is spelt HunchBackZombie, so its name does not give it.
+					if (z.GetComponent<Zombie>() == null)
+						z.AddComponent<HunchBackZombie>();
+					ZombieBody(z);
+					AnimationState die = z.GetComponent<Animation>()["die"];
+					die.length = 3f;
+					die.clip.AddEvent(new AnimationEvent { functionName = "DieBossZombieDestroy", time = 3f });
+				});
 		Engine.RegisterPrefab("3DModelPrefab/TargetZombie", z =>
 		{
 			z.AddComponent<TargetZombie>();
 			ZombieBody(z);
 		});
+
+		Background(en_bgType.Cave, 9, "prison01", "ston01", "ston02", "torch01", "torch02");
+		Background(en_bgType.Lava, 6, "ston01", "ston02", "torch01", "torch02");
+		Background(en_bgType.Bridge, 5, "barricade01", "barricade02", "barricade03", "car01");
+		Background(en_bgType.Laboratory, 3, "lab_01", "lab_02");
+		Background(en_bgType.Hospital, 1, "hospi_01", "hospi_02");
+		Background(en_bgType.Metro, 3, "metro_03", "metro_04");
+		Background(en_bgType.Tomb, 3, "house", "cross01");
+		Background(en_bgType.Market, 1, "market_01", "market_02");
+		Background(en_bgType.Forest, 2, "forest_saw", "forest_wing");
+		Background(en_bgType.Office, 1, "office_01", "office_02");
 
 		// Gunner models: an Animation, and the effect children that each gunner's ObjectLink finds.
 		for (int g = 0; g < 5; g++)
@@ -372,6 +424,34 @@ public static partial class Scenes
 				path.nodes[1] = new Vector3(0f, 1f, 2f);
 			});
 		}
+	}
+
+	/// <summary>
+	/// A background: its scenery (tagged "stageObject", collider, Animation) in objList and its effects
+	/// (ParticleSystem, off) in effList, in the order the class indexes them.
+	/// </summary>
+	static void Background(en_bgType bg, int effects, params string[] scenery)
+	{
+		Engine.RegisterPrefab("3DModelPrefab/Background/" + bg, m =>
+		{
+			var objs = new System.Collections.Generic.List<GameObject>();
+			var effs = new System.Collections.Generic.List<GameObject>();
+			for (int i = 0; i < scenery.Length; i++)
+			{
+				GameObject o = Obj(scenery[i], m.transform, typeof(BoxCollider), typeof(Animation));
+				o.tag = "stageObject";
+				// Above the zombies, gunners and citizens (y 0), so only a tap meets it.
+				o.transform.localPosition = new Vector3(-3f + 1.5f * i, 3f, 3f);
+				objs.Add(o);
+			}
+			for (int i = 0; i < effects; i++)
+			{
+				effs.Add(Obj("Effect" + i, m.transform, typeof(ParticleSystem)));
+				effs[i].SetActive(false);
+			}
+			typeof(BackGround).GetField("objList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m.GetComponent<BackGround>(), objs);
+			typeof(BackGround).GetField("effList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m.GetComponent<BackGround>(), effs);
+		});
 	}
 
 	/// <summary>A gunner model: an Animation, and a ParticleSystem at each path (parents made as needed).</summary>

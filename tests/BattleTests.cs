@@ -120,4 +120,126 @@ public class BattleTests : GameRun
 		Steps("touch:0,0:QuickZombie", "release");
 		Assert.Equal(1f, QuickZombieButton.advenceSpeed);
 	}
+
+	/// <summary>A returning player's save moved to a day's wave (the day's list from StageInfo), gunners at a level.</summary>
+	void SaveAt(int day, int wave, int level, Action<AllData> more = null)
+	{
+		ToBattle();
+		Engine.Quit();
+		AllData d = ReadSave();
+		d.stageData.day = d.stageData.highestDay = day;
+		d.stageData.currentWave = wave;
+		d.stageData.zombieSpawnCount = d.stageData.killZombieCount = (wave - 1) * 30;
+		d.stageData.listSpawnSeq = Stage._stageInfo.GetZombieList(day);
+		d.stageData.listStageZombie.Clear();
+		for (int i = 0; i < 5; i++)
+			d.gunnerData.gunnerSaveArr[i].level = level;
+		more?.Invoke(d);
+		WriteSave(d);
+		Start("frames:300", "call:NoticeManager.OnClickConfrim");
+	}
+
+	[Fact]
+	public void WavesAndDayAdvanceBossDayRewardsBossKillDialogAndCutScene()
+	{
+		SaveAt(15, 2, 50);
+		DialogManager dm = Singleton<DialogManager>.GetInstance;
+		Steps("touch:0,0:QuickZombie", "release", "touch:0,0:QuickZombie", "release");
+		for (int i = 0; i < 200 && !Stage.isBossDead; i++)
+			Steps("frames:30");
+		// The boss came first in wave 3; its death clip's end event put it back in the pool.
+		Assert.Equal(3, Stage.currentWave);
+		Zombie boss = Singleton<ZombiePool>.GetInstance.ListPoolZombieCompo.Single(z => z.isBoss);
+		Steps("frames:400");
+		Assert.False(boss.gameObject.activeSelf);
+		// Day 15's clear reward was paid, then the day waits on the boss-kill dialog.
+		Assert.Equal(15, Player.lastGetCompensationDay);
+		Assert.True(dm.dialog_bossKill.activeSelf);
+		BigNumbers.BigNumber expected = Player.gold + Player.GetCompensationBossGold();
+		Steps("call:DialogManager.BossKillDialog_Button_NO", "frames:60");
+		Assert.Equal(expected.ToIntString(), Player.gold.ToIntString());
+		// After a boss day the cut-scene types the new day, then day 16 starts.
+		Assert.Equal("DAY-16", dm.cutSceneCtrl.label_day.text);
+		Steps("call:CutSceneController.OnClickDisplay", "frames:300");
+		Assert.Equal(16, Stage.currentDay);
+		Assert.Equal(1, Stage.currentWave);
+		Assert.NotEmpty(Singleton<ZombieController>.GetInstance.ListStageZombiesCompo);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Day365BossKillPlaysTheEndingSkippedToTheFinalDayAgain()
+	{
+		SaveAt(365, 3, 2000, d => d.stageData.lastGetCompensationDay = 360);
+		EndingController ending = Singleton<EndingController>.GetInstance;
+		for (int i = 0; i < 40 && !ending.skipButton.activeSelf; i++)
+			Steps("frames:30");
+		Assert.True(ending.skipButton.activeSelf);
+		Assert.True(ending.endingUICompo.spriteEnding0.gameObject.activeSelf);
+		for (int i = 0; i < 6; i++)
+			Steps("touch:0,0:Button_skipEnding", "release");
+		Assert.False(ending.skipButton.activeSelf);
+		Steps("frames:400");
+		Assert.Equal(365, Stage.currentDay);
+		Assert.Equal(1, Stage.currentWave);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AllGunnersDownTrainingModeKeptOverARestartExitRestartsTheWave()
+	{
+		SaveAt(60, 1, 1);
+		Steps("frames:1200");
+		Assert.Equal(en_mode.TraningMode, Stage.gameMode);
+		Assert.StartsWith("die_tip", Singleton<StageResetUI>.GetInstance.resetTIP_label.text);
+		Steps("frames:300");
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(TargetZombie)));
+		Assert.All(Player.listGunner, g => Assert.NotEqual(en_gunnerStatus.groggy, g.status));
+
+		// Saved in training mode, the game goes back to it.
+		Engine.Quit();
+		Start("frames:300", "call:NoticeManager.OnClickConfrim", "frames:150");
+		Assert.Equal(en_mode.TraningMode, Stage.gameMode);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(TargetZombie)));
+		Steps("touch:0,0:ExitButton", "release", "frames:150");
+		Assert.Equal(en_mode.NormalMode, Stage.gameMode);
+		Assert.Equal(1, Stage.currentWave);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(TargetZombie)));
+		Assert.NotEmpty(Singleton<ZombieController>.GetInstance.ListStageZombiesCompo);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RescuedCitizenGivesAGiftSlashedOneDies()
+	{
+		SaveAt(2, 1, 1);
+		Citizen girl = Singleton<CitizenManager>.GetInstance.citizenPool.citizenArr[(int)en_citizen.girl];
+		Func<string> wallet = () => string.Join(",", Player.zombieBrain.ToIntString(), Player.gunnerDNA[0].ToIntString(), Player.normalScratchCard.ToIntString(),
+			Player.diamond.ToIntString(), Player.zwCount.Values.Sum());
+		string before = wallet();
+		Steps("call:CitizenManager.SpwanCitizen:girl", "frames:400");
+		string gift = girl.giftObject.GetComponent<UISprite>().spriteName;
+		Assert.True(gift == "icon_coin" || wallet() != before, gift);
+
+		Citizen other = Singleton<CitizenManager>.GetInstance.citizenPool.citizenArr[(int)en_citizen.oldMan];
+		Steps("call:CitizenManager.SpwanCitizen:oldMan", "frames:100");
+		// Above the zombies' colliders, within the citizen's.
+		Vector3 p = Camera.main.WorldToScreenPoint(other.transform.position + Vector3.up * 0.4f);
+		Steps("touch:" + (int)p.x + "," + (int)p.y, "drag:" + ((int)p.x + 3) + "," + (int)p.y, "release", "frames:60");
+		Assert.Equal(en_citizenState.die, other.citizemState);
+		Assert.True(string.IsNullOrEmpty(other.giftObject.GetComponent<UISprite>().spriteName));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TappingSceneryPlaysItsEffect()
+	{
+		ToBattle();
+		GameObject prison = GameObject.Find("prison01");
+		Vector3 p = Camera.main.WorldToScreenPoint(prison.transform.position);
+		Steps("touch:" + (int)p.x + "," + (int)p.y, "release");
+		Assert.True(prison.GetComponent<Animation>().IsPlaying("02"));
+		Assert.True(prison.transform.parent.GetComponent<BackGround>().GetEffectList()[0].activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
 }

@@ -127,7 +127,7 @@ public class AchievementsItem : MonoBehaviour
 
     IEnumerator ReceiveAnim()
     {
-        yield return StartCoroutine(GameUtil.WaitForRealSeconds(2f));
+        yield return StartCoroutine(GameUtil.WaitForRealSeconds(Time.realtimeSinceStartup + 2f));
         achieveManagerCompo.isGetDiaAnim = false;
     }
 }

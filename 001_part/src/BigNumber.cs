@@ -25,7 +25,8 @@ namespace BigNumbers
 		public static implicit operator BigNumber(int x) { return new BigNumber(x); }
 		public static implicit operator BigNumber(long x) { return Scaled(x * ONE); }
 		// Floats go through their shortest text, so 1.15f is 1.15 and not 1.1499999761...
-		public static implicit operator BigNumber(float x) { return Parse(x.ToString("R", CultureInfo.InvariantCulture)); }
+		// A float that is not finite (1f / 0 where a splash meets no collider) has no decimal form: 0.
+		public static implicit operator BigNumber(float x) { return float.IsFinite(x) ? Parse(x.ToString("R", CultureInfo.InvariantCulture)) : 0; }
 		public static implicit operator BigNumber(double x) { return Parse(x.ToString("R", CultureInfo.InvariantCulture)); }
 		public static implicit operator BigNumber(string s) { return Parse(s); }
 

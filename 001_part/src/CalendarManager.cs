@@ -27,7 +27,7 @@ public class CalendarManager : Singleton<CalendarManager>
     /// <summary>
     /// Leading blank cells for each month's first row, indexed by month minus 1.
     /// </summary>
-    int[] blnkArr = new int[] { 5, 1, 1, 4, 5, 2, 4, 0, 3, 5, 1, 3 };
+    int[] blnkArr = new int[] { 5, 1, 1, 4, 6, 2, 4, 0, 3, 5, 1, 3 };
 
     public void InitCalendar()
     {

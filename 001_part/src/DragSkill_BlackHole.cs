@@ -52,7 +52,7 @@ public class DragSkill_BlackHole : Skill
 		skillEndTime = (long)(Time.time + itemBlackholeDuration);
 		// A DateTime tick is 100 ns, so 10,000,000 ticks make one second; cooldown ends after
 		// duration plus coolTime.
-		skillCoolEndTime = System.DateTime.Now.Ticks + (long)itemBlackholeDuration*1000*10000 + (long)(coolTime*1000*10000);
+		skillCoolEndTime = System.DateTime.Now.Ticks + (long)(itemBlackholeDuration*1000*10000) + (long)(coolTime*1000*10000);
 		StartCoroutine(StartBlackHole(targetPos));
 		
 		yield return StartCoroutine(DurationTimer());

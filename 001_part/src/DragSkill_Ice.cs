@@ -51,9 +51,9 @@ public class DragSkill_Ice : Skill
 	public override IEnumerator Use(Vector3 targetPos, GameObject effectONobj, GameObject effectOFFobj)
     {
         skillEndTime = (long)(Time.time + itemIceDuration);
-        // The cast comes before the multiply, so 6.2 s counts as 6 s: 60,000,000 ticks plus
-        // 300,000,000 for the 30 s cooldown.
-        skillCoolEndTime = System.DateTime.Now.Ticks + (long) itemIceDuration * 1000L * 10000L + (long)(coolTime * 1000f * 10000f);
+        // DateTime ticks are 100 ns: 6.2 s is 62,000,000 ticks, plus 300,000,000 for the 30 s
+        // cooldown.
+        skillCoolEndTime = System.DateTime.Now.Ticks + (long)(itemIceDuration * 1000f * 10000f) + (long)(coolTime * 1000f * 10000f);
         IceSkillStart(targetPos);
 
         yield return StartCoroutine(DurationTimer());

@@ -12,6 +12,8 @@ public class GameManager : Singleton<GameManager>
 	public AllData loadObject;
 
 	private bool isNewGame;
+	// Set once the save is handed out: until then (e.g. at the update dialog) nothing is saved over it.
+	private bool isLoaded;
 
 	void Awake()
 	{
@@ -57,9 +59,13 @@ public class GameManager : Singleton<GameManager>
 		Singleton<SkillMana>.GetInstance.SetCurentMana(float.Parse(loadObject.stageData.currentMana));
 
 		StageController stageCtrl = Singleton<StageController>.GetInstance;
+		isLoaded = true;
 		yield return StartCoroutine(stageCtrl.SetLoadData_Day());
 		yield return StartCoroutine(Singleton<ContentLoader>.GetInstance.LoadZombieObj());
 		Singleton<CalendarManager>.GetInstance.InitCalendar();
+		// The bottom tabs' "new" badges start once the wallet and the levels are loaded.
+		foreach (TabController tab in FindObjectsOfType(typeof(TabController)))
+			tab.InitTabController();
 
 		Singleton<NoticeManager>.GetInstance.InitNotice();
 		yield return StartCoroutine(Singleton<NoticeManager>.GetInstance.ShowNoticePopup());
@@ -68,7 +74,15 @@ public class GameManager : Singleton<GameManager>
 		player.rewardCompo.RewardProc();
 
 		TutorialManager tutorial = Singleton<TutorialManager>.GetInstance;
+		// Awake sets isTutorial; a cleared tutorial must not catch the tab and upgrade clicks.
 		if (tutorial.isClearTutorial())
+			tutorial.isTutorial = false;
+		if (stageCtrl.gameMode == en_mode.TraningMode)
+		{
+			// A game saved in training mode goes back to it (the one call without the effect).
+			StartCoroutine(player.StartTraningMode(false));
+		}
+		else if (tutorial.isClearTutorial())
 		{
 			stageCtrl.StartGame();
 		}
@@ -79,10 +93,20 @@ public class GameManager : Singleton<GameManager>
 		}
 	}
 
+	void Update()
+	{
+		// 뒤로가기: the back key closes the top dialog, or asks to exit when none is open.
+		if (Input.GetKeyDown(KeyCode.Escape) && !Singleton<DialogManager>.GetInstance.BackPressDialog())
+		{
+			Singleton<DialogManager>.GetInstance.EnableExitDialog();
+		}
+	}
+
 	public void SaveCurrentData()
 	{
 		// GameDataManager.Save builds the data from the game's current state (AllData.UpdateData).
-		Singleton<GameDataManager>.GetInstance.Save();
+		if (isLoaded)
+			Singleton<GameDataManager>.GetInstance.Save();
 	}
 
 	void OnApplicationPause(bool pause)

@@ -35,6 +35,8 @@ public class GameServiceManager : Singleton<GameServiceManager>
 	void Awake()
 	{
 		PlayGamesPlatform.Activate();
+		// Signed in at launch: achievements (SetAchievement) are only recorded for a signed-in player.
+		Social.localUser.Authenticate((bool success) => { });
 	}
 
 	public void SignInGoogle(Action callback)

@@ -145,6 +145,7 @@ public class PackageItemController : MonoBehaviour
                     // A new zombieware is created on every one of these taps, two for package_3
                     // and five for package_4, so each tap grants a separate item.
                     ZombieWareInfo zwInfo = _player.CreateCompensationZombieware();
+                    _player.AddZombieware(zwInfo);
                     itemScale.ResetToBeginning();
                     itemSprite.atlas = zwAtlas;
                     itemSprite.spriteName = IconChange(zwInfo);
@@ -174,6 +175,7 @@ public class PackageItemController : MonoBehaviour
                 else if (ClickCount == 2 || ClickCount == 3 || ClickCount == 4 || ClickCount == 5 || ClickCount == 6)
                 {
                     ZombieWareInfo zwInfo = _player.CreateCompensationZombieware();
+                    _player.AddZombieware(zwInfo);
                     itemScale.ResetToBeginning();
                     itemSprite.atlas = zwAtlas;
                     itemSprite.spriteName = IconChange(zwInfo);

@@ -173,8 +173,10 @@ public class UpgradeItemController : MonoBehaviour
         switch (payType)
         {
             case en_wallet.gold:
-                // Charges the old cost, then computes the next price, and always for a single
-                // level regardless of levelUp.
+                // Charges the old cost plus the price of each further level of a "+N" buy, as its
+                // button priced them, then computes the next price.
+                for (int i = 1; i < levelUp; i++)
+                    cost += baseCost * coefficient_gold.Pow(level - levelUp + i);
                 _player.UseGold(cost.ToIntString());
                 cost = (baseCost * coefficient_gold.Pow(level)).ToIntString(); //레벨 가중치
                 lb_button_cost.text = Singleton<GameUtil>.GetInstance.GetNumberFormat(cost);

@@ -1,6 +1,7 @@
-// Stand-in for Unity's engine (UnityEngine): Animation (legacy) and AnimationState. Nothing is
-// posed: a state keeps its clock, read lazily from Time.time, so a clip that does not loop stops
-// playing after length / |speed| seconds.
+// Stand-in for Unity's engine (UnityEngine): Animation (legacy), AnimationState, AnimationClip and
+// AnimationEvent. Nothing is posed: a state keeps its clock, read lazily from Time.time, so a clip
+// that does not loop stops playing after length / |speed| seconds. A clip's events are sent (as
+// SendMessage to the object) in the frame in which the playing state's time passes them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,6 +59,24 @@ public class Animation : Behaviour, IEnumerable
 	}
 
 	public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
+
+	void Update()
+	{
+		foreach (AnimationState s in new List<AnimationState>(states.Values))
+			s.Events(gameObject);
+	}
+}
+
+public class AnimationEvent
+{
+	public string functionName { get; set; }
+	public float time { get; set; }
+}
+
+public class AnimationClip : Object
+{
+	internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+	public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 }
 
 public sealed class AnimationState
@@ -65,11 +84,15 @@ public sealed class AnimationState
 	Animation owner;
 	float baseTime, since, spd = 1f;
 	bool on;
+	// clip time up to which this play's events were sent; NaN while stopped
+	float evAt = float.NaN;
+	AnimationClip clipAsset;
 
 	internal AnimationState(Animation owner, string name) { this.owner = owner; this.name = name; }
 
 	public string name { get; set; }
 	public float length { get; set; } = 1f;
+	public AnimationClip clip { get { return clipAsset ?? (clipAsset = new AnimationClip { name = name }); } }
 	public float weight { get; set; }
 	public WrapMode wrapMode { get; set; }
 
@@ -105,9 +128,21 @@ public sealed class AnimationState
 	internal void Start()
 	{
 		if (spd < 0f && baseTime <= 0f) baseTime = length;
-		on = true; weight = 1f; since = Time.time;
+		on = true; weight = 1f; since = Time.time; evAt = baseTime;
 	}
-	internal void Stop() { on = false; baseTime = 0f; }
+	internal void Stop() { on = false; baseTime = 0f; evAt = float.NaN; }
+
+	// One pass of the clip: the events between the last frame's time and now (its end, once it stopped by itself).
+	internal void Events(GameObject go)
+	{
+		if (float.IsNaN(evAt) || clipAsset == null) return;
+		Settle();
+		float t = on ? baseTime + (Time.time - since) * spd : (spd < 0f ? 0f : length), from = evAt;
+		evAt = on ? t : float.NaN;
+		foreach (AnimationEvent e in clipAsset.events.ToArray())
+			if (spd >= 0f ? from < e.time && e.time <= t : t <= e.time && e.time < from)
+				go.SendMessage(e.functionName);
+	}
 	internal AnimationState CopyFor(Animation a) { AnimationState s = (AnimationState)MemberwiseClone(); s.owner = a; return s; }
 }
 }

@@ -99,6 +99,7 @@ public static class Engine
 		Errors.Clear(); OpenedURLs.Clear(); HasQuit = false;
 		Application.loadedLevelName = "";
 		Time.Restart();
+		Random.InitState(12345);
 	}
 
 	public static void Pause(bool paused)
