@@ -18,16 +18,6 @@ public class BattleTests : GameRun
 		Steps(more);
 	}
 
-	static AllData ReadSave() { return GameDataManager.Deserialize<AllData>(PlayerPrefs.GetString("gamedatas")); }
-
-	static void WriteSave(AllData d)
-	{
-		PlayerPrefs.SetString("gamedatas", GameDataManager.Serialize(d));
-		PlayerPrefs.Save();
-	}
-
-	static Player Player => Singleton<Player>.GetInstance;
-	static StageController Stage => Singleton<StageController>.GetInstance;
 
 	[Fact]
 	public void FirstLaunchPlaysPrologueLaterRunsGoStraightOnWithMuteRead()

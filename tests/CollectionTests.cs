@@ -7,30 +7,11 @@ using Xunit;
 /// <summary>JOBS D20-D25: achievements, zombie library, zombieware, gold zombie pieces, calendar, scratch cards.</summary>
 public class CollectionTests : GameRun
 {
-	static Player Player => Singleton<Player>.GetInstance;
-	static StageController Stage => Singleton<StageController>.GetInstance;
-	static DialogManager Dialogs => Singleton<DialogManager>.GetInstance;
-
-	static AllData ReadSave() { return GameDataManager.Deserialize<AllData>(PlayerPrefs.GetString("gamedatas")); }
-
-	static void WriteSave(AllData d)
-	{
-		PlayerPrefs.SetString("gamedatas", GameDataManager.Serialize(d));
-		PlayerPrefs.Save();
-	}
-
-	/// <summary>A returning player who has seen the tips, in the battle.</summary>
-	Player Battle()
-	{
-		foreach (en_tutoBoxType t in Enum.GetValues(typeof(en_tutoBoxType)))
-			PlayerPrefs.SetInt("TUTO_" + t, 1);
-		return ToBattle();
-	}
 
 	/// <summary>That player's save, changed by edit (and Dan hired), launched again for frames of play.</summary>
 	void Play(int frames, Action<StageData> edit = null)
 	{
-		Battle();
+		ToBattle(true);
 		Engine.Quit();
 		AllData d = ReadSave();
 		d.gunnerData.gunnerSaveArr[0].level = 1;
@@ -96,7 +77,7 @@ public class CollectionTests : GameRun
 	[Fact]
 	public void ZombiewareIsListedWithItsCountAndRaisesTheSlashMultiplier()
 	{
-		Battle();
+		ToBattle(true);
 		Player.AddZombieware(new ZombieWareInfo("Ointment", en_zombieWareType.MEDICINES));
 		Player.AddZombieware(new ZombieWareInfo("Ointment", en_zombieWareType.MEDICINES));
 		Steps("frames:10");

@@ -8,8 +8,6 @@ using Xunit;
 /// <summary>Upgrades and the economy (JOBS B9-B16), run from the host as a player.</summary>
 public class EconomyTests : GameRun
 {
-	static Player Player => Singleton<Player>.GetInstance;
-	static DialogManager Dm => Singleton<DialogManager>.GetInstance;
 	const string Confirm = "call:NoticeManager.OnClickConfrim";
 
 	static string Tap(string name) { return "touch:0,0:" + name; }
@@ -105,10 +103,10 @@ public class EconomyTests : GameRun
 		Assert.Equal("950", Player.zombieBrain.ToIntString());
 		Assert.Equal("x950", Singleton<StatsLevelUpTab>.GetInstance.countBrain.text);
 		Press("Stats_Reset");
-		Assert.True(Dm.dialog_myInfoAskResetStats.activeSelf);
+		Assert.True(Dialogs.dialog_myInfoAskResetStats.activeSelf);
 		Press("StatsReset_YES");
 		Assert.Equal(0, dan.level_Stats);
-		Assert.False(Dm.dialog_myInfoAskResetStats.activeSelf);
+		Assert.False(Dialogs.dialog_myInfoAskResetStats.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -123,7 +121,7 @@ public class EconomyTests : GameRun
 		Assert.Equal(5, dan.grade_sub);
 		Assert.Equal((1000 - 30 - 45 - 60 - 75 - 90).ToString(), Player.gunnerDNA[0].ToIntString());
 		Press("Button_grade2");
-		Assert.True(Dm.dialog_gunnerEvolution.activeSelf);
+		Assert.True(Dialogs.dialog_gunnerEvolution.activeSelf);
 		Press("Evolution_YES");
 		Steps("frames:200");
 		Assert.Equal(en_gunnersGrade.advanced, dan.grade);
@@ -185,13 +183,13 @@ public class EconomyTests : GameRun
 			int wares = Player.zwCount.Values.Sum();
 			Purchasing.Store.MarkNextPurchasePaid("package_3");
 			Press("Shop_Package3");
-			for (int i = 0; i < 100 && !Dm.dialog_packagePopup.activeSelf; i++)
+			for (int i = 0; i < 100 && !Dialogs.dialog_packagePopup.activeSelf; i++)
 				Steps("frames:5");
 			Assert.Equal("340", Player.diamond.ToIntString());
 			Press("Package_Confirm");
 			for (int i = 0; i < 4; i++)
 				Press("Package_Next");
-			Assert.False(Dm.dialog_packagePopup.activeSelf);
+			Assert.False(Dialogs.dialog_packagePopup.activeSelf);
 			Assert.Equal(wares + 2, Player.zwCount.Values.Sum());
 		}
 		finally
@@ -224,13 +222,13 @@ public class EconomyTests : GameRun
 	public void BossKillRouletteRerollsForDiamondsAndCountsDown()
 	{
 		Wallet(s => s.diamond = "6");
-		BossKillPopup popup = Dm.dialog_bossKill.GetComponent<BossKillPopup>();
+		BossKillPopup popup = Dialogs.dialog_bossKill.GetComponent<BossKillPopup>();
 		Func<BigNumber[]> slots = () => new[] { Player.zombieBrain, Player.gunnerDNA[0], Player.normalScratchCard, Player.manaPotion, Player.clearTicket };
 		BigNumber[] start = slots();
 		Func<int> won = () => slots().Where((v, i) => v > start[i]).Count();
-		Dm.StartCoroutine(Dm.EnabledBossKillDialog());
+		Dialogs.StartCoroutine(Dialogs.EnabledBossKillDialog());
 		Steps("frames:200");
-		Assert.True(Dm.dialog_bossKill.activeSelf);
+		Assert.True(Dialogs.dialog_bossKill.activeSelf);
 		Assert.Equal(1, won());
 		Assert.Equal("00:30", popup.countDown.text);
 		Press("BossKill_BonusOne");
@@ -239,13 +237,13 @@ public class EconomyTests : GameRun
 		Assert.Equal(2, won());
 		// The next re-roll costs 7: too few diamonds opens the cash shop (asking first).
 		Press("BossKill_BonusOne");
-		Assert.True(Dm.dialog_Shop.activeSelf);
+		Assert.True(Dialogs.dialog_Shop.activeSelf);
 		Press("CashShop_NO");
-		Assert.False(Dm.dialog_Shop.activeSelf);
+		Assert.False(Dialogs.dialog_Shop.activeSelf);
 		Steps("frames:300");
 		Assert.StartsWith("00:2", popup.countDown.text);
 		Steps("frames:700");
-		Assert.False(Dm.dialog_bossKill.activeSelf);
+		Assert.False(Dialogs.dialog_bossKill.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 

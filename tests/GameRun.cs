@@ -23,11 +23,29 @@ public abstract class GameRun : IDisposable
 		Steps(steps);
 	}
 
-	/// <summary>A returning player (prologue and first-battle tutorial done) in the battle, notice confirmed.</summary>
-	protected Player ToBattle()
+	protected static Player Player => Singleton<Player>.GetInstance;
+	protected static StageController Stage => Singleton<StageController>.GetInstance;
+	protected static DialogManager Dialogs => Singleton<DialogManager>.GetInstance;
+
+	protected static AllData ReadSave() { return GameDataManager.Deserialize<AllData>(PlayerPrefs.GetString("gamedatas")); }
+
+	protected static void WriteSave(AllData d)
+	{
+		PlayerPrefs.SetString("gamedatas", GameDataManager.Serialize(d));
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
+	/// A returning player (prologue and first-battle tutorial done) in the battle, notice confirmed;
+	/// tipsSeen: the tip boxes too (the first one pauses the day's first spawn).
+	/// </summary>
+	protected Player ToBattle(bool tipsSeen = false)
 	{
 		PlayerPrefs.SetInt("prologueSkip", 1);
 		PlayerPrefs.SetInt("battleTutoSkip", 1);
+		if (tipsSeen)
+			foreach (en_tutoBoxType t in Enum.GetValues(typeof(en_tutoBoxType)))
+				PlayerPrefs.SetInt("TUTO_" + t, 1);
 		Start("frames:600", "call:NoticeManager.OnClickConfrim", "frames:60");
 		return UnityEngine.Object.FindObjectOfType<Player>();
 	}

@@ -8,7 +8,6 @@ public class GuidanceTests : GameRun
 {
 	const string Skip = "call:PrologueController.OnClickSkipButton";
 
-	static Player Player => Singleton<Player>.GetInstance;
 
 	[Fact]
 	public void FirstBattleTutorialPaysGoldStartsTheBattleAndIsSkippedLater()
@@ -74,9 +73,7 @@ public class GuidanceTests : GameRun
 	[Fact]
 	public void DialogStackDepthsPauseBackKeyExitDialogAndToast()
 	{
-		foreach (en_tutoBoxType t in Enum.GetValues(typeof(en_tutoBoxType)))
-			PlayerPrefs.SetInt("TUTO_" + t, 1);
-		ToBattle();
+		ToBattle(true);
 		DialogManager dm = Singleton<DialogManager>.GetInstance;
 		Steps("call:TopUIController.OnClickSettings", "call:DialogManager.EnablePause");
 		Assert.Equal(new[] { dm.dialog_settings, dm.dialog_pauseGame }, dm.dialogList);

@@ -8,16 +8,6 @@ using Xunit;
 /// <summary>The server-fed and social jobs (JOBS F28-F34) on the stand-ins, run from the host as a player.</summary>
 public class ServiceTests : GameRun
 {
-	static Player Player => Singleton<Player>.GetInstance;
-	static DialogManager Dialogs => Singleton<DialogManager>.GetInstance;
-
-	static AllData ReadSave() { return GameDataManager.Deserialize<AllData>(PlayerPrefs.GetString("gamedatas")); }
-
-	static void WriteSave(AllData d)
-	{
-		PlayerPrefs.SetString("gamedatas", GameDataManager.Serialize(d));
-		PlayerPrefs.Save();
-	}
 
 	/// <summary>Sets an environment variable for the test's duration; Dispose puts the old value back.</summary>
 	sealed class Env : IDisposable

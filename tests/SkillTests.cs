@@ -8,7 +8,6 @@ public class SkillTests : GameRun
 {
 	const string Confirm = "call:NoticeManager.OnClickConfrim", Potion = "call:ManaController.OnClickManaPotion";
 
-	static Player Player => Singleton<Player>.GetInstance;
 	static SkillMana Mana => Singleton<SkillMana>.GetInstance;
 	static string Notice => Singleton<DialogManager>.GetInstance.notiMSG.text;
 
