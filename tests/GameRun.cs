@@ -13,6 +13,7 @@ public abstract class GameRun : IDisposable
 	protected GameRun()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", prefsDir);
+		Environment.SetEnvironmentVariable("GPGS_SAVED_GAMES", Path.Combine(prefsDir, "gpgs"));
 		Engine.Reset();
 	}
 

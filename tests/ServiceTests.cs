@@ -165,21 +165,24 @@ public class ServiceTests : GameRun
 	[Fact]
 	public void RankingTabsListTheirRows()
 	{
-		Facebook.Unity.FB.AddFriend("100000000000002", "Friend", 42);
-		ToBattle();
-		Steps("call:TopUIController.OnClickRank");
-		RankingTabButton tabs = UnityEngine.Object.FindObjectOfType<RankingTabButton>();
-		TotalItemUser[] day = tabs.dayRankUI.GetComponentsInChildren<TotalItemUser>();
-		Assert.Equal("LocalPlayer", day.Single().labelName.text);
-		Assert.Equal("1", day.Single().labelScore.text);
+		Directory.CreateDirectory(Path.Combine(prefsDir, "gpgs"));
+		string today = DateTime.Now.ToString("yyyy-MM-dd");
+		File.WriteAllLines(Path.Combine(prefsDir, "gpgs", "leaderboard_highest_day.txt"), new[] { "Bob 40 " + today, "Ann 120 " + today });
+		using (new Env("FB_FRIENDS", "Bob:40,Ann:120"))
+		{
+			ToBattle();
+			Steps("call:TopUIController.OnClickRank");
+			RankingTabButton tabs = UnityEngine.Object.FindObjectOfType<RankingTabButton>();
+			Func<GameObject, string[]> board = ui => ui.GetComponentsInChildren<TotalItemUser>().Select(u => u.labelRank.text + " " + u.labelName.text + " " + u.labelScore.text).ToArray();
+			string[] rows = { "1rank Ann 120", "2rank Bob 40", "3rank LocalPlayer 1" };
+			Assert.Equal(rows, board(tabs.dayRankUI));
 
-		Steps("touch:0,0:Tab_total", "release");
-		Assert.Equal("LocalPlayer", tabs.totalRankUI.GetComponentsInChildren<TotalItemUser>().Single().labelName.text);
+			Steps("touch:0,0:Tab_total", "release");
+			Assert.Equal(rows, board(tabs.totalRankUI));
 
-		Steps("touch:0,0:Tab_friend", "release");
-		FBItemUser[] friends = tabs.friendRankUI.GetComponentsInChildren<FBItemUser>();
-		Assert.Equal(new[] { "Friend", "Player" }, friends.Select(f => f.labelName.text));
-		Assert.Equal(new[] { "42", "1" }, friends.Select(f => f.labelScore.text));
+			Steps("touch:0,0:Tab_friend", "release");
+			Assert.Equal(new[] { "1rank Ann 120", "2rank Bob 40", "3rank Player 1" }, tabs.friendRankUI.GetComponentsInChildren<FBItemUser>().Select(u => u.labelRank.text + " " + u.labelName.text + " " + u.labelScore.text));
+		}
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -241,7 +244,6 @@ public class ServiceTests : GameRun
 	[Fact]
 	public void PlayAchievementsOnAGunnerUnlockAndADayClearThenTheRateUsPromptAfterTheBossKill()
 	{
-		PlayGamesPlatform.Instance.UnlockedAchievements.Clear();
 		ToBattle();
 		Engine.Quit();
 		// Day 15's boss wave with strong gunners, Dr. Dan not yet bought.

@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (FB, Graph API calls): a local user (name from the
-// setting FB_USER_NAME, default "Player"), friends that a test adds with AddFriend, and scores,
-// all kept in memory. Login always succeeds; Graph queries answer with the Graph API's JSON shapes
-// in FBResult.Text. Callbacks run at once.
+// setting FB_USER_NAME, default "Player"), friends with their scores from the setting FB_FRIENDS
+// ("Ann:120,Bob:40", read at Init) or added by a test with AddFriend, and scores, all kept in
+// memory. Login always succeeds; Graph queries answer with the Graph API's JSON shapes in
+// FBResult.Text. Callbacks run at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,6 +39,8 @@ namespace Facebook.Unity
 		public static void Init(Action onInitComplete)
 		{
 			IsInitialized = true;
+			foreach (string f in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				AddFriend(f.Split(':')[0], f.Split(':')[0], long.Parse(f.Split(':')[1]));
 			if (onInitComplete != null) onInitComplete();
 		}
 

@@ -36,12 +36,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 	class LocalSavedGameClient : ISavedGameClient
 	{
-		static string PathOf(ISavedGameMetadata game)
+		internal static string PathOf(string file)
 		{
 			string dir = Environment.GetEnvironmentVariable("GPGS_SAVED_GAMES");
 			if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "zombie_saved_games");
 			Directory.CreateDirectory(dir);
-			return Path.Combine(dir, game.Filename + ".sav");
+			return Path.Combine(dir, file);
 		}
 
 		public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
@@ -52,14 +52,14 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
-			string path = PathOf(metadata);
+			string path = PathOf(metadata.Filename + ".sav");
 			if (File.Exists(path)) completedCallback(SavedGameRequestStatus.Success, File.ReadAllBytes(path));
 			else completedCallback(SavedGameRequestStatus.InternalError, null);
 		}
 
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			File.WriteAllBytes(PathOf(metadata), updatedBinaryData);
+			File.WriteAllBytes(PathOf(metadata.Filename + ".sav"), updatedBinaryData);
 			callback(SavedGameRequestStatus.Success, metadata);
 		}
 
