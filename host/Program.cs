@@ -112,7 +112,7 @@ public static class Program
 		return f == null ? null : f.gameObject;
 	}
 
-	/// <summary>Each active label with text as "path: text", then the day, wave, gold and diamonds.</summary>
+	/// <summary>Each active label with text as "path: text", then the day, wave, gold and diamonds, and the language.</summary>
 	public static void Print(System.IO.TextWriter o)
 	{
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
@@ -122,6 +122,7 @@ public static class Program
 		Player pl = Singleton<Player>.GetInstance;
 		if (sc != null && pl != null)
 			o.WriteLine("day " + sc.currentDay + ", wave " + sc.currentWave + ", gold " + pl.gold.ToIntString() + ", diamonds " + pl.diamond.ToIntString());
+		o.WriteLine("language " + Localization.language);
 		foreach (Exception e in Engine.Errors.Take(5))
 			o.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
 	}

@@ -200,6 +200,7 @@ public class ServiceTests : GameRun
 
 		Engine.Quit();
 		Start("frames:300", "call:NoticeManager.OnClickConfrim", "call:TopUIController.OnClickSettings");
+		Assert.Equal("Korean", Localization.language);
 		sound = Singleton<SoundManager>.GetInstance;
 		// Muted from the start: no music was put on, and the settings button made no sound.
 		Assert.Null(sound.bgmSource.clip);
@@ -208,6 +209,15 @@ public class ServiceTests : GameRun
 		Assert.True(settings.buttonMusicOff.activeSelf && settings.buttonSFXOff.activeSelf && settings.buttonPushOff.activeSelf);
 		Assert.False(settings.buttonMusicOn.activeSelf || settings.buttonSFXOn.activeSelf || settings.buttonPushOn.activeSelf);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FirstLaunchTakesTheSystemLanguage()
+	{
+		Engine.SystemLanguage = SystemLanguage.German;
+		Start("frames:1");
+		Engine.SystemLanguage = SystemLanguage.English;
+		Assert.Equal("German", Localization.language);
 	}
 
 	[Fact]

@@ -12,6 +12,11 @@ public class Intro : MonoBehaviour {
 	{
 		// Clears local notification id 1 on launch.
 		LocalNotification.CancelNotification(1);
+		// The saved language, or the system's when none is saved yet.
+		if(PlayerPrefs.HasKey("LanguageSelection"))
+			SettingsManager.SetLanguage(PlayerPrefs.GetString("LanguageSelection"));
+		else
+			SettingsManager.SetSystemLanguage();
 
 		delEndfade = new EventDelegate(EndFadeInTween);
 		delGotoBattle = new EventDelegate(EndLogoAnim);

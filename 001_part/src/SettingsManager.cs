@@ -280,7 +280,7 @@ public class SettingsManager : MonoBehaviour
     /// <summary>
     /// The language is saved immediately, so the choice survives a restart.
     /// </summary>
-    public void SetLanguage(string lan)
+    public static void SetLanguage(string lan)
     {
         Localization.language = lan;
         PlayerPrefs.SetString("LanguageSelection", lan);
@@ -291,7 +291,7 @@ public class SettingsManager : MonoBehaviour
     /// Any system language not listed falls back to English. The strings must stay identical to the
     /// ones used in OnClick_Language_Select.
     /// </summary>
-    public void SetSystemLanguage()
+    public static void SetSystemLanguage()
     {
         string system_lan = "English";
 
