@@ -26,6 +26,7 @@ public static partial class Scenes
 		pm.gridPost = Add<UIGrid>("Grid_post", post);
 		pm.postPrefab = (GameObject)Resources.Load("UI/ItemPost");
 		pm.newIcon = Add<UISprite>("NewPost", top.transform.Find("Button_post"));
+		Add<UILabel>("Label", pm.newIcon.transform).text = "N";
 		pm.postNothing = Obj("PostNothing", post);
 		pm.btnCollider = Button(Obj("Button_getAll", post), pm, "OnClickAllGetButton").GetComponent<BoxCollider>();
 		Button(Obj("Button_closePost", post), dm, "DisablePostBox");

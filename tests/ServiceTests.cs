@@ -98,6 +98,18 @@ public class ServiceTests : GameRun
 	}
 
 	[Fact]
+	public void MailboxBadgeLightsForACurrentPostNotForOneStartingInALaterYear()
+	{
+		string post = "{\"id\":1,\"isDaily\":false,\"postType\":\"dia\",\"count\":1,\"title\":\"t\",\"message\":\"m\",\"startDay\":\"";
+		using (TitleData("\"ver\":14,\"notice\":[],\"post\":[" + post + Day(400) + "\",\"expireDay\":\"" + Day(500) + "\"}]"))
+			ToBattle();
+		Assert.False(Singleton<PostManager>.GetInstance.newIcon.gameObject.activeSelf);
+		using (TitleData("\"ver\":14,\"notice\":[],\"post\":[" + post + Day(0) + "\",\"expireDay\":\"" + Day(500) + "\"}]"))
+			Start("frames:300");
+		Assert.True(Singleton<PostManager>.GetInstance.newIcon.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void NoticeBannersLoadTheirImageOpenTheirLinkAndThePopupCanWaitTillTomorrow()
 	{
 		// A 64x32 PNG's signature and header are enough for the texture's size.

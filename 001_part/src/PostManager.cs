@@ -169,7 +169,7 @@ public class PostManager : Singleton<PostManager>
 				}
 				else
 				{
-					if(readList.ContainsKey(id) == false)
+					if((readList.ContainsKey(id) == false) && (DateTime.Compare(postUtil.GetCurrentTime(), postUtil.StringToDateTime(wrapper["startDay"].ToString())) >= 0))
 					{
 						isNewPost = true;
 						break;
