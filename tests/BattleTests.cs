@@ -68,19 +68,21 @@ public class BattleTests : GameRun
 	}
 
 	[Fact]
-	public void OfflineGoldAfterAnHourDoubledByAd()
+	public void OfflineGoldAtTheCapDoubledByAd()
 	{
 		FirstDay();
 		Engine.Quit();
 		AllData d = ReadSave();
-		d.stageData.gameExitTime = DateTime.Now.AddHours(-1).Ticks;
+		d.stageData.gameExitTime = DateTime.Now.AddSeconds(-20000).Ticks;
 		WriteSave(d);
 
 		Start("frames:300", "call:NoticeManager.OnClickConfrim", "frames:2");
 		DialogManager dm = Singleton<DialogManager>.GetInstance;
 		Assert.True(dm.dialog_bonusGold.activeSelf);
 		BigNumbers.BigNumber before = Player.gold, reward = Player.rewardCompo.rewardGold;
-		Assert.True(reward > 0L);
+		// 10800 s (the cap) x 5 x 100 / 3600.
+		Assert.Equal("1500", reward.ToIntString());
+		Assert.Equal("[ffff00]1.50K[-]", dm.label_bonusGold.text);
 		Steps("call:DialogManager.ProcDoubleBonusGold");
 		Assert.Equal((before + reward * 2).ToIntString(), Player.gold.ToIntString());
 		Assert.False(dm.dialog_bonusGold.activeSelf);

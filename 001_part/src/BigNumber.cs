@@ -53,7 +53,7 @@ namespace BigNumbers
 		public static BigNumber operator +(BigNumber a, BigNumber b) { return Scaled(a.v + b.v); }
 		public static BigNumber operator -(BigNumber a, BigNumber b) { return Scaled(a.v - b.v); }
 		public static BigNumber operator *(BigNumber a, BigNumber b) { return Scaled(a.v * b.v / ONE); }
-		public static BigNumber operator /(BigNumber a, BigNumber b) { return Scaled(a.v * ONE / b.v); }
+		public static BigNumber operator /(BigNumber a, BigNumber b) { BigInteger r, q = BigInteger.DivRem(a.v * ONE, b.v, out r); return Scaled(BigInteger.Abs(r) * 2 >= BigInteger.Abs(b.v) ? q + a.v.Sign * b.v.Sign : q); }
 
 		public static bool operator ==(BigNumber a, BigNumber b) { return a.v == b.v; }
 		public static bool operator !=(BigNumber a, BigNumber b) { return a.v != b.v; }
