@@ -98,6 +98,18 @@ public class ServiceTests : GameRun
 	}
 
 	[Fact]
+	public void MailboxBadgeLightsForACurrentPostNotForOneStartingInALaterYear()
+	{
+		string post = "{\"id\":1,\"isDaily\":false,\"postType\":\"dia\",\"count\":1,\"title\":\"t\",\"message\":\"m\",\"startDay\":\"";
+		using (TitleData("\"ver\":14,\"notice\":[],\"post\":[" + post + Day(400) + "\",\"expireDay\":\"" + Day(500) + "\"}]"))
+			ToBattle();
+		Assert.False(Singleton<PostManager>.GetInstance.newIcon.gameObject.activeSelf);
+		using (TitleData("\"ver\":14,\"notice\":[],\"post\":[" + post + Day(0) + "\",\"expireDay\":\"" + Day(500) + "\"}]"))
+			Start("frames:300");
+		Assert.True(Singleton<PostManager>.GetInstance.newIcon.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void NoticeBannersLoadTheirImageOpenTheirLinkAndThePopupCanWaitTillTomorrow()
 	{
 		// A 64x32 PNG's signature and header are enough for the texture's size.
@@ -203,6 +215,7 @@ public class ServiceTests : GameRun
 
 		Engine.Quit();
 		Start("frames:300", "call:NoticeManager.OnClickConfrim", "call:TopUIController.OnClickSettings");
+		Assert.Equal("Korean", Localization.language);
 		sound = Singleton<SoundManager>.GetInstance;
 		// Muted from the start: no music was put on, and the settings button made no sound.
 		Assert.Null(sound.bgmSource.clip);
@@ -211,6 +224,15 @@ public class ServiceTests : GameRun
 		Assert.True(settings.buttonMusicOff.activeSelf && settings.buttonSFXOff.activeSelf && settings.buttonPushOff.activeSelf);
 		Assert.False(settings.buttonMusicOn.activeSelf || settings.buttonSFXOn.activeSelf || settings.buttonPushOn.activeSelf);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FirstLaunchTakesTheSystemLanguage()
+	{
+		Engine.SystemLanguage = SystemLanguage.German;
+		Start("frames:1");
+		Engine.SystemLanguage = SystemLanguage.English;
+		Assert.Equal("German", Localization.language);
 	}
 
 	[Fact]
