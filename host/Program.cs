@@ -15,10 +15,15 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Boot();
-		foreach (string step in args)
+		// The game's coupon server, when the setting points at this machine (the default).
+		GameServer.CouponServer server = Environment.GetEnvironmentVariable("ZOMBIE_SERVER_HOST").StartsWith("127.0.0.1:") ? GameServer.CouponServer.Start() : null;
+		// Once the game has quit (Application.Quit) the app is closed: no more steps.
+		foreach (string step in args.TakeWhile(s => !Engine.HasQuit))
 			Do(step);
 		Print(Console.Out);
-		Engine.Quit();
+		if (!Engine.HasQuit)
+			Engine.Quit();
+		server?.Stop();
 		return 0;
 	}
 
@@ -31,7 +36,7 @@ public static class Program
 		Application.LoadLevel("Intro");
 	}
 
-	/// <summary>One step: frames:N, call:Type.Method[:arg], touch:x,y[:Object], drag:x,y, release, key:Name.</summary>
+	/// <summary>One step: frames:N, call:Type.Method[:arg], touch:x,y[:Object], drag:x,y, release, key:Name, scene:Name.</summary>
 	public static void Do(string step)
 	{
 		string[] p = step.Split(new[] { ':' }, 3);
@@ -74,6 +79,9 @@ public static class Program
 			Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
 			Engine.Step();
 			break;
+		case "scene":
+			Application.LoadLevel(p[1]);
+			break;
 		default:
 			throw new ArgumentException("unknown step: " + step);
 		}
@@ -112,12 +120,22 @@ public static class Program
 		return f == null ? null : f.gameObject;
 	}
 
-	/// <summary>Each active label with text as "path: text", then the day, wave, gold and diamonds.</summary>
+	/// <summary>
+	/// Each active label with text as "path: text", the open dialogs, the badges ("new" icons) that are on,
+	/// the links opened in the run, then the day, wave, gold and diamonds.
+	/// </summary>
 	public static void Print(System.IO.TextWriter o)
 	{
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>())
 			if (!string.IsNullOrEmpty(l.text))
 				o.WriteLine(Path(l.transform) + ": " + l.text.Replace("\n", " "));
+		foreach (GameObject d in Singleton<DialogManager>.GetInstance?.dialogList ?? new List<GameObject>())
+			o.WriteLine("dialog: " + d.name);
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
+			if ((t.name.StartsWith("new", StringComparison.OrdinalIgnoreCase) || t.name.EndsWith("_new") || t.name == "Badge") && t.GetComponent<UISprite>()?.enabled != false)
+				o.WriteLine("badge: " + Path(t));
+		foreach (string url in Engine.OpenedURLs)
+			o.WriteLine("opened: " + url);
 		StageController sc = Singleton<StageController>.GetInstance;
 		Player pl = Singleton<Player>.GetInstance;
 		if (sc != null && pl != null)

@@ -63,7 +63,7 @@ public class BonusTests : GameRun
 		Assert.Equal(en_goldZombie.Stand, player.goldZombieCollection);
 	}
 
-	/// <summary>Nothing in the code loads the slash stage: it is loaded as the host would, on the battle's save.</summary>
+	/// <summary>Nothing in the code loads the slash stage: the host's scene step loads it, on the battle's save.</summary>
 	[Fact]
 	public void SlashStagePaysThePotIntoTheWallet()
 	{
@@ -71,8 +71,7 @@ public class BonusTests : GameRun
 		// The day's first tips pause the game; the player closes them first.
 		Steps(Enumerable.Repeat("call:TutoController.OnClickBG", 5).ToArray());
 		Assert.Equal(1f, Time.timeScale);
-		Application.LoadLevel("BonusStage");
-		Steps("frames:240", "touch:168,640");
+		Steps("scene:BonusStage", "frames:240", "touch:168,640");
 		for (int i = 0; i < 900; i++)
 			Steps("drag:" + (168 + 24 * (i % 16 < 8 ? i % 8 : 8 - i % 8)) + ",640");
 		Steps("release", "frames:300");

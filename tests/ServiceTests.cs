@@ -116,8 +116,7 @@ public class ServiceTests : GameRun
 			UICamera.Click(banner.gameObject);
 			Assert.Equal(new[] { "https://example.com/event" }, Engine.OpenedURLs);
 
-			notice.checkToggle.value = true;
-			Steps("call:NoticeManager.OnClickConfrim");
+			Steps("touch:0,0:Check", "release", "call:NoticeManager.OnClickConfrim");
 			Engine.Quit();
 			Launch();
 			Assert.False(Dialogs.dialog_notice.activeSelf);

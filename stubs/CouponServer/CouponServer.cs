@@ -2,8 +2,9 @@
 // (get_game_event_code.php → {"rs":0,"code":<16 generated characters>}, one code per device "un")
 // and the payment check (chk_payment.php → {"rs":0} for a receipt the store stand-in issued for a
 // paid purchase, once; else {"rs":1}). It listens on 127.0.0.1 at the port of the setting
-// ZOMBIE_SERVER_HOST ("127.0.0.1:PORT", the same setting NetworkManager reads). Started only by a
-// test or the host: CouponServer.Start(); Stop() ends it.
+// ZOMBIE_SERVER_HOST ("127.0.0.1:PORT", the same setting NetworkManager reads). The host starts it
+// for its run when the setting points at 127.0.0.1, a test when it needs it: CouponServer.Start();
+// Stop() ends it.
 using System;
 using System.Collections.Generic;
 using System.IO;

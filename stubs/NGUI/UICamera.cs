@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UICamera: the touch state the game reads in its handlers (currentCamera,
 // currentTouch, lastTouchPosition). NGUI reads the touches itself; here the host delivers them
 // (stand-in only) through Press / Drag / Click, which send NGUI's messages by name to the touched
-// object: OnPress(bool), OnDragStart(), OnDrag(Vector2), OnDragEnd(), OnClick().
+// object: OnPress(bool), OnDragStart(), OnDrag(Vector2), OnDragEnd(), OnClick(); a hidden object gets none.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,8 +26,13 @@ public class UICamera : MonoBehaviour
 	protected void OnEnable() { if (!live.Contains(this)) live.Add(this); }
 	protected void OnDisable() { live.Remove(this); }
 
+	// As NGUI's raycast, a touch reaches nothing where nothing is shown: no object, an inactive one,
+	// or one inside a widget at alpha 0.
 	static void Notify(GameObject target, string message, object arg)
 	{
+		if (target == null || !target.activeInHierarchy) return;
+		for (Transform t = target.transform.parent; t != null; t = t.parent)
+			if (t.GetComponent<UIWidget>() != null && t.GetComponent<UIWidget>().alpha == 0f) return;
 		target.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
