@@ -3,6 +3,7 @@
 // travel dialogs, and the normal and premium scratch cards (each a cover texture that a camera's ray
 // reaches, away from the other UI colliders). The gold-zombie dialog is made in Scenes.Bonus.cs.
 using System;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -36,6 +37,7 @@ public static partial class Scenes
 			{
 				Transform slot = Obj("Slot" + n, page.transform).transform;
 				page.zombie[n] = Obj(t + "_" + n, slot, typeof(UISprite));
+				page.zombie[n].GetComponent<UISprite>().spriteName = "zp_" + t + n;
 				page.btnSpriteArr[n] = Add<UISprite>("Locked", slot);
 				Button(page.zombie[n], lib, "OnClickZombie", page.zombie[n].GetComponent<UISprite>(), page.zombie[n]);
 				GameObject dia = page.diaArr[n] = Obj("Dia_" + t + "_" + n, slot, typeof(TweenAlpha));
@@ -72,17 +74,24 @@ public static partial class Scenes
 		}
 
 		// ---- calendar: 42 day cells, 12 month cells, the clear-ticket dialog and time travel ----
+		// Its managers stay on at the UI root (GameManager starts them); what it shows is the
+		// calendar dialog's content: the labels, the grids and the clear-ticket ask window.
 		GameObject cal = GameObject.Find("Calendar");
 		CalendarUIcontroller cui = cal.GetComponent<CalendarUIcontroller>();
 		CalendarUIinput input = cal.GetComponent<CalendarUIinput>();
 		input.buttonColor = new Color[3];
-		cui.gridDay = Add<UIGrid>("Grid_day", cal.transform);
+		Transform view = dm.dialog_calender.transform;
+		foreach (FieldInfo f in typeof(CalendarUIcontroller).GetFields())
+			if (f.FieldType == typeof(UILabel))
+				f.SetValue(cui, Add<UILabel>(f.Name, view));
+		cui.gridDay = Add<UIGrid>("Grid_day", view);
 		for (int i = 0; i < 42; i++)
 		{
 			ItemDay day = Add<ItemDay>("Day" + i, cui.gridDay.transform);
 			Button(day.gameObject, day, "OnClickDay");
+			(day.clearIcon = Add<UISprite>("clearIcon", day.transform)).enabled = false;
 		}
-		cui.gridMonth = Add<UIGrid>("Grid_month", cal.transform);
+		cui.gridMonth = Add<UIGrid>("Grid_month", view);
 		for (int i = 1; i <= 12; i++)
 		{
 			GameObject month = Obj("Month" + i, cui.gridMonth.transform, typeof(UISprite));
@@ -93,7 +102,7 @@ public static partial class Scenes
 		// calendar's object; clearDailog is the ask window with the yes/no buttons.
 		ClearTicketDialog clear = cal.AddComponent<ClearTicketDialog>();
 		cal.GetComponent<CalendarManager>().clearDialog = clear;
-		cui.clearDailog = Obj("ClearDialog", cal.transform);
+		cui.clearDailog = Obj("ClearDialog", view);
 		clear.gridIcons = Add<UIGrid>("Grid_icons", cui.clearDailog.transform);
 		clear.clearIcon = Obj("ClearIcon", clear.gridIcons.transform);
 		clear.boomCount = Add<UILabel>("Label_boomCount", clear.clearIcon.transform);

@@ -114,7 +114,9 @@ public static partial class Scenes
 			ct.poolTrans = cm.citizenPool.transform;
 			ct.uiCompo = Add<CitizenUI>("CitizenUI", c.transform);
 			ct.uiCompo.bubbleLabel = Obj("Bubble", ct.uiCompo.transform, typeof(UILabel), typeof(UILocalize)).GetComponent<UILabel>();
+			ct.uiCompo.bubbleLabel.gameObject.SetActive(false);
 			ct.giftObject = Obj("Gift", c.transform, typeof(UISprite));
+			ct.giftObject.SetActive(false);
 			ct.brainParticle = Obj("BrainParticle", c.transform);
 			Obj("Particle", ct.brainParticle.transform, typeof(ParticleSystem));
 			ct.runSpeed = 3f;
@@ -266,7 +268,7 @@ public static partial class Scenes
 			GunnerUIController g = Add<GunnerUIController>(n, ui);
 			g.bubbleLabel = Obj("Bubble", g.transform, typeof(UILabel), typeof(TweenAlpha), typeof(UILocalize)).GetComponent<UILabel>();
 			g.reloadLabel = Add<UILocalize>("Reload", g.transform);
-			g.GunnerTouchCollider = g.gameObject.AddComponent<BoxCollider>();
+			g.GunnerTouchCollider = Button(g.gameObject, g, "OnClickGunner", g.gameObject).GetComponent<BoxCollider>();
 		}
 
 		// ---- effect label groups (EffectPool.Start) ----
@@ -322,11 +324,11 @@ public static partial class Scenes
 		for (int i = 0; i < am.achivementItemArr.Length; i++)
 		{
 			am.achivementItemArr[i].achievementType = (en_achievememtId)i;
-			am.achivementItemArr[i].successColor = new Color[2];
+			am.achivementItemArr[i].successColor = new[] { Color.white, Color.white };
 			Transform row = am.achivementItemArr[i].transform;
 			am.achivementItemArr[i].receiveDiaGroup = Obj("ReceiveDia", row, typeof(UIWidget));
-			am.achivementItemArr[i].receiveDiaBG = Obj("ReceiveDiaBG", row, typeof(UISprite));
-			am.achivementItemArr[i].receiveDiaScale = Obj("ReceiveDiaScale", row, typeof(UISprite));
+			am.achivementItemArr[i].receiveDiaBG = Obj("ReceiveDiaBG", am.achivementItemArr[i].receiveDiaGroup.transform, typeof(UISprite));
+			am.achivementItemArr[i].receiveDiaScale = Obj("ReceiveDiaScale", am.achivementItemArr[i].receiveDiaGroup.transform, typeof(UISprite));
 		}
 		am.achievIcon = Add<UIButton>("AchievIcon", am.transform);
 		Obj("Badge", am.achievIcon.transform);
@@ -389,8 +391,8 @@ public static partial class Scenes
 				});
 		Engine.RegisterPrefab("3DModelPrefab/TargetZombie", z =>
 		{
-			z.AddComponent<TargetZombie>();
 			ZombieBody(z);
+			z.GetComponent<TargetZombie>().zombieTrans = z.transform;
 		});
 
 		Background(en_bgType.Cave, 9, "prison01", "ston01", "ston02", "torch01", "torch02");
