@@ -46,7 +46,9 @@ public static class Program
 			break;
 		case "touch":
 			finger = Point(p[1]);
-			fingerTarget = p.Length > 2 ? GameObject.Find(p[2]) : FingerTarget();
+			// "path#n": the n-th object at that path (the copies of one template share their names).
+			fingerTarget = p.Length < 3 ? FingerTarget() : !p[2].Contains("#") ? GameObject.Find(p[2]) : UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
+				.Where(t => ("/" + Path(t)).EndsWith("/" + p[2].Split('#')[0])).Select(t => t.gameObject).ElementAtOrDefault(int.Parse(p[2].Split('#')[1]) - 1);
 			dragged = false;
 			Input.SetMouse(finger, true);
 			Engine.Deliver(() => UICamera.Press(fingerTarget, finger, true));

@@ -19,7 +19,15 @@ public static partial class Scenes
 		Obj("Button_YES", dm.dialog_update.transform, typeof(UIEventTrigger), typeof(BoxCollider));
 		Button(Obj("Button_serverCheck", dm.dialog_serverCheck.transform), Object.FindObjectOfType<UpdateVersionManager>(), "OnClickServerCheck");
 
-		// ---- mailbox: the rows are copies of the ItemPost template ----
+		// ---- mailbox: the rows are copies of the ItemPost template, each with its get button ----
+		// (Unity points a copied button at its own row; the stand-in's copy keeps the template's
+		// target, so the touched button finds its row.)
+		Engine.RegisterPrefab("UI/ItemPost", r =>
+		{
+			UIButton get = Obj("Button_get", r.transform, typeof(BoxCollider), typeof(UIButton)).GetComponent<UIButton>();
+			get.onClick.Add(new EventDelegate(() => UIButton.current.GetComponentInParent<ItemPost>().OnClickGetButton()));
+			r.GetComponent<ItemPost>().col = get.GetComponent<BoxCollider>();
+		});
 		PostManager pm = ui.Find("Managers").GetComponent<PostManager>();
 		Transform post = dm.dialog_postPanel.transform;
 		pm.postUtil = pm.GetComponent<PostUtil>();

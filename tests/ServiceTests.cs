@@ -81,12 +81,11 @@ public class ServiceTests : GameRun
 			ItemPost[] rows = Rows();
 			Assert.Equal(new[] { "Welcome", "Daily" }, rows.Select(r => r.titleLabel.text));
 
-			rows[0].OnClickGetButton();
-			Steps("frames:30");
-			Assert.Equal("50", Player.diamond.ToIntString());
-			Assert.Single(Rows());
-			Steps("call:PostManager.OnClickAllGetButton", "frames:30");
+			Steps("touch:0,0:ItemPost(Clone)/Button_get#2", "release", "frames:30");
 			Assert.Equal((gold + 1000).ToIntString(), Player.gold.ToIntString());
+			Assert.Equal("Welcome", Rows().Single().titleLabel.text);
+			Steps("call:PostManager.OnClickAllGetButton", "frames:30");
+			Assert.Equal("50", Player.diamond.ToIntString());
 			Assert.Empty(Rows());
 
 			Steps("call:DialogManager.DisablePostBox", "call:TopUIController.OnClickPost", "frames:2");
