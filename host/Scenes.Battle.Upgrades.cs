@@ -139,6 +139,12 @@ public static partial class Scenes
 		top.newGunnerInfo.SetActive(false);
 		top.newMenu = Obj("NewMenu", top.transform);
 		top.newMenu.SetActive(false);
+		// The "new" badges are off until the game raises them.
+		(top.newCalendar = Obj("newCalendar", top.transform)).SetActive(false);
+		(top.newZombieLibrary = Obj("newZombieLibrary", top.transform)).SetActive(false);
+		(top.newScrathCard = Obj("newScrathCard", top.transform)).SetActive(false);
+		(top.newZombieware = Obj("newZombieware", top.transform)).SetActive(false);
+		(top.newGoldZombie = Obj("newGoldZombie", top.transform)).SetActive(false);
 	}
 
 	/// <summary>An upgrade row's parts: its button (onClick → OnClickButtonEvent(1)), title, cost label, and for a gunner the "+10"/"+100" group.</summary>
