@@ -51,9 +51,7 @@ public static class Program
 			break;
 		case "touch":
 			finger = Point(p[1]);
-			// "path#n": the n-th object at that path (the copies of one template share their names).
-			fingerTarget = p.Length < 3 ? FingerTarget() : !p[2].Contains("#") ? GameObject.Find(p[2]) : UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
-				.Where(t => ("/" + Path(t)).EndsWith("/" + p[2].Split('#')[0])).Select(t => t.gameObject).ElementAtOrDefault(int.Parse(p[2].Split('#')[1]) - 1);
+			fingerTarget = p.Length > 2 ? Find(p[2]) : FingerTarget();
 			dragged = false;
 			Input.SetMouse(finger, true);
 			Engine.Deliver(() => UICamera.Press(fingerTarget, finger, true));
@@ -113,6 +111,15 @@ public static class Program
 	{
 		string[] xy = s.Split(',');
 		return new Vector2(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>An object by name or path; "path#n": the n-th object at that path (the copies of one template share their names).</summary>
+	static GameObject Find(string name)
+	{
+		string[] pathN = name.Split('#');
+		if (pathN.Length == 1) return GameObject.Find(name);
+		return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
+			.Where(t => ("/" + Path(t)).EndsWith("/" + pathN[0])).Select(t => t.gameObject).ElementAtOrDefault(int.Parse(pathN[1]) - 1);
 	}
 
 	/// <summary>A touch that hits no button reaches the scene's slash surface.</summary>

@@ -40,7 +40,10 @@ namespace Facebook.Unity
 		{
 			IsInitialized = true;
 			foreach (string f in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-				AddFriend(f.Split(':')[0], f.Split(':')[0], long.Parse(f.Split(':')[1]));
+			{
+				string[] nameScore = f.Split(':');
+				AddFriend(nameScore[0], nameScore[0], long.Parse(nameScore[1]));
+			}
 			if (onInitComplete != null) onInitComplete();
 		}
 

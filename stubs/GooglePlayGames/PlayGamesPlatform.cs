@@ -42,7 +42,8 @@ namespace GooglePlayGames
 
 		static void Add(string file, string line)
 		{
-			if (!Lines(file).Contains(line)) File.WriteAllLines(LocalSavedGameClient.PathOf(file), Lines(file).Concat(new[] { line }).ToArray());
+			string[] lines = Lines(file).ToArray();
+			if (!lines.Contains(line)) File.WriteAllLines(LocalSavedGameClient.PathOf(file), lines.Concat(new[] { line }).ToArray());
 		}
 
 		public static PlayGamesPlatform Activate() { return instance; }
@@ -58,8 +59,9 @@ namespace GooglePlayGames
 
 		public void ShowAchievementsUI()
 		{
-			Console.WriteLine("Google Play achievements unlocked: " + UnlockedAchievements.Count());
-			foreach (string a in UnlockedAchievements) Console.WriteLine("  " + a);
+			string[] unlocked = UnlockedAchievements.ToArray();
+			Console.WriteLine("Google Play achievements unlocked: " + unlocked.Length);
+			foreach (string a in unlocked) Console.WriteLine("  " + a);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)

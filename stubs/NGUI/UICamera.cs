@@ -32,7 +32,7 @@ public class UICamera : MonoBehaviour
 	{
 		if (target == null || !target.activeInHierarchy) return;
 		for (Transform t = target.transform.parent; t != null; t = t.parent)
-			if (t.GetComponent<UIWidget>() != null && t.GetComponent<UIWidget>().alpha == 0f) return;
+			if (t.GetComponent<UIWidget>()?.alpha == 0f) return;
 		target.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
