@@ -202,6 +202,14 @@ public static partial class Scenes
 		top.completeWaveMedal = Many<UISprite>(3, t, "WaveMedal", typeof(TweenScale));
 		top.completeWaveMedalTwinkle = Many<UISprite>(3, t, "WaveMedalTwinkle");
 		top.radioColor = new Color[2];
+		// The radio button, and the strip: RadioControl scrolls a message from its right end to past its left end.
+		top.radioButton = Button(Obj("radioButton", t), top, "OnClickRadio");
+		top.broadcastRadio = Obj("broadcastRadio", t, typeof(RadioControl));
+		RadioControl radio = top.broadcastRadio.GetComponent<RadioControl>();
+		radio.rightPosition = Obj("rightPosition", radio.transform).transform;
+		radio.rightPosition.localPosition = Vector3.right * 250f;
+		radio.leftPosition = Obj("leftPosition", radio.transform).transform;
+		radio.leftPosition.localPosition = Vector3.left * 250f;
 		top.goldZombiePiece = new GameObject[6];
 		for (int i = 0; i < 6; i++)
 			top.goldZombiePiece[i] = Obj("GoldZombiePiece" + i, t);

@@ -19,11 +19,13 @@ public static partial class Scenes
 		RegisterIntro();
 		RegisterBattle();
 		RegisterBonus();
+		RegisterTestFacebook();
 	}
 
 	static partial void RegisterIntro();
 	static partial void RegisterBattle();
 	static partial void RegisterBonus();
+	static partial void RegisterTestFacebook();
 
 	/// <summary>A new object under parent (or at the root) carrying the components.</summary>
 	public static GameObject Obj(string name, Transform parent, params Type[] components)

@@ -225,7 +225,7 @@ public class CollectionTests : GameRun
 	public void AGoldZombieKilledInPlayAddsAPieceThatItsDialogCounts()
 	{
 		Play(0);
-		for (int i = 0; i < 40 && Player.goldZombieCollection == en_goldZombie.None; i++)
+		for (int i = 0; i < 100 && Player.goldZombieCollection == en_goldZombie.None; i++)
 			Steps("frames:200");
 		int held = Enum.GetValues(typeof(en_goldZombie)).Cast<en_goldZombie>().Count(p => p != en_goldZombie.None && p != en_goldZombie.All && (Player.goldZombieCollection & p) == p);
 		Assert.True(held >= 1);

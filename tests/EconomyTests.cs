@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BigNumbers;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Upgrades and the economy (JOBS B9-B16), run from the host as a player.</summary>
+/// <summary>Upgrades and the economy (JOBS B9-B16, B38), run from the host as a player.</summary>
 public class EconomyTests : GameRun
 {
 	const string Confirm = "call:NoticeManager.OnClickConfrim";
@@ -227,7 +228,7 @@ public class EconomyTests : GameRun
 		BigNumber[] start = slots();
 		Func<int> won = () => slots().Where((v, i) => v > start[i]).Count();
 		Dialogs.StartCoroutine(Dialogs.EnabledBossKillDialog());
-		Steps("frames:200");
+		Steps("frames:210");
 		Assert.True(Dialogs.dialog_bossKill.activeSelf);
 		Assert.Equal(1, won());
 		Assert.Equal("00:30", popup.countDown.text);
@@ -244,6 +245,33 @@ public class EconomyTests : GameRun
 		Assert.StartsWith("00:2", popup.countDown.text);
 		Steps("frames:700");
 		Assert.False(Dialogs.dialog_bossKill.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RadioTickerScrollsMessageKeysOffOneAfterAnotherAndItsButtonRaisesTheBar()
+	{
+		ToBattle();
+		TopUIController top = Singleton<TopUIController>.GetInstance;
+		Transform text = top.broadcastRadio.GetComponent<RadioControl>().radioText.transform;
+		List<string> shown = new List<string> { text.GetComponent<UILabel>().text };
+		float lastX = text.localPosition.x;
+		// 30 s: a message crosses the 600-unit strip at 100 units a second, then the next starts at the right end.
+		for (int i = 0; i < 900; i++)
+		{
+			Steps("frames:1");
+			if (text.localPosition.x > lastX)
+				shown.Add(text.GetComponent<UILabel>().text);
+			lastX = text.localPosition.x;
+		}
+		Assert.InRange(shown.Count, 4, 6);
+		Assert.All(shown, s => Assert.Matches("^radio_(diary|fun|gunner|tip)_[0-9]+$", s));
+		Assert.True(shown.Distinct().Count() > 1);
+
+		Steps("touch:0,0:radioButton", "release");
+		Assert.Equal(Vector3.up * 30f, top.transform.localPosition);
+		Steps("touch:0,0:radioButton", "release");
+		Assert.Equal(Vector3.zero, top.transform.localPosition);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -5,7 +5,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The server-fed and social jobs (JOBS F28-F34) on the stand-ins, run from the host as a player.</summary>
+/// <summary>The server-fed and social jobs (JOBS F28-F34, F39) on the stand-ins, run from the host as a player.</summary>
 public class ServiceTests : GameRun
 {
 
@@ -192,6 +192,25 @@ public class ServiceTests : GameRun
 
 			Steps("touch:0,0:Tab_friend", "release");
 			Assert.Equal(new[] { "1rank Ann 120", "2rank Bob 40", "3rank Player 1" }, tabs.friendRankUI.GetComponentsInChildren<FBItemUser>().Select(u => u.labelRank.text + " " + u.labelName.text + " " + u.labelScore.text));
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FacebookTestPanelShowsTheNameOnlyWhileLoggedInAndFillsTheFriendsList()
+	{
+		string[] login = { "touch:0,0:Button_FBLogin", "release" }, name = { "touch:0,0:Button_GetMyName", "release" };
+		using (new Env("FB_USER_NAME", "Kim"))
+		using (new Env("FB_FRIENDS", "Bob:40,Ann:120"))
+		{
+			Start("scene:TestFacebook");
+			Steps(login.Concat(new[] { "touch:0,0:Button_FBLogout", "release" }).Concat(name).ToArray());
+			TestFacebookUI panel = UnityEngine.Object.FindObjectOfType<TestFacebookUI>();
+			Assert.True(string.IsNullOrEmpty(panel.labelMyName.text));
+
+			Steps(login.Concat(name).Concat(new[] { "touch:0,0:Button_GetFriendsList", "release" }).ToArray());
+			Assert.Equal("Kim", panel.labelMyName.text);
+			Assert.Equal(new[] { "Ann", "Bob" }, Singleton<FacebookManager>.GetInstance.friendsList.Select(f => (string)((System.Collections.Generic.Dictionary<string, object>)f)["name"]).OrderBy(n => n));
 		}
 		Assert.Empty(Engine.Errors);
 	}
