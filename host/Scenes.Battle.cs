@@ -204,8 +204,8 @@ public static partial class Scenes
 		top.radioColor = new Color[2];
 		// The radio button, and the strip: RadioControl scrolls a message from its right end to past its left end.
 		top.radioButton = Button(Obj("radioButton", t), top, "OnClickRadio");
-		top.broadcastRadio = Obj("broadcastRadio", t, typeof(RadioControl));
-		RadioControl radio = top.broadcastRadio.GetComponent<RadioControl>();
+		RadioControl radio = Add<RadioControl>("broadcastRadio", t);
+		top.broadcastRadio = radio.gameObject;
 		radio.rightPosition = Obj("rightPosition", radio.transform).transform;
 		radio.rightPosition.localPosition = Vector3.right * 250f;
 		radio.leftPosition = Obj("leftPosition", radio.transform).transform;

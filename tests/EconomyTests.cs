@@ -253,16 +253,16 @@ public class EconomyTests : GameRun
 	{
 		ToBattle();
 		TopUIController top = Singleton<TopUIController>.GetInstance;
-		Transform text = top.broadcastRadio.GetComponent<RadioControl>().radioText.transform;
-		List<string> shown = new List<string> { text.GetComponent<UILabel>().text };
-		float lastX = text.localPosition.x;
+		UILabel label = top.broadcastRadio.GetComponent<RadioControl>().radioText;
+		List<string> shown = new List<string> { label.text };
+		float lastX = label.transform.localPosition.x;
 		// 30 s: a message crosses the 600-unit strip at 100 units a second, then the next starts at the right end.
 		for (int i = 0; i < 900; i++)
 		{
 			Steps("frames:1");
-			if (text.localPosition.x > lastX)
-				shown.Add(text.GetComponent<UILabel>().text);
-			lastX = text.localPosition.x;
+			if (label.transform.localPosition.x > lastX)
+				shown.Add(label.text);
+			lastX = label.transform.localPosition.x;
 		}
 		Assert.InRange(shown.Count, 4, 6);
 		Assert.All(shown, s => Assert.Matches("^radio_(diary|fun|gunner|tip)_[0-9]+$", s));

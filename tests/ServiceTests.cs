@@ -199,16 +199,14 @@ public class ServiceTests : GameRun
 	[Fact]
 	public void FacebookTestPanelShowsTheNameOnlyWhileLoggedInAndFillsTheFriendsList()
 	{
-		string[] login = { "touch:0,0:Button_FBLogin", "release" }, name = { "touch:0,0:Button_GetMyName", "release" };
 		using (new Env("FB_USER_NAME", "Kim"))
 		using (new Env("FB_FRIENDS", "Bob:40,Ann:120"))
 		{
-			Start("scene:TestFacebook");
-			Steps(login.Concat(new[] { "touch:0,0:Button_FBLogout", "release" }).Concat(name).ToArray());
+			Start("scene:TestFacebook", "touch:0,0:Button_FBLogin", "release", "touch:0,0:Button_FBLogout", "release", "touch:0,0:Button_GetMyName", "release");
 			TestFacebookUI panel = UnityEngine.Object.FindObjectOfType<TestFacebookUI>();
 			Assert.True(string.IsNullOrEmpty(panel.labelMyName.text));
 
-			Steps(login.Concat(name).Concat(new[] { "touch:0,0:Button_GetFriendsList", "release" }).ToArray());
+			Steps("touch:0,0:Button_FBLogin", "release", "touch:0,0:Button_GetMyName", "release", "touch:0,0:Button_GetFriendsList", "release");
 			Assert.Equal("Kim", panel.labelMyName.text);
 			Assert.Equal(new[] { "Ann", "Bob" }, Singleton<FacebookManager>.GetInstance.friendsList.Select(f => (string)((System.Collections.Generic.Dictionary<string, object>)f)["name"]).OrderBy(n => n));
 		}
