@@ -61,10 +61,23 @@ public class BattleTests : GameRun
 		Assert.Equal(saved.stageData.currentWave, Stage.currentWave);
 		Assert.Equal(1, Player.listGunner[0].level);
 		Assert.Equal(saved.stageData.listStageZombie.Count, Singleton<ZombieController>.GetInstance.ListStageZombiesCompo.Count);
+		// The load's own save keeps them.
+		Assert.Equal(saved.stageData.listStageZombie.Count, ReadSave().stageData.listStageZombie.Count);
 		// The restored zombies fight on: the day goes on after the notice.
 		int kills = Stage.killZombieCount;
 		Steps("call:NoticeManager.OnClickConfrim", "frames:900");
 		Assert.True(Stage.killZombieCount > kills);
+	}
+
+	[Fact]
+	public void ADamagedGunnerKeepsItsHpOverALoadAndAStatsUpgrade()
+	{
+		SaveAt(2, 1, 1, d => { d.gunnerData.gunnerSaveArr[0].currentHealthPoint = "5"; d.stageData.zombieBrain = "1000"; });
+		Gunner dan = Player.listGunner[0];
+		Assert.True(dan.currentHealthPoint < dan.maxHealthPoint);
+		Steps("call:TopUIController.OnClickMyInfo", "frames:2", "touch:0,0:StatsUpTabButton", "release", "frames:2", "touch:0,0:Stats_AllUpgrade", "release");
+		Assert.Equal(1, dan.level_Stats);
+		Assert.True(dan.currentHealthPoint < dan.maxHealthPoint);
 	}
 
 	[Fact]

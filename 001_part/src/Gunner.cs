@@ -157,8 +157,8 @@ public class Gunner : MonoBehaviour
         current_ammo = data.current_ammo;
         current_feverGage = data.current_feverGage;
 
-        // Recomputing stats resets current HP to the max (see Calculation_HealthPoint). The loaded
-        // HP is then either overwritten by Resurrection or left at the max.
+        // Recomputing stats keeps the loaded HP (see Calculation_HealthPoint); Resurrection fills it,
+        // and a gunner saved alive then gets its saved HP back.
         InitThisGunnerCurrentInfo();
 
         // Creates the model for the loaded grade. It must run after the save data sets the grade,
@@ -171,7 +171,13 @@ public class Gunner : MonoBehaviour
         }
         else
         {
+            BigNumber savedHP = currentHealthPoint;
             Resurrection();
+            if (savedHP > 0)
+            {
+                currentHealthPoint = savedHP;
+                UpdateUI_HP();
+            }
         }
 
         hitTween = GameObject.Find("Sprite_Hit").GetComponent<TweenAlpha>();
@@ -839,8 +845,8 @@ public class Gunner : MonoBehaviour
         }
         else
         {
-            // On later level-ups, the recompute has already refilled HP. This then adds the max-HP
-            // gain and clamps the result at the max.
+            // On later level-ups, the recompute keeps current HP. This then adds the max-HP gain and
+            // clamps the result at the max.
             currentHealthPoint += maxHealthPoint - prevMaxHp;
             if (currentHealthPoint > maxHealthPoint)
                 currentHealthPoint = maxHealthPoint;
@@ -931,9 +937,6 @@ public class Gunner : MonoBehaviour
         // Max HP is the grade base plus 20 per sub-grade, then Pill items multiply it by 1 + 0.1 ×
         // count. For example, base 100 with 3 sub-grades and 2 pills gives 123 × 1.2 = 147.6.
         maxHealthPoint = (BigNumber)(gunnerBaseStats[(int)grade].base_healthpoint + (grade_sub * 20));
-        // Current HP is set to the max here, before the Pill multiplier is applied. Any caller
-        // that recomputes stats therefore refills HP.
-        currentHealthPoint = maxHealthPoint;
 
         if (Player.GetInstance.zwCount.ContainsKey(en_zwMedicines.Pill.ToString()))
         {

@@ -92,10 +92,11 @@ public class StageController : Singleton<StageController>
 		gameMode = loadObject.stageData.gameMode;
 		ratingVersion = loadObject.stageData.ratingVersion;
 		// Day and wave setup must run before restored zombies are added. ReadyWave saves the game,
-		// so restored zombies are not yet in that save.
+		// so the game is saved again once they are restored.
 		yield return StartCoroutine(ReadyDay());
 		yield return StartCoroutine(ReadyWave());
 		LoadSavedZombie();
+		Singleton<GameManager>.GetInstance.SaveCurrentData();
 		Singleton<BackgroundManager>.GetInstance.LoadBG(_stageInfo.GetBGName(currentDay));
 	}
 
