@@ -48,6 +48,18 @@ public class BattleTests : GameRun
 	}
 
 	[Fact]
+	public void BensShotPutsItsFogAtTheLauncher()
+	{
+		SaveAt(2, 1, 1);
+		Ben ben = (Ben)Player.listGunner[4];
+		for (int i = 0; i < 200 && ben.current_ammo == ben.maxAmmo; i++)
+			Steps("frames:3");
+		Assert.True(ben.current_ammo < ben.maxAmmo);
+		// The missile starts at the model (its local zero in the host's prefab), away from the world origin.
+		Assert.True(Vector3.Distance(ben.gunnerTransform.position, ben.fogEffect.transform.position) < 0.01f);
+	}
+
+	[Fact]
 	public void SaveLoadsBackToSameWalletDayWaveLevelsAndZombies()
 	{
 		FirstDay("frames:600");

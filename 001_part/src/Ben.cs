@@ -98,7 +98,7 @@ public class Ben : Gunner
 
         //Effect
         missile.localPosition = missileInitPos;
-        fogEffect.transform.position = missileInitPos;
+        fogEffect.transform.position = missile.position;
         fogEffect.gameObject.SetActive(true);
 
         // The three nodes are rebuilt each shot: launch point, a midpoint fixed at height 1 to

@@ -36,13 +36,13 @@ public class FireBox : Singleton<FireBox> {
     }
 
     /// <summary>
-    /// Enabled for one frame so OnTriggerEnter can fill the list. Callers must wait for this before
-    /// calling GetZombies.
+    /// Enabled until the next physics step so OnTriggerEnter can fill the list. Callers must wait
+    /// for this before calling GetZombies.
     /// </summary>
     public IEnumerator TriggerCheckStart() {
         colList.Clear();
         collider.enabled = true;
-        yield return null;
+        yield return new WaitForFixedUpdate();
         collider.enabled = false;
     }
 
