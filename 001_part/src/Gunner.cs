@@ -186,7 +186,7 @@ public class Gunner : MonoBehaviour
     public void InitStats()
     {
         level_Stats = level_damage = level_healthPoint = level_reloadTime = level_shotInterval
-                    = level_rounds = level_accuracy = level_criticalDMG = 0;
+                    = level_splashArea = level_rounds = level_accuracy = level_criticalDMG = 0;
 
         UpdateStats();
     }
@@ -196,6 +196,7 @@ public class Gunner : MonoBehaviour
         Calculation_HealthPoint();
         Calculation_ReloadTime();
         Calculation_ShotInterval();
+        Calculation_SplashArea();
         Calculation_Rounds();
         Calculation_accuracy();
         Calculation_criticalDMG();
@@ -303,11 +304,12 @@ public class Gunner : MonoBehaviour
             level = 0;
         }
         InitThisGunnerCurrentInfo();
-        FeverComplete();
+        FeverCancel();
         CancelInvoke("ReloadAnim");
         status = en_gunnerStatus.groggy;
         CancelInvoke("SearchTarget");
         StopCoroutine("OpenFire");
+        StopCoroutine("Reload");
         StopCoroutine("RecoveryHP");
         gunnerUI.StopAllCoroutines();
         gunnerUI.InitUI();
@@ -425,11 +427,12 @@ public class Gunner : MonoBehaviour
                         Vector3 bazukaTargetPosition = target.position; //single target only
                         yield return new WaitForSeconds(gunnerBaseStats[(int)grade].base_bulletFlyTime);
                         Collider[] hitColliders = Physics.OverlapSphere(bazukaTargetPosition, splashArea);
-                        // Damage is split evenly among all colliders in the sphere, including ones
-                        // that are not zombies, so non-zombie colliders reduce each zombie's
-                        // share.
-                        BigNumber divDamgage = (1f / hitColliders.Length) * finalAttackPoint;
-                        BigNumber divDamgageCritical = (1f / hitColliders.Length) * criticalDamage;
+                        // Damage is split evenly among the zombies in the sphere.
+                        int hitZombies = 0;
+                        for (int i = 0; i < hitColliders.Length; i++)
+                            if (hitColliders[i].CompareTag("zombie")) hitZombies++;
+                        BigNumber divDamgage = (1f / hitZombies) * finalAttackPoint;
+                        BigNumber divDamgageCritical = (1f / hitZombies) * criticalDamage;
 
                         if (isFeverTime)
                         {
@@ -441,9 +444,9 @@ public class Gunner : MonoBehaviour
 						{
 							if (hitColliders[i].CompareTag("zombie"))
 							{
-								// Each hit zombie gets its own critical roll, but the shotType
-								// that is passed is the previous single-target value.
-								hitColliders[i].GetComponent<Zombie>().UnderAttackZombie(this, GetShotType() == en_shotType.cirticalShot ? divDamgageCritical : divDamgage, shotType);
+								// Each hit zombie gets its own roll, passed with its damage.
+								shotType = GetShotType();
+								hitColliders[i].GetComponent<Zombie>().UnderAttackZombie(this, shotType == en_shotType.cirticalShot ? divDamgageCritical : divDamgage, shotType);
 							}
 						}
 					}
@@ -592,7 +595,7 @@ public class Gunner : MonoBehaviour
 
         //애니메이션 두번 죽는거 방지
         float currentFever = current_feverGage;
-        FeverComplete();
+        FeverCancel();
         current_feverGage = currentFever;
         gunnerUI.SetFeverSprite(current_feverGage * 0.1f);   //피버게이지 UI 업데이트
 
@@ -925,10 +928,8 @@ public class Gunner : MonoBehaviour
         if (level_Stats <= 0)
             return 1;
 
-        // Per-mille excess of the upgraded coefficient over 1.1. It uses 0.004 where
-        // Calculation_Damage uses 0.003, so this figure does not equal the coefficient used for
-        // attack.
-        return ((gunnerBaseStats[(int)grade].coefficient_attackpoint + (Mathf.Pow(Mathf.Log(level_Stats + 1f), 2f) * 0.004)) - (BigNumber)1.1f) * 1000;
+        // Per-mille excess of the upgraded coefficient (as Calculation_Damage computes it) over 1.1.
+        return ((gunnerBaseStats[(int)grade].coefficient_attackpoint + (Mathf.Pow(Mathf.Log(level_Stats + 1f), 2f) * 0.003)) - (BigNumber)1.1f) * 1000;
     }
 
 
