@@ -68,6 +68,23 @@ public class BattleTests : GameRun
 	}
 
 	[Fact]
+	public void JeansCutZombieHealthOnceAlsoOverASaveAndLoad()
+	{
+		ToBattle(true);
+		Player.AddZombieware(new ZombieWareInfo("Jeans", en_zombieWareType.CLOTHS));
+		Engine.Quit();
+		Start("frames:300", "call:NoticeManager.OnClickConfrim", "frames:300");
+		var zombies = Singleton<ZombieController>.GetInstance.ListStageZombiesCompo;
+		Assert.NotEmpty(zombies);
+		Assert.DoesNotContain(zombies, z => z.currentHealthPoint > z.healthPoint);
+		string[] hp = zombies.Select(z => z.healthPoint.ToString()).ToArray();
+
+		Singleton<GameManager>.GetInstance.SaveCurrentData();
+		Start("frames:300");
+		Assert.Equal(hp, Singleton<ZombieController>.GetInstance.ListStageZombiesCompo.Select(z => z.healthPoint.ToString()));
+	}
+
+	[Fact]
 	public void OfflineGoldAtTheCapDoubledByAd()
 	{
 		FirstDay();
@@ -98,6 +115,22 @@ public class BattleTests : GameRun
 		string at = (int)p.x + "," + (int)p.y;
 		Steps("touch:" + at, "drag:" + ((int)p.x + 5) + "," + (int)p.y, "release");
 		Assert.True(z.currentHealthPoint < hp || z.zombieState == en_zombieAnimation.die);
+	}
+
+	[Fact]
+	public void AZombieKilledMidSwingDoesNotHitTheGunner()
+	{
+		SaveAt(10, 1, 1);
+		Steps("frames:150");
+		Zombie z = Singleton<ZombieController>.GetInstance.ListStageZombiesCompo.First(x => !x.isImmortal);
+		Gunner g = Player.listGunner.First(x => x.gameObject.activeInHierarchy && x.status != en_gunnerStatus.groggy);
+		BigNumbers.BigNumber hp = g.currentHealthPoint;
+		// At the line it swings at its gunner, and dies before the swing lands.
+		z.targetGunner = g;
+		z.StartAttack();
+		z.UnderAttackZombie(null, z.currentHealthPoint, en_shotType.nomalShot, true);
+		Steps("frames:90");
+		Assert.Equal(hp, g.currentHealthPoint);
 	}
 
 	[Fact]

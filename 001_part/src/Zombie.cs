@@ -91,7 +91,9 @@ public class Zombie : MonoBehaviour {
 	/// the BigNumber string cast; the keys must match the ones read there.
 	/// </summary>
 	public Dictionary<string, object> SetSaveZombieDict () {
-		saveZombieDict = new Dictionary<string, object>();
+		// A new dictionary of its own: the field keeps the one this enemy was set up from, which
+		// DieZombieAni re-inits the pooled object from and whose healthPoint is still uncut.
+		Dictionary<string, object> saveZombieDict = new Dictionary<string, object>();
 
 		saveZombieDict.Add("zombieType", zombieType);
 		saveZombieDict.Add("zombieNumber", zombieNumber);
@@ -102,7 +104,7 @@ public class Zombie : MonoBehaviour {
 		
 		saveZombieDict.Add("attackPoint", attackPoint.ToString());
 
-		saveZombieDict.Add("healthPoint", healthPoint.ToString());
+		saveZombieDict.Add("healthPoint", this.saveZombieDict["healthPoint"].ToString());
 		saveZombieDict.Add("currentHealthPoint", currentHealthPoint.ToString());
 
 		saveZombieDict.Add("firstKnockbackThreshold", firstKnockbackThreshold.ToString());
@@ -199,6 +201,10 @@ public class Zombie : MonoBehaviour {
 				healthPoint = healthPoint * (1 - (0.05f * count));
 			}
 		}
+		// The cut lowers current health with it, so a fresh enemy starts at its cut maximum.
+		if (currentHealthPoint > healthPoint) {
+			currentHealthPoint = healthPoint;
+		}
 
 		if (isGoldZombie) {
 			zombieTrans.localScale = Vector3.one * 1.3f;
@@ -240,9 +246,9 @@ public class Zombie : MonoBehaviour {
 		dustPos.y = 0;
 		Singleton<EffectPool>.GetInstance.ShowDust(dustPos);
 		if (isBoss) {
-			iTween.MoveTo(gameObject, iTween.Hash("y", 0, "delay", 0.2f, "speed", 0.05f, "easytype", iTween.EaseType.linear));
+			iTween.MoveTo(gameObject, iTween.Hash("y", 0, "delay", 0.2f, "speed", 0.05f, "easetype", iTween.EaseType.linear));
 		} else {
-			iTween.MoveTo(gameObject, iTween.Hash("y", 0, "delay", 0.2f, "speed", 0.2f, "easytype", iTween.EaseType.linear));
+			iTween.MoveTo(gameObject, iTween.Hash("y", 0, "delay", 0.2f, "speed", 0.2f, "easetype", iTween.EaseType.linear));
 		}
 
 		// The walk clip is rescaled from move speed so steps match ground speed; this overrides
@@ -389,6 +395,8 @@ public class Zombie : MonoBehaviour {
 		isZombieFrezee = true;
 		
 		zombieAnim.Stop();
+		// Footsteps would restart the walk; FrezeeEnd's MoveZombie starts them again.
+		StopCoroutine("ShakeZombieFootprint");
 		Invoke("FrezeeEnd", frezeeTime);
 	}
 
@@ -507,6 +515,9 @@ public class Zombie : MonoBehaviour {
 		zombieUICompo.SetHpGageUI(0f);
 
 		CancelInvoke("MoveZombie");
+		// A swing still waiting to land must not hurt the gunner after death.
+		StopCoroutine("AttackZombieAni");
+		isZombieAttackAnim = false;
 		PlayAnimation(zombieState);
 
 		_sound.PlaySFX(en_effectSound.se_zombie_die);
@@ -651,7 +662,7 @@ public class Zombie : MonoBehaviour {
 			isZombieAttackAnim = true;
 
 			zombieAnim[en_zombieAnimation.attack.ToString()].speed = 0.5f;
-			float attackTime = zombieAnim[en_zombieAnimation.attack.ToString()].length ;
+			float attackTime = zombieAnim[en_zombieAnimation.attack.ToString()].length / zombieAnim[en_zombieAnimation.attack.ToString()].speed;
 
 			zombieState = en_zombieAnimation.attack;
 			PlayAnimation(zombieState);
@@ -704,7 +715,7 @@ public class Zombie : MonoBehaviour {
 		zombieUICompo.SetHpGageUI(1);
 
 		yield return _delay_15;
-		iTween.MoveBy(gameObject, iTween.Hash("y", -1, "speed", 0.05f, "easytype", iTween.EaseType.linear));
+		iTween.MoveBy(gameObject, iTween.Hash("y", -1, "speed", 0.05f, "easetype", iTween.EaseType.linear));
 		
 		yield return _delay_10;
 		iTween.Stop(gameObject);
