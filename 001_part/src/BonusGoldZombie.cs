@@ -58,7 +58,7 @@ public class BonusGoldZombie : MonoBehaviour
 		PlayAnimation(zombieState);
 		yield return new WaitForSeconds(1.5f);
 		// The corpse sinks before it is disabled and returned to the pool.
-		iTween.MoveBy(gameObject, iTween.Hash("y", -1, "speed", 0.05f, "easytype", iTween.EaseType.linear));
+		iTween.MoveBy(gameObject, iTween.Hash("y", -1, "speed", 0.05f, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1f);
 		iTween.Stop(gameObject);
 		gameObject.SetActive(false);

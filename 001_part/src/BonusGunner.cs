@@ -34,10 +34,11 @@ public class BonusGunner : MonoBehaviour
 				status = StaticSet.en_gunnerStatus.attack;
 				AnimationGunner(status);
 				StartCoroutine(FireEffect(Singleton<MiniGameManager>.GetInstance.zombieListMng.stageZombieList[i].hitPoint.position));
-				break;
+				return;
 			}
-			Singleton<EffectPool>.GetInstance.ShowResurectionEff(keyEffPos);
 		}
+		// Only a shot that found no zombie on its key shows the key effect.
+		Singleton<EffectPool>.GetInstance.ShowResurectionEff(keyEffPos);
 	}
 	/// <summary>
 	/// In the base class this does nothing; each gunner overrides it with its own visuals.

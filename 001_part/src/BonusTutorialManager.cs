@@ -67,7 +67,7 @@ public class BonusTutorialManager : MonoBehaviour {
 	
 		tutorialZombie.GetComponent<Animation>().Play("die");
 		yield return new WaitForSeconds(1.5f);
-		iTween.MoveBy(tutorialZombie, iTween.Hash( "y", -1, "speed", 0.05f, "easytype", 
+		iTween.MoveBy(tutorialZombie, iTween.Hash( "y", -1, "speed", 0.05f, "easetype", 
 			iTween.EaseType.linear));
 		yield return new WaitForSeconds(1f);
 		

@@ -74,7 +74,7 @@ public class BonusZombie : MonoBehaviour {
 
 		dustEff.gameObject.SetActive(true);
 		// It rises to y = 0 over 0.5 s, and the walk starts at 0.6 s, after the rise has ended.
-		iTween.MoveTo(gameObject, iTween.Hash("y", 0, "islocal", true, "time", 0.5f, "easytype", iTween.EaseType.linear));
+		iTween.MoveTo(gameObject, iTween.Hash("y", 0, "islocal", true, "time", 0.5f, "easetype", iTween.EaseType.linear));
 		Invoke("MoveZombie", 0.6f);
 	}
 
@@ -135,9 +135,13 @@ public class BonusZombie : MonoBehaviour {
 
 		_sound.PlaySFX(en_effectSound.se_money_get);
 
-		zombieState = en_zombieAnimation.underAttack;
+		// A dying zombie keeps its die state and clip, so the check below starts Death only once.
+		if(zombieState != en_zombieAnimation.die)
+		{
+			zombieState = en_zombieAnimation.underAttack;
 
-		PlayAnimation(zombieState);
+			PlayAnimation(zombieState);
+		}
 
 		manager.UnderAttackZombie(zombieType);
 
@@ -195,7 +199,7 @@ public class BonusZombie : MonoBehaviour {
 
 		yield return new WaitForSeconds(1.0f);
 
-		iTween.MoveBy(gameObject, iTween.Hash("y", -1 , "speed", 0.05f, "easytype", iTween.EaseType.linear));
+		iTween.MoveBy(gameObject, iTween.Hash("y", -1 , "speed", 0.05f, "easetype", iTween.EaseType.linear));
 
 
 		yield return new WaitForSeconds(1.0f);

@@ -575,7 +575,7 @@ public class TopUIController : Singleton<TopUIController> {
 		
 		yield return StartCoroutine(GameUtil.WaitForRealSeconds(Time.realtimeSinceStartup + 2.0f));
 		
-		iTween.MoveTo(giftItem, iTween.Hash("position", _endPos, "eaasetype", iTween.EaseType.easeInSine, "islocal", isLocal, "ignoretimescale", true));
+		iTween.MoveTo(giftItem, iTween.Hash("position", _endPos, "easetype", iTween.EaseType.easeInSine, "islocal", isLocal, "ignoretimescale", true));
 		iTween.ScaleTo(giftItem, iTween.Hash("scale", Vector3.one * 0.3f, "ignoretimescale", true));
 		
 		yield return StartCoroutine(GameUtil.WaitForRealSeconds(Time.realtimeSinceStartup + 1.0f));

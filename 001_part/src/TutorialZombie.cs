@@ -72,7 +72,7 @@ public class TutorialZombie : MonoBehaviour
                       iTween.Hash("y", 0,
                                   "delay", 0.2f,
                                   "speed", 0.2f,
-                                  "easytype", iTween.EaseType.linear,
+                                  "easetype", iTween.EaseType.linear,
                                   "oncomplete", "MoveZombie"));
     }
     
@@ -164,7 +164,7 @@ public class TutorialZombie : MonoBehaviour
         //밑으로 살짝 이동하면서 없어지기.
         iTween.MoveBy(gameObject, iTween.Hash("y", -1,
                                               "speed", 0.05f,
-                                              "easytype", iTween.EaseType.linear));
+                                              "easetype", iTween.EaseType.linear));
         
         yield return new WaitForSeconds(1.5f);
         Destroy(gameObject);
