@@ -66,11 +66,13 @@ public abstract class Citizen: MonoBehaviour
 	/* 좀비에게 공격 당했을 때 */
 	public void UnderAttack()
 	{
-		// Exceptions are swallowed, so a missing hitTween or clip can leave the citizen
-		// half-updated and Die never invoked.
+		// Exceptions are swallowed, so a missing clip can leave the citizen half-updated and Die
+		// never invoked; a missing hitTween only skips the flash.
 		try {
-			hitTween.ResetToBeginning();
-			hitTween.PlayForward();
+			if (hitTween != null) {
+				hitTween.ResetToBeginning();
+				hitTween.PlayForward();
+			}
 
 			// The collider is turned off first so the citizen can't be attacked twice.
 			collider.enabled = false;

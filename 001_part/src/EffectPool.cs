@@ -105,9 +105,7 @@ using UnityEngine;
 		public void ShowDeathBlood(Vector3 _pos){
 			deathBloodArr[bloodEffIndex].transform.position = _pos;
 			deathBloodArr [bloodEffIndex].Play();
-			// Index wraps at Length - 1, so the last element is never used; a 1-element array
-			// always uses slot 0.
-			if(++bloodEffIndex >= deathBloodArr.Length -1 )
+			if(++bloodEffIndex >= deathBloodArr.Length )
 				bloodEffIndex = 0;
 		}
 
@@ -115,7 +113,7 @@ using UnityEngine;
 		public void ShowGoldBlood(Vector3 _pos){
 			deathGoldArr[goldEffIndex].transform.position = _pos;
 			deathGoldArr [goldEffIndex].Play();
-			if(++goldEffIndex >= deathGoldArr.Length -1 )
+			if(++goldEffIndex >= deathGoldArr.Length )
 				goldEffIndex = 0;
 		}
 
@@ -124,7 +122,7 @@ using UnityEngine;
 		public void ShowGroundBlood(Vector3 _pos){
 			groundBloodArr[groundBloodEffIndex].transform.position = _pos;
 			groundBloodArr [groundBloodEffIndex].Play();
-			if(++groundBloodEffIndex >= groundBloodArr.Length -1 )
+			if(++groundBloodEffIndex >= groundBloodArr.Length )
 				groundBloodEffIndex = 0;
 		}
 
@@ -132,7 +130,7 @@ using UnityEngine;
 		public void ShowGroundGoldBlood(Vector3 _pos){
 			groundGoldBloodArr[groundGoldBloodEffIndex].transform.position = _pos;
 			groundGoldBloodArr [groundGoldBloodEffIndex].Play();
-			if(++groundGoldBloodEffIndex >= groundGoldBloodArr.Length -1 )
+			if(++groundGoldBloodEffIndex >= groundGoldBloodArr.Length )
 				groundGoldBloodEffIndex = 0;
 		}
 
@@ -142,7 +140,7 @@ using UnityEngine;
 			_pos.y = 0.04f;
 			coinEffArr[coinEffIndex].transform.position = _pos;
 			coinEffArr [coinEffIndex].Play();
-			if(++coinEffIndex >= coinEffArr.Length -1 )
+			if(++coinEffIndex >= coinEffArr.Length )
 				coinEffIndex = 0;
 		}
 		//슬라이드할때 피
@@ -151,7 +149,7 @@ using UnityEngine;
 			// Rotate adds to the previous rotation of the reused slot rather than setting it.
 			sliceBolldArr[sliceBolldIndex].transform.Rotate(_rot + Vector3.back*80);
 			sliceBolldArr [sliceBolldIndex].Play();
-			if(++sliceBolldIndex >= sliceBolldArr.Length -1 )
+			if(++sliceBolldIndex >= sliceBolldArr.Length )
 				sliceBolldIndex = 0;
 		}
 		
@@ -159,7 +157,7 @@ using UnityEngine;
 		public void ShowDust(Vector3 _pos){
 			dustArr[dustIndex].transform.position = _pos;
 			dustArr [dustIndex].Play();
-			if(++dustIndex >= dustArr.Length -1 )
+			if(++dustIndex >= dustArr.Length )
 				dustIndex = 0;
 		}
 
@@ -181,7 +179,7 @@ using UnityEngine;
 			headshotAlpha[headShotIndex].ResetToBeginning();
 			headshotAlpha[headShotIndex].PlayForward();
 
-			if(++headShotIndex >= headShotArr.Length -1 )
+			if(++headShotIndex >= headShotArr.Length )
 				headShotIndex = 0;
 		}
 
@@ -196,8 +194,7 @@ using UnityEngine;
 			missAlpha[missShotIndex].ResetToBeginning();
 			missAlpha[missShotIndex].PlayForward();
 			
-			// Wraps at missPosition.Length - 1, so with 5 slots only 0 to 3 are used.
-			if(++missShotIndex >= missPosition.Length -1 )
+			if(++missShotIndex >= missPosition.Length )
 				missShotIndex = 0;
 		}
 		//금화
@@ -205,7 +202,7 @@ using UnityEngine;
 			
 			jackpotCoinArr[jackpotIndex].transform.position = _pos;
 			jackpotCoinArr [jackpotIndex].Play();
-			if(++jackpotIndex >= jackpotCoinArr.Length -1 )
+			if(++jackpotIndex >= jackpotCoinArr.Length )
 				jackpotIndex = 0;
 		}
 		//피버모드
@@ -224,7 +221,7 @@ using UnityEngine;
 		
 		levelUpArr[levelUpIndex].transform.position = _pos;
 		levelUpArr [levelUpIndex].Play();
-		if(++levelUpIndex >= levelUpArr.Length -1 )
+		if(++levelUpIndex >= levelUpArr.Length )
 			levelUpIndex = 0;
 	}
 
@@ -232,7 +229,7 @@ using UnityEngine;
 			
 			resurectionArr[resurectioIndex].transform.position = _pos;
 			resurectionArr [resurectioIndex].Play();
-			if(++resurectioIndex >= resurectionArr.Length -1 )
+			if(++resurectioIndex >= resurectionArr.Length )
 				resurectioIndex = 0;
 		}
 

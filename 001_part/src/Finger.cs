@@ -238,7 +238,7 @@ public class Finger : Singleton<Finger>
                 }
             }
         }
-        catch (Exception) { }
+        catch (Exception) { throw; }
     }
 
     void FinalSlash()
@@ -360,6 +360,8 @@ public class Finger : Singleton<Finger>
             {
                 currentGage += currentPitch * gageSuffix;
             }
+            // A finger held still sends no drag, so a drag's speed counts for one tick only.
+            currentPitch = 0f;
             
             // The gauge may store up to 1.25, so a full gauge stays full a few ticks after the
             // drag slows.
@@ -405,9 +407,9 @@ public class Finger : Singleton<Finger>
         if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwMedicines.Ointment.ToString()))
         {
             var item = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.Ointment.ToString()];
-            // Shows the damage multiplier; gauge 0.5 with one Ointment gives 1.5 * 1.5 = 2.25,
-            // shown as "2.3".
-            label_dmg.text = string.Format("{0:#0.0}", (gage + 1)*(1+0.5f*item));
+            // Shows the damage multiplier as feverAttackPoint below applies it; gauge 0.5 with one
+            // Ointment gives 1 + 0.5 * 1.5 = 1.75, shown as "1.8".
+            label_dmg.text = string.Format("{0:#0.0}", gage*(1+0.5f*item) + 1);
         }
         else
         {
@@ -418,12 +420,12 @@ public class Finger : Singleton<Finger>
 
         // The trail's local position is saved and restored around the material and width changes.
         temp = trailRenderTransform.localPosition;
-        // Four bands of 0.25 blend the tint red to yellow to green to cyan to blue; the 1.5 slope
-        // clamps partway through each band.
+        // Four bands of 0.25 blend the tint red to yellow to green to cyan to blue; a slope of 4
+        // spans each band.
         if (gage < 0.25f)
         {
             addColor_R = 1f;
-            addColor_G = gage * 1.5f;
+            addColor_G = gage * 4f;
             addColor_B = 0;
             if (addColor_G >= 1)
             {
@@ -434,7 +436,7 @@ public class Finger : Singleton<Finger>
         }
         else if(gage < 0.5f)
         {
-            addColor_R = 1 - ((gage - 0.25f) * 1.5f);
+            addColor_R = 1 - ((gage - 0.25f) * 4f);
             addColor_G = 1;
             addColor_B = 0;
             if (addColor_R <= 0)
@@ -448,7 +450,7 @@ public class Finger : Singleton<Finger>
         {
             addColor_R = 0;
             addColor_G = 1;
-            addColor_B = 1.5f * (gage - 0.5f);
+            addColor_B = 4f * (gage - 0.5f);
             if (addColor_B >= 1)
             {
                 addColor_B = 1;
@@ -459,7 +461,7 @@ public class Finger : Singleton<Finger>
         else if(gage < 1)
         {
             addColor_R = 0;
-            addColor_G = 1 - ((gage - 0.75f) * 1.5f);
+            addColor_G = 1 - ((gage - 0.75f) * 4f);
             addColor_B = 1;
             if(addColor_G <= 0)
             {

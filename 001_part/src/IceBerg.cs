@@ -60,7 +60,9 @@ public class IceBerg : MonoBehaviour
 	IEnumerator HideBreakEff() {
 		yield return new WaitForSeconds(1f);
 		breakEff.SetActive(false);
-		// This also ends FlowTargetZombie, one second after the break.
-		StopAllCoroutines();
+		// This also ends FlowTargetZombie, one second after the break, unless the ice was shown
+		// again meanwhile and follows a new zombie.
+		if (!iceEff.activeSelf)
+			StopAllCoroutines();
 	}
 }

@@ -58,8 +58,9 @@ public class IcePool : Singleton<IcePool> {
     }
 	public void BreakIce(Zombie zombie)
 	{
-		// Unknown zombies are ignored, and the map entry stays until BreakAllIce.
-		if (zombieIceDict.ContainsKey(zombie))
+		// Unknown zombies are ignored, and the map entry stays until BreakAllIce; ice handed on
+		// to another zombie since is left to it.
+		if (zombieIceDict.ContainsKey(zombie) && iceList[zombieIceDict[zombie]].targetZombie == zombie.zombieTrans)
 		{
 			iceList[zombieIceDict[zombie]].BreakIceEff();
 		}
