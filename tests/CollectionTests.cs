@@ -204,11 +204,14 @@ public class CollectionTests : GameRun
 		Assert.Equal((BigNumber)185, Player.diamond);
 		Assert.Equal((BigNumber)1, Player.normalScratchCard);
 		ScratchControl normal = UnityEngine.Object.FindObjectOfType<ScratchControl>();
+		Texture scratched = normal.currentRender.material.GetTexture(0);
 		Scratch("NormalScratchCard/ScratchImage");
 		Assert.Equal((BigNumber)0, Player.normalScratchCard);
 		Assert.Equal((BigNumber)1, Player.normalScratchCardUseCount);
 		Assert.True(normal.confirmButton.activeSelf);
 		ConfirmPays(normal.sprite_icon, normal.item_count, "call:ScratchControl.OnClickConfirmButton");
+		// The next cover replaced the scratched copy, which went with it.
+		Assert.True(scratched == null);
 
 		Steps("call:ScratchCardDialog.OnClickPremiumButton", "frames:1");
 		BigNumber diamonds = Player.diamond;
@@ -219,6 +222,22 @@ public class CollectionTests : GameRun
 		Assert.Equal((BigNumber)0, Player.premiumScratchCard);
 		ConfirmPays(premium.sprite_icon, premium.item_count, "call:PremiumScratchCardControl.OnClickConfirmButton");
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHeldFingerIsCountedAtTheCardsRefreshRate()
+	{
+		Play(5, s => s.diamond = "200");
+		Steps("call:TopUIController.OnClickScratchCard", "frames:2", "call:ScratchControl.OnClickScratchCardBuyButton", "frames:1");
+		ScratchControl normal = UnityEngine.Object.FindObjectOfType<ScratchControl>();
+		normal.refreshRate = ScratchControl.RefreshRate._20_FPS;
+		Steps("touch:360,640:NormalScratchCard/ScratchImage");
+		float cleared = normal.ScratchCompleted;
+		// 1/30 s after the last count: too soon at 20 a second; the next frame is counted.
+		Steps("drag:420,640");
+		Assert.Equal(cleared, normal.ScratchCompleted);
+		Steps("frames:1");
+		Assert.True(normal.ScratchCompleted > cleared);
 	}
 
 	[Fact]

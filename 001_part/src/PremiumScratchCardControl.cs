@@ -103,7 +103,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
         {
             // Non-interpolated scratching paints every frame. Interpolated scratching, the
             // percentage check and Apply run only once the timer passes 1/refreshRate.
-            timer += Time.realtimeSinceStartup;
+            timer += Time.unscaledDeltaTime;
             if (Input.GetMouseButton(0))
             {
                 if (Physics.Raycast(currentCamera.ScreenPointToRay(Input.mousePosition), out hit))
@@ -207,7 +207,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
                 buyButton_1.GetComponent<UISprite>().color = new Color32(22, 255, 230, 255);
                 buyButton_1.GetComponent<UIButton>().defaultColor = new Color32(22, 255, 230, 255);
                 
-                buyButton_10.GetComponent<UISprite>().color = new Color32(0, 155, 155, 255);
+                buyButton_10.GetComponent<UISprite>().color = new Color32(155, 155, 155, 255);
                 buyButton_10.GetComponent<UIButton>().defaultColor = new Color32(155, 155, 155, 255);
             }
             else
@@ -255,6 +255,8 @@ public class PremiumScratchCardControl : MonoBehaviour {
         // screen.
         currentRender.material.SetTexture(0, newTex);
 
+        if (tex != null)
+            Destroy(tex);
         tex = newTex;
         tex.Apply();
         //초기화
@@ -278,7 +280,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
         }
         // Alpha is sampled every alphaCheckPrecision pixels. The sum is compared with a full-alpha
         // total, so 0 means fully covered and values near 1 mean mostly cleared.
-        scratchCompleted = 1 - (sum / (255 * data.Length / 5));
+        scratchCompleted = 1 - (sum / (255L * data.Length / alphaCheckPrecision));
 
         // The card is used once, when the first 1% is cleared. isUsedCard keeps later frames from
         // charging another card for the same scratch.
@@ -336,8 +338,8 @@ public class PremiumScratchCardControl : MonoBehaviour {
         {
             // With zombieware candidates available, the ten-card bonus is a zombieware item
             // instead of diamonds, which matches the icon chosen in UpdateUseScratchCardCount.
-            zwInfo = _player.CreateCompensationZombieware();
-            _player.AddZombieware(zwInfo);
+            ZombieWareInfo bonusInfo = _player.CreateCompensationZombieware();
+            _player.AddZombieware(bonusInfo);
 
             Singleton<DialogManager>.GetInstance.NotificationMessage(Localization.Get("scratch_GetPremiumCompensation"));
         }
@@ -925,7 +927,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
         Vector2 vector2 = (position - currentPosition).normalized;
 
         // Jumps longer than maxCycleByInterpolation pixels are not filled in. Only the anchor
-        // moves, which avoids drawing a line across the card.
+        // moves and the target is painted, which avoids drawing a line across the card.
         if (Vector2.Distance(currentPosition, position) > maxCycleByInterpolation)
         {
             oldPosition = position;
@@ -945,6 +947,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
                     break;
             }
         }
+        scratchPoint(position);
     }
 
     public void scratchPoint(Vector2 position)
@@ -977,23 +980,23 @@ public class PremiumScratchCardControl : MonoBehaviour {
                 // Error Check
                 if (cNy2 > _tex_height - 1)
                 { cNy2 = _tex_height - 1; }
-                else if (cNy2 < 1)
-                { cNy2 = 1; }
+                else if (cNy2 < 0)
+                { cNy2 = 0; }
                 
                 if (cPy2 > _tex_height - 1)
                 { cPy2 = _tex_height - 1; }
-                else if (cPy2 < 1)
-                { cPy2 = 1; }
+                else if (cPy2 < 0)
+                { cPy2 = 0; }
                 
                 if (cPx2 > _tex_width - 1)
                 { cPx2 = _tex_width - 1; }
-                else if (cPx2 < 1)
-                { cPx2 = 1; }
+                else if (cPx2 < 0)
+                { cPx2 = 0; }
                 
                 if (cNx2 > _tex_width - 1)
                 { cNx2 = _tex_width - 1; }
-                else if (cNx2 < 1)
-                { cNx2 = 1; }
+                else if (cNx2 < 0)
+                { cNx2 = 0; }
                 
 
                 tex.SetPixel(cPx2, cPy2, col);

@@ -132,7 +132,7 @@ public class ScratchControl : MonoBehaviour
         //현재 스크래치 카드가 가리고 있는 Layer에 적중한 경우 [Loop]카드를 긁고 있는 중이고 맨 낙위에 위치함.
         if (currentIdx == 0 && !infoPopup.activeInHierarchy)
         {
-            timer += Time.realtimeSinceStartup;
+            timer += Time.unscaledDeltaTime;
 
             if (Input.GetMouseButton(0))
             {
@@ -230,6 +230,8 @@ public class ScratchControl : MonoBehaviour
         Texture2D tmpTexture = new Texture2D(currentTexture[currentIdx].width, currentTexture[currentIdx].height);
         tmpTexture.SetPixels32(data);
         currentRender.material.SetTexture(0, tmpTexture);
+        if (tex != null)
+            Destroy(tex);
         tex = tmpTexture;
         tex.Apply();
 
@@ -265,7 +267,7 @@ public class ScratchControl : MonoBehaviour
         // Coverage is 1 minus the sampled alpha over the maximum possible sampled alpha. Example:
         // 10000 pixels, precision 5, giving 2000 samples; a summed alpha of 255000 yields 1 -
         // 255000/510000 = 0.5.
-        scratchCompleted = 1f - ((float)numColor / (255 * data.Length / alphaCheckPrecision));
+        scratchCompleted = 1f - ((float)numColor / (255L * data.Length / alphaCheckPrecision));
 
         //-->Use Scratch Card
         if (isUsedCard == false && ScratchCompleted >= 0.01f)
@@ -785,7 +787,7 @@ public class ScratchControl : MonoBehaviour
         Vector2 direction = (position - nextPosition).normalized;
 
         // A jump longer than maxCycleByInterpolation pixels is treated as a new stroke: the anchor
-        // moves without painting, which avoids drawing a line across the card.
+        // moves and only the target is painted, which avoids drawing a line across the card.
         if (Vector2.Distance(nextPosition, position) > maxCycleByInterpolation)
         {
             oldPosition = position;
@@ -806,6 +808,7 @@ public class ScratchControl : MonoBehaviour
                 }
             }
         }
+        scratchPoint(position);
     }
 
     public void scratchPoint(Vector2 position)
@@ -832,26 +835,26 @@ public class ScratchControl : MonoBehaviour
                 //overflow control
 				if(y2>_tex_height-1){
 					y2=_tex_height-1;
-				}else if(y2<1){
-					y2=1;
+				}else if(y2<0){
+					y2=0;
 				}
 
 				if(y1>_tex_height-1){
 						y1=_tex_height-1;
-				}else if(y1<1){
-					y1=1;
+				}else if(y1<0){
+					y1=0;
 				}
 
 				if(x1>_tex_width-1){
 					x1=_tex_width-1;
-				}else if(x1<1){
-				   x1=1;
+				}else if(x1<0){
+				   x1=0;
 				}
 						
 				if(x2>_tex_width-1){
 						x2=_tex_width-1;
-				}else if(x2<1){
-						x2=1;
+				}else if(x2<0){
+						x2=0;
 				}
                 tex.SetPixel(x1, y1, col);
                 tex.SetPixel(x2, y1, col);

@@ -50,6 +50,8 @@ public class ScratchIt : MonoBehaviour
       Texture2D recoveringTex = new Texture2D(current.width,current.height);
       recoveringTex.SetPixels32(data);
       this.GetComponent<Renderer>().material.SetTexture(0, recoveringTex);
+      if(this.tex != null)
+         Destroy(this.tex);
       this.tex = recoveringTex;
       this.tex.Apply();
       updatePercentage();
@@ -89,7 +91,7 @@ public class ScratchIt : MonoBehaviour
       {
          hidePercentage+=pixel[i].a;
       }
-      scratchCompleted = 1.0f - ((hidePercentage / (255 * data.Length / this.alphaCheckPrecision)));
+      scratchCompleted = 1.0f - ((hidePercentage / (255L * data.Length / this.alphaCheckPrecision)));
    }
 
    void scratchInterpolated(Vector2 position)
@@ -121,6 +123,7 @@ public class ScratchIt : MonoBehaviour
                break;
          }
       }
+      this.scratchPoint(position);
    }
 
    public void scratchPoint(Vector2 position)
@@ -128,7 +131,7 @@ public class ScratchIt : MonoBehaviour
       Vector2 workingPosition = position - new Vector2(brushSize/2, brushSize/2);
       Vector2 overflow = new Vector2(workingPosition.x + brushSize - this.tex.width, workingPosition.y + brushSize - this.tex.height);
       workingPosition = new Vector2(Mathf.Clamp(workingPosition.x,0,workingPosition.x),Mathf.Clamp(workingPosition.y,0,workingPosition.y));
-      Vector2 workingSize = new Vector2(Mathf.Clamp(brushSize,0,brushSize-overflow.x+1), Mathf.Clamp(brushSize,0,brushSize-overflow.y+1));
+      Vector2 workingSize = new Vector2(Mathf.Clamp(brushSize,0,brushSize-overflow.x), Mathf.Clamp(brushSize,0,brushSize-overflow.y));
       if(workingPosition.x <= 0)
       {
          workingSize.x = position.x + brushSize/2;

@@ -293,7 +293,8 @@ public static class Engine
 		GameObject g = obj as GameObject;
 		if (g == null)
 		{
-			Component c = (Component)obj;
+			Component c = obj as Component;
+			if (c == null) { obj.destroyed = true; return; } // an asset (a texture): it only goes dead
 			if (c is Transform) return;
 			Deactivate(c, true);
 			if (c.awoken) Call(c, c.msgs.OnDestroy);
