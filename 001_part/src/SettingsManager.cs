@@ -116,6 +116,8 @@ public class SettingsManager : MonoBehaviour
         contents_quality.SetActive(false);
         contents_cloud.SetActive(false);
 		contents_help.SetActive(false);
+        cloudDialog.SetActive(false);
+        cloudDownloadDialog.SetActive(false);
     }
 
 
@@ -138,12 +140,12 @@ public class SettingsManager : MonoBehaviour
         switch (currentButton.name)
         {
             case "Button_on":
-                PlayerPrefs.SetString("musicOnOff", "Off");
+                EncryptedPlayerPrefs.SetString("musicOnOff", "Off");
                 PlayerPrefs.Save();
                 Singleton<SoundManager>.GetInstance.SetMuteBGM(true);
                 break;
             case "Button_off":
-                PlayerPrefs.SetString("musicOnOff", "On");
+                EncryptedPlayerPrefs.SetString("musicOnOff", "On");
                 PlayerPrefs.Save();
                 Singleton<SoundManager>.GetInstance.SetMuteBGM(false);
                 break;
@@ -161,12 +163,12 @@ public class SettingsManager : MonoBehaviour
         switch (currentButton.name)
         {
             case "Button_on":
-                PlayerPrefs.SetString("sfxOnOff", "Off");
+                EncryptedPlayerPrefs.SetString("sfxOnOff", "Off");
                 PlayerPrefs.Save();
                 Singleton<SoundManager>.GetInstance.SetMuteSFX(true);
                 break;
             case "Button_off":
-                PlayerPrefs.SetString("sfxOnOff", "On");
+                EncryptedPlayerPrefs.SetString("sfxOnOff", "On");
                 PlayerPrefs.Save();
                 Singleton<SoundManager>.GetInstance.SetMuteSFX(false);
                 break;
@@ -461,6 +463,7 @@ public class SettingsManager : MonoBehaviour
         else
         {
             Singleton<DialogManager>.GetInstance.NotificationMessage(Localization.Get("cloud_download_fail"));
+            labelSetMessage.gameObject.SetActive(false);
             cloudDialog.SetActive(true);
         }
         closeButton.enabled = true;

@@ -31,7 +31,8 @@ public class SoundManager : Singleton<SoundManager>
 			// Resuming needs the clip asset name to equal the en_effectSound name.
 			if(bgmSource.clip.name.Equals(clip.ToString())) // 이미 플레이 하는 클립인경우
 			{
-				bgmSource.UnPause();
+				if(!muteBGM)
+					bgmSource.UnPause();
 				return;
 			}
 		}
