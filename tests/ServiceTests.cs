@@ -146,10 +146,11 @@ public class ServiceTests : GameRun
 		WriteSave(d);
 		Start("frames:300", "call:NoticeManager.OnClickConfrim", "frames:2");
 
-		// No answer (the server is down): no code and no dialog; the player may try again.
+		// No answer (the server is down): no code and no dialog but an error notice; the player may try again.
 		Steps("call:TopUIController.OnClickEventButton", "frames:3");
 		Assert.Equal("", Player.couponCode);
 		Assert.False(Dialogs.dialog_coupon.activeSelf);
+		Assert.Equal("Error", Dialogs.notiMSG.text);
 
 		GameServer.CouponServer server = GameServer.CouponServer.Start();
 		try

@@ -41,18 +41,17 @@ public class Coupon : Singleton<Coupon>
 	
 	private void ResponseCouponCode(string result)
 	{
-		// A response that is not a JSON object makes item0 null, and the ContainsKey calls then
-		// throw.
+		// No reply, or a response that is not a JSON object, makes item0 null and counts as a failure.
 		Dictionary<string, object> item0 = Json.Deserialize(result) as Dictionary<string, object>;
 		
-		int iResult = 0;
+		int iResult = (item0 == null) ? -1 : 0;
 		string sCode = string.Empty;
 		
-		if (item0.ContainsKey("rs")) {
+		if (item0 != null && item0.ContainsKey("rs")) {
 			iResult = Convert.ToInt32(item0 ["rs"]);
 		}
 		
-		if (item0.ContainsKey("code")) {
+		if (item0 != null && item0.ContainsKey("code")) {
 			sCode = item0 ["code"].ToString();
 		}
 		

@@ -34,6 +34,7 @@ public class NetworkManager : Singleton<NetworkManager>
 				internetConnection = false;
 				Singleton<DialogManager>.GetInstance.NotificationMessage(Localization.Get("failedConnection"));
 				ping = new Ping(PING_ADDRESS);
+				startTime = Time.realtimeSinceStartup;
 			}
 			yield return waitSec;
 		}
@@ -78,6 +79,10 @@ public class NetworkManager : Singleton<NetworkManager>
 		if (www.error == null)
 		{
 			callback(www.text);
+		}
+		else
+		{
+			callback(null);
 		}
 	}
 }
