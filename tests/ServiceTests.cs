@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
@@ -106,6 +107,23 @@ public class ServiceTests : GameRun
 		using (TitleData("\"ver\":14,\"notice\":[],\"post\":[" + post + Day(0) + "\",\"expireDay\":\"" + Day(500) + "\"}]"))
 			Start("frames:300");
 		Assert.True(Singleton<PostManager>.GetInstance.newIcon.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MailboxDaysReadOnADeviceWhoseDatesUseDots()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			ToBattle();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Empty(Engine.Errors);
+		Assert.True(Stage.zombieSpawnCount > 0);
 	}
 
 	[Fact]

@@ -60,7 +60,7 @@ public class PostUtil : MonoBehaviour
 
 	public string DateTimeToString(DateTime datatime)
 	{
-		return string.Format("{0:yyyy/MM/dd}",datatime);
+		return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy/MM/dd}",datatime);
 	}
 
 	public bool IsDayPassed(DateTime dt)
