@@ -38,6 +38,24 @@ public class U3DXTTests
 	}
 
 	[Fact]
+	public void AQueuedActionThatThrowsRunsOnceAndTheNextOneStillRuns()
+	{
+		Boot();
+		int ran = 0;
+		Thread worker = new Thread(() =>
+		{
+			CoreXT.RunOnMainThread(() => { ran++; throw new InvalidOperationException(); });
+			CoreXT.RunOnMainThread(() => ran += 10);
+		});
+		worker.Start();
+		worker.Join();
+		Engine.Step();
+		Engine.Step();
+		Engine.Step();
+		Assert.Equal(11, ran);
+	}
+
+	[Fact]
 	public void PauseAndResumeEventsFollowApplicationPause()
 	{
 		Boot();

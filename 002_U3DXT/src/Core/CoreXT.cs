@@ -123,11 +123,12 @@ namespace U3DXT.Core {
 					_mainThreadQueuedActions.Clear();
 				}
 			}
-			if (_mainThreadCurrentActions.Count > 0) {
-				foreach (Action action in _mainThreadCurrentActions) {
-					action();
-				}
-				_mainThreadCurrentActions.Clear();
+			// Each action leaves the list before it runs, so one that throws runs no more and the
+			// rest run next frame.
+			while (_mainThreadCurrentActions.Count > 0) {
+				Action action = _mainThreadCurrentActions[0];
+				_mainThreadCurrentActions.RemoveAt(0);
+				action();
 			}
 		}
 		/// <summary>
