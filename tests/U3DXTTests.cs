@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
 using U3DXT.Core;
 using U3DXT.iOS.Multipeer;
@@ -92,6 +93,26 @@ public class U3DXTTests
 		Assert.Equal("x", list[0]);
 		Dictionary<object, object> map = (Dictionary<object, object>)_Serializer._Deserialize(_Serializer._Serialize(new Dictionary<string, object> { { "k", "v" } }));
 		Assert.Equal("v", map["k"]);
+	}
+
+	[Fact]
+	public void SerializerWritesPointDecimalsOnADeviceWithDecimalCommas()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(1.5, Convert.ToDouble(_Serializer._Deserialize(_Serializer._Serialize(1.5))));
+			Vector2 v = (Vector2)_Serializer._Deserialize(_Serializer._Serialize(new Vector2(0.5f, -4.25f)));
+			Assert.Equal(0.5f, v.x);
+			Assert.Equal(-4.25f, v.y);
+			DateTime t = new DateTime(2020, 1, 2, 3, 4, 5, 500, DateTimeKind.Utc);
+			Assert.Equal(t, (DateTime)_Serializer._Deserialize(_Serializer._Serialize(t)), TimeSpan.FromMilliseconds(1));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using U3DXT.Core;
@@ -152,45 +153,45 @@ namespace U3DXT.iOS.Native.Internals
 				{
 					// The format always keeps at least one decimal, so 3 becomes 3.0 and 0.25
 					// stays 0.25; at most twelve decimals are kept.
-					s = "{\"type\":\"float\",\"value\":" + string.Format("{0:0.0###########}", obj) + "}";
+					s = "{\"type\":\"float\",\"value\":" + string.Format(CultureInfo.InvariantCulture, "{0:0.0###########}", obj) + "}";
 				}
 				else if(obj is double)
 				{
-					s = "{\"type\":\"double\",\"value\":" + string.Format("{0:0.0###########}", obj) + "}";
+					s = "{\"type\":\"double\",\"value\":" + string.Format(CultureInfo.InvariantCulture, "{0:0.0###########}", obj) + "}";
 				}
 				else if(obj is decimal)
 				{
-					s = "{\"type\":\"decimal\",\"value\":" + string.Format("{0:0.0###########}", obj) + "}";
+					s = "{\"type\":\"decimal\",\"value\":" + string.Format(CultureInfo.InvariantCulture, "{0:0.0###########}", obj) + "}";
 				}
 				else if(obj is DateTime)
 				{
 					// Seconds since 0001-01-01 UTC as a double, for example one day after that
 					// point gives 86400; _Deserialize multiplies back by ticks per second.
-					s = "{\"type\":\"DateTime\",\"value\":" + ((DateTime)obj).ToUniversalTime().Ticks / (double)TimeSpan.TicksPerSecond + "}";
+					s = "{\"type\":\"DateTime\",\"value\":" + (((DateTime)obj).ToUniversalTime().Ticks / (double)TimeSpan.TicksPerSecond).ToString(CultureInfo.InvariantCulture) + "}";
 				}
 				else if(obj is Vector2)
 				{
 					Vector2 v = (Vector2)obj;
-					s = "{\"type\":\"Point\",\"value\":{\"x\":" + v.x + ",\"y\":" + v.y + "}}";
+					s = "{\"type\":\"Point\",\"value\":{\"x\":" + v.x.ToString(CultureInfo.InvariantCulture) + ",\"y\":" + v.y.ToString(CultureInfo.InvariantCulture) + "}}";
 				}
 				else if(obj is U3DXT.Utils.Size)
 				{
 					U3DXT.Utils.Size v = (U3DXT.Utils.Size)obj;
-					s = "{\"type\":\"Size\",\"value\":{\"width\":" + v.Width + ",\"height\":" + v.Height + "}}";
+					s = "{\"type\":\"Size\",\"value\":{\"width\":" + v.Width.ToString(CultureInfo.InvariantCulture) + ",\"height\":" + v.Height.ToString(CultureInfo.InvariantCulture) + "}}";
 				}
 				else if(obj is Rect)
 				{
 					Rect v = (Rect)obj;
-					s = "{\"type\":\"Rectangle\",\"value\":{\"x\":" + v.x + ",\"y\":" + v.y
-						+ ",\"width\":" + v.width + ",\"height\":" + v.height + "}}";
+					s = "{\"type\":\"Rectangle\",\"value\":{\"x\":" + v.x.ToString(CultureInfo.InvariantCulture) + ",\"y\":" + v.y.ToString(CultureInfo.InvariantCulture)
+						+ ",\"width\":" + v.width.ToString(CultureInfo.InvariantCulture) + ",\"height\":" + v.height.ToString(CultureInfo.InvariantCulture) + "}}";
 				}
 				else if(obj is Matrix4x4)
 				{
 					Matrix4x4 v = (Matrix4x4)obj;
 					// Only the 2D affine part is sent: a, b from row 0, c, d from row 1 and tx, ty
 					// from row 2 of the matrix.
-					s = "{\"type\":\"AffineTransform\",\"value\":{\"a\":" + v[0,0] + ",\"b\":" + v[0,1]
-						+ ",\"c\":" + v[1,0] + ",\"d\":" + v[1,1] + ",\"tx\":" + v[2,0] + ",\"ty\":" + v[2,1] + "}}";
+					s = "{\"type\":\"AffineTransform\",\"value\":{\"a\":" + v[0,0].ToString(CultureInfo.InvariantCulture) + ",\"b\":" + v[0,1].ToString(CultureInfo.InvariantCulture)
+						+ ",\"c\":" + v[1,0].ToString(CultureInfo.InvariantCulture) + ",\"d\":" + v[1,1].ToString(CultureInfo.InvariantCulture) + ",\"tx\":" + v[2,0].ToString(CultureInfo.InvariantCulture) + ",\"ty\":" + v[2,1].ToString(CultureInfo.InvariantCulture) + "}}";
 				}
 				else
 				{
