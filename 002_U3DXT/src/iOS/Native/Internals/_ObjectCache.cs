@@ -82,7 +82,10 @@ namespace U3DXT.iOS.Native.Internals {
 				lock(_nativeObjs) {
 					// we hang onto _IosBaseClass's a bit before freeing their native objs
 					_deletingUuids.Add(uuid);
-					_nativeObjs.Remove(uuid);
+					// The entry stays when it already holds a newer live wrapper of the same uuid.
+					if (_Get(uuid) == null) {
+						_nativeObjs.Remove(uuid);
+					}
 				}
 			}
 		}
