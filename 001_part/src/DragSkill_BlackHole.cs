@@ -42,9 +42,9 @@ public class DragSkill_BlackHole : Skill
 	}
 
 	public override void CalculationSkill() { // 스킬 지속시간, 파괴력 등 계산
-		// Rounded to 0.1 s: level 1 gives 10 + 1.2 = 11.2 s; next value is 12.2 s.
+		// Rounded to 0.1 s: level 1 gives 10 + 1.2 = 11.2 s; next value is 11 + 1.38 = 12.4 s.
 		itemBlackholeDuration = (float)Math.Round(10 * (2 - 1 * Mathf.Pow(0.9f, level - 1)) + (3 - 2 * Mathf.Pow(0.9f, level)),1);
-		next_itemBlackholeDuration = (float)Math.Round(10 * (2 - 1 * Mathf.Pow(0.9f, level)) + (3 - 2 * Mathf.Pow(0.9f, level)),1);
+		next_itemBlackholeDuration = (float)Math.Round(10 * (2 - 1 * Mathf.Pow(0.9f, level)) + (3 - 2 * Mathf.Pow(0.9f, level + 1)),1);
 	}
 	
 	public override IEnumerator Use(Vector3 targetPos, GameObject effectONobj, GameObject effectOFFobj)

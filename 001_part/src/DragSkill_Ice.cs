@@ -43,9 +43,9 @@ public class DragSkill_Ice : Skill
     {
 	    //Duration
         itemIceDuration = (float)System.Math.Round(((5 * (3 - 2 * Mathf.Pow(0.9f, level - 1))) + (3 - 2 * Mathf.Pow(0.9f, level))), 1);
-        // Level 1 gives 5*1 + 1.2 = 6.2 s for the current value and 6.0 + 1.2 = 7.2 s for the
+        // Level 1 gives 5*1 + 1.2 = 6.2 s for the current value and 6.0 + 1.38 = 7.4 s for the
         // next.
-        next_itemIceDuration = (float)System.Math.Round(((5 * (3 - 2 * Mathf.Pow(0.9f, level))) + (3 - 2 * Mathf.Pow(0.9f, level))), 1);
+        next_itemIceDuration = (float)System.Math.Round(((5 * (3 - 2 * Mathf.Pow(0.9f, level))) + (3 - 2 * Mathf.Pow(0.9f, level + 1))), 1);
     }
 
 	public override IEnumerator Use(Vector3 targetPos, GameObject effectONobj, GameObject effectOFFobj)

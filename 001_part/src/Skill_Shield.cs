@@ -38,7 +38,7 @@ public class Skill_Shield : Skill
     {
         // At level 0 this is 29 + 1 = 30 s; each level adds about 5 s.
         shield_duration = level*5 + 29 + (3f - 2f * Mathf.Pow(0.9f, level));
-        next_shield_duration = (level+1)*5 + 29 + (3f - 2f * Mathf.Pow(0.9f, level));
+        next_shield_duration = (level+1)*5 + 29 + (3f - 2f * Mathf.Pow(0.9f, level+1));
     }
 
     /// <summary>스킬 발동</summary>
