@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using GooglePlayGames;
@@ -109,6 +110,23 @@ public class ServiceTests : GameRun
 	}
 
 	[Fact]
+	public void MailboxDaysReadOnADeviceWhoseDatesUseDots()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			ToBattle();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Empty(Engine.Errors);
+		Assert.True(Stage.zombieSpawnCount > 0);
+	}
+
+	[Fact]
 	public void NoticeBannersLoadTheirImageOpenTheirLinkAndThePopupCanWaitTillTomorrow()
 	{
 		// A 64x32 PNG's signature and header are enough for the texture's size.
@@ -146,10 +164,11 @@ public class ServiceTests : GameRun
 		WriteSave(d);
 		Start("frames:300", "call:NoticeManager.OnClickConfrim", "frames:2");
 
-		// No answer (the server is down): no code and no dialog; the player may try again.
+		// No answer (the server is down): no code and no dialog but an error notice; the player may try again.
 		Steps("call:TopUIController.OnClickEventButton", "frames:3");
 		Assert.Equal("", Player.couponCode);
 		Assert.False(Dialogs.dialog_coupon.activeSelf);
+		Assert.Equal("Error", Dialogs.notiMSG.text);
 
 		GameServer.CouponServer server = GameServer.CouponServer.Start();
 		try
