@@ -38,9 +38,7 @@ public class Skill_PartyTime : Skill
     {
         // At level 0 this is 14 + 1 = 15 s; each level adds about 1 s.
         partyTime_duration = level + 14 + (3f - 2f * Mathf.Pow(0.9f, level));
-        // The level term for next level is computed with the current level, so the preview does
-        // not use level + 1 there.
-        next_partyTime_duration = level + 1 + 14 + (3f - 2f * Mathf.Pow(0.9f, level));
+        next_partyTime_duration = level + 1 + 14 + (3f - 2f * Mathf.Pow(0.9f, level + 1));
     }
 
     /// <summary>스킬 발동</summary>

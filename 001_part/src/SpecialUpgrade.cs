@@ -251,9 +251,9 @@ public class SpecialUpgrade : UpgradeItemController
                 case en_skill.t_xSlash:
                 case en_skill.t_JackpotTime:
                 case en_skill.t_Heads:
-                    // Adds the 0.5s per level that the row shows to the base: nothing while locked,
-                    // 1s at level 2.
-                    _player.listSkill[i].durationTime = _player.listSkill[i].durationTimeBase + level * 0.5f;
+                    // Adds 3 - 2*0.9^level seconds to the base: 1s at level 0, about 1.19s at
+                    // level 2, and it tends toward 3s.
+                    _player.listSkill[i].durationTime = _player.listSkill[i].durationTimeBase + (3f - 2f * Mathf.Pow(0.9f, level));
                     break;
                 case en_skill.d_Ice:
                 case en_skill.d_Blackhole:
