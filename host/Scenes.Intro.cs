@@ -14,6 +14,7 @@ public static partial class Scenes
 			SoundManager sm = sound.GetComponent<SoundManager>();
 			sm.sfxSource = Add<AudioSource>("sfx", sound.transform);
 			sm.bgmSource = Add<AudioSource>("bgm", sound.transform);
+			sm.bgmSource.loop = true; // the music loops, as its source is set in the scene
 			Array clips = Enum.GetValues(typeof(en_effectSound));
 			sm.soundClipSound = new AudioClip[clips.Length];
 			foreach (en_effectSound s in clips)

@@ -241,7 +241,6 @@ public class ServiceTests : GameRun
 		Steps("call:TopUIController.OnClickSettings", "touch:0,0:Music/Button_on", "release", "touch:0,0:SFX/Button_on", "release",
 			"touch:0,0:Push/Button_on", "release");
 		// The battle music that is loaded (as the prologue's end puts it on) stays paused while muted.
-		sound.bgmSource.loop = true;
 		Steps("call:SoundManager.PlayBGM:bgm_destroide");
 		Assert.False(sound.bgmSource.isPlaying);
 		Steps("touch:0,0:Button_language", "release", "touch:0,0:Button_korean", "release");
