@@ -225,8 +225,9 @@ public static partial class Scenes
 		Transform b = bottom.transform;
 		bottom.bottomTabGroup = Obj("BottomTabGroup", b, typeof(TweenPosition));
 		bottom.status_tab = bottom.currentTab = Obj("StatusTab", b);
-		bottom.currentButton = Obj("StatusButton", b, typeof(BoxCollider));
+		bottom.currentButton = Obj("StatusButton", b, typeof(BoxCollider), typeof(TweenScale));
 		bottom.currentTable = Add<UIScrollView>("StatusTable", b);
+		Button(bottom.currentButton, bottom, "OnClickTab", bottom.currentButton, bottom.currentButton.GetComponent<TweenScale>(), bottom.status_tab, bottom.currentTable);
 		GameObject mana = Obj("ManaGroup", bottom.status_tab.transform, typeof(SkillMana), typeof(ManaController));
 		mana.GetComponent<SkillMana>().manaUIControl = mana.GetComponent<ManaController>();
 		DragItemGroup items = Add<DragItemGroup>("ItemButtonGroup", bottom.status_tab.transform);

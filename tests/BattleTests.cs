@@ -113,6 +113,19 @@ public class BattleTests : GameRun
 		Assert.Equal(1f, QuickZombieButton.advenceSpeed);
 	}
 
+	[Fact]
+	public void StatusTabButtonClosesTheOpenTabAndRestoresNormalSpeed()
+	{
+		ToBattle(true);
+		Steps("touch:0,0:Sprite_CharacterTab", "release", "frames:60");
+		Assert.Equal(ConfigGame.gameSpeed_slow, Time.timeScale);
+		Steps("touch:0,0:StatusButton", "release", "frames:60");
+		BottomUIController bottom = Singleton<BottomUIController>.GetInstance;
+		Assert.Same(bottom.status_tab, bottom.currentTab);
+		Assert.Equal(ConfigGame.gameSpeed_normal, Time.timeScale);
+		Assert.Empty(Engine.Errors);
+	}
+
 	/// <summary>A returning player's save moved to a day's wave (the day's list from StageInfo), gunners at a level.</summary>
 	void SaveAt(int day, int wave, int level, Action<AllData> more = null)
 	{

@@ -71,6 +71,20 @@ public class GuidanceTests : GameRun
 	}
 
 	[Fact]
+	public void TipBoxWhoseNextStepIsClearedEndsTheChain()
+	{
+		PlayerPrefs.SetInt("TUTO_slashGage", 1);
+		ToBattle();
+		Steps("frames:100");
+		TutoController tc = Singleton<TutoController>.GetInstance;
+		Assert.True(tc.tutoArr[(int)en_tutoBoxType.radio].activeSelf);
+		Steps("touch:0,0:Tutoradio", "release");
+		Assert.Equal(ConfigGame.gameSpeed_normal, Time.timeScale);
+		Assert.False(tc.tutoBgUI.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void DialogStackDepthsPauseBackKeyExitDialogAndToast()
 	{
 		ToBattle(true);
@@ -101,6 +115,18 @@ public class GuidanceTests : GameRun
 		Assert.False(dm.dialog_exitGame.activeSelf);
 		Assert.False(dm.GetIsPaused());
 		Assert.Equal(ConfigGame.gameSpeed_normal, Time.timeScale);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PackagePopupOverAnotherDialogKeepsThePause()
+	{
+		ToBattle(true);
+		DialogManager dm = Singleton<DialogManager>.GetInstance;
+		Steps("call:TopUIController.OnClickSettings", "call:DialogManager.EnablePackagePopup:package_3");
+		Assert.Equal(new[] { dm.dialog_packagePopup }, dm.dialogList);
+		Assert.True(dm.GetIsPaused());
+		Assert.Equal(0f, Time.timeScale);
 		Assert.Empty(Engine.Errors);
 	}
 }

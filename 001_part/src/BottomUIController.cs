@@ -117,8 +117,9 @@ public class BottomUIController : Singleton<BottomUIController>
 			}
 		}
 		
-		// Clicking the tab that is already open closes it and shows the status tab again.
-		if (currentTab.Equals(selectTab)) // 열려 있는데 창을 닫는거라면
+		// Clicking the tab that is already open, or the status tab's button, closes the open tab
+		// and shows the status tab again.
+		if (currentTab.Equals(selectTab) || selectTab == status_tab) // 열려 있는데 창을 닫는거라면
 		{
 			// Status tab objects are never deactivated here; only their child UI is hidden or
 			// shown through SetVisibleStatusUI.

@@ -452,12 +452,12 @@ public class DialogManager : Singleton<DialogManager> {
 	}
 
 	public void EnablePackagePopup(en_purchaseItems item) {
+		// Closes the current top dialog so the package popup takes its place. BackPressDialog also
+		// resets isPaused and timeScale when the stack is not empty, so the pause is set after it.
+		BackPressDialog();
 		isPaused = true;
 		Time.timeScale = 0;
 		dialog_packagePopup.GetComponent<PackageItemController>().SetPurchaseItem(item);
-		// Closes the current top dialog so the package popup takes its place. BackPressDialog also
-		// resets isPaused and timeScale when the stack is not empty.
-		BackPressDialog();
 		ShowDialog(dialog_packagePopup);
 	}
 

@@ -52,8 +52,8 @@ public class TutoController : Singleton<TutoController>
         {
             case en_tutoBoxType.radio:
             {
-                // If the next step is already cleared, ShowTutoBox does nothing, so time stays at
-                // 0 and isTutoRunning stays false.
+                // If the next step is already cleared, ShowTutoBox does nothing and isTutoRunning
+                // stays false; the chain then ends below.
                 ShowTutoBox(en_tutoBoxType.slashGage);
             }
             break;
@@ -110,6 +110,12 @@ public class TutoController : Singleton<TutoController>
                 Time.timeScale = ConfigGame.gameSpeed_normal;
             }
             break;
+        }
+        // No next box opened: the chain ends and time resumes.
+        if(!isTutoRunning)
+        {
+            SetvisibleTutoBG(false);
+            Time.timeScale = ConfigGame.gameSpeed_normal;
         }
     }
 
