@@ -167,6 +167,19 @@ public class CollectionTests : GameRun
 		Assert.Equal((BigNumber)9, Player.diamond);
 	}
 
+	[Fact]
+	public void TimeMachineButtonTurnsOffWhenDiamondsDropBelowItsCost()
+	{
+		AtDay12(10);
+		Steps("frames:31");
+		UIButton button = UnityEngine.Object.FindObjectOfType<TimeTravel>().component_button;
+		Assert.True(button.enabled);
+		Steps("touch:0,0:Sprite_ShopTab", "release", "frames:30", "touch:0,0:Shop_Gold1", "release", "frames:120");
+		Assert.Equal((BigNumber)0, Player.diamond);
+		Assert.False(button.enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
 	/// <summary>A finger drawn across the middle of the named cover.</summary>
 	void Scratch(string cover)
 	{

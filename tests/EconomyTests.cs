@@ -124,6 +124,8 @@ public class EconomyTests : GameRun
 		Press("Button_grade2");
 		Assert.True(Dialogs.dialog_gunnerEvolution.activeSelf);
 		Press("Evolution_YES");
+		// Closed during the animation, the gunner still evolves.
+		Press("GunnerInfo_Close");
 		Steps("frames:200");
 		Assert.Equal(en_gunnersGrade.advanced, dan.grade);
 		Assert.Equal((700 - 120).ToString(), Player.gunnerDNA[0].ToIntString());

@@ -410,9 +410,10 @@ public class StarLevelUpTab : MonoBehaviour
 
 	public void OnEvolutionGunner()
 	{
-		// DNA is charged at confirmation, before the animation plays; closing the tab
-		// mid-animation does not refund it.
+		// DNA is charged and the gunner evolved at confirmation, before the animation plays, so
+		// closing the tab mid-animation loses neither.
 		Player.GetInstance.UseDNA(_gunner, _price);
+		_gunnerComponent.EvolutionGunner();
 		DialogManager.GetInstance.DisableGunnerEvolution();
 		SoundManager.GetInstance.PlaySFX(en_effectSound.gunner_evolution2);
 		StartCoroutine(EvolutionAnim());
@@ -425,8 +426,8 @@ public class StarLevelUpTab : MonoBehaviour
 
 	IEnumerator EvolutionAnim()
 	{
-		// This is the old-grade model, spun while the screen darkens; it is swapped for the
-		// new-grade model after EvolutionGunner.
+		// This is the old-grade model (_grade is read again by UpdateGunnerInfo), spun while the
+		// screen darkens; it is swapped for the new-grade model after the refresh.
 		GameObject model = UpdateModel((int)_grade);
 		Quaternion beforModelRotation = model.transform.rotation;
 		iTween.RotateBy(model, iTween.Hash("y", 10f, "time", 2.5f, 
@@ -443,7 +444,6 @@ public class StarLevelUpTab : MonoBehaviour
 		evolutionEffectPrefab.SetActive(true);
 		evolutionEffectPrefab.GetComponent<ParticleSystem>().Play();
 
-		_gunnerComponent.EvolutionGunner();
 		gunnerInfo.UpdateGunnerInfo();
 		
 		iTween.Stop(model);

@@ -82,6 +82,11 @@ public class TimeTravel : MonoBehaviour
 		    		sp_button_new.enabled = true;
 		    	}
 	    	}
+	    	else
+	    	{
+	    		component_button.enabled = false;
+	    		sp_button_sprite.spriteName = "btn1";
+	    	}
     		label_countBrain.text = GameUtil.GetInstance.GetNumberFormat(player.TimeTravelZombieBrain());
     		yield return delay;
     	}
