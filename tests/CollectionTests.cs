@@ -100,10 +100,11 @@ public class CollectionTests : GameRun
 	}
 
 	/// <summary>Day 12 (past the time machine's day 11), the highest reached, with the diamonds given.</summary>
-	void AtDay12(int diamonds)
+	void AtDay12(int diamonds, int finger = 1)
 	{
 		Play(5, s =>
 		{
+			s.fingerlevel = finger;
 			s.day = s.highestDay = 12;
 			s.currentWave = 1;
 			s.zombieSpawnCount = s.killZombieCount = 0;
@@ -248,6 +249,17 @@ public class CollectionTests : GameRun
 		GoldZombieCollection c = UnityEngine.Object.FindObjectOfType<GoldZombieCollection>();
 		Assert.Equal("goldenZombieCollectedPieces [ff0000]" + held + "[-] / 6", c.GoldenZombieButtonText.text);
 		Assert.Equal(held, c.pieceList.Count(p => p.activeSelf));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void GoldZombieDifficultyCountsTheHitsAtTheSlashLevel()
+	{
+		// Day 12's gold zombie holds 20.2 damage: a bit over 2 hits at slash level 20 (9.37 a hit).
+		AtDay12(0, 20);
+		Steps("call:TopUIController.OnClickGoldZombie", "frames:1");
+		GoldZombieCollection c = UnityEngine.Object.FindObjectOfType<GoldZombieCollection>();
+		Assert.Equal(new[] { false, true, false, false, false }, c.difficultyArray.Select(d => d.activeSelf));
 		Assert.Empty(Engine.Errors);
 	}
 }

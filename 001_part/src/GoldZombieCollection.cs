@@ -96,15 +96,14 @@ public class GoldZombieCollection : MonoBehaviour
             for( int i = 0; i < difficultyArray.Length; i++ ) {
                 difficultyArray[i].SetActive(false);
             }
-            // Buckets the hit count against multiples of the attack point, with one threshold for
-            // each step from 2x to 5x.
-            if( bnCurrentStageGoldZombieSize < bnCurrentAttackPoint * 2 ) {
+            // Buckets the hit count, with one threshold for each step from 2 to 5 hits.
+            if( bnCurrentStageGoldZombieSize < 2 ) {
                 difficultyArray[(int)en_difficulty.very_easy].SetActive(true);
-            } else if( bnCurrentStageGoldZombieSize < bnCurrentAttackPoint * 3 ) {
+            } else if( bnCurrentStageGoldZombieSize < 3 ) {
                 difficultyArray[(int)en_difficulty.easy].SetActive(true);
-            } else if( bnCurrentStageGoldZombieSize < bnCurrentAttackPoint * 4 ) {
+            } else if( bnCurrentStageGoldZombieSize < 4 ) {
                 difficultyArray[(int)en_difficulty.normal].SetActive(true);
-            } else if( bnCurrentStageGoldZombieSize < bnCurrentAttackPoint * 5 ) {
+            } else if( bnCurrentStageGoldZombieSize < 5 ) {
                 difficultyArray[(int)en_difficulty.hard].SetActive(true);
             } else {
                 difficultyArray[(int)en_difficulty.hell].SetActive(true);

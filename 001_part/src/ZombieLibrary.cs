@@ -78,7 +78,7 @@ public class ZombieLibrary : MonoBehaviour {
 		string[] zombieTypeInfo = zombie.name.Split('_');
 		en_zombieType zombieType = en_zombieType.BoyZombie;
 		en_effectSound zombieSFX = en_effectSound.se_zombie1;
-		// A type with no case here keeps the BoyZombie model type and the first zombie sound.
+		// GoldZombie has no sound of its own and keeps the first zombie sound.
 		switch((en_zombieType)System.Enum.Parse(typeof(en_zombieType), zombieTypeInfo[0])){
 		case en_zombieType.BoyZombie:
 			zombieType = en_zombieType.BoyZombie;
@@ -115,6 +115,9 @@ public class ZombieLibrary : MonoBehaviour {
 		case en_zombieType.HunchbackZombie: 
 			zombieType = en_zombieType.HunchbackZombie;
 			zombieSFX = en_effectSound.se_zombie9;
+			break;
+		case en_zombieType.GoldZombie:
+			zombieType = en_zombieType.GoldZombie;
 			break;
 		}
 
