@@ -103,10 +103,11 @@ public class CollectionTests : GameRun
 	}
 
 	/// <summary>Day 12 (past the time machine's day 11), the highest reached, with the diamonds given.</summary>
-	void AtDay12(int diamonds)
+	void AtDay12(int diamonds, int finger = 1)
 	{
 		Play(5, s =>
 		{
+			s.fingerlevel = finger;
 			s.day = s.highestDay = 12;
 			s.currentWave = 1;
 			s.zombieSpawnCount = s.killZombieCount = 0;
@@ -168,6 +169,19 @@ public class CollectionTests : GameRun
 		Assert.False(Dialogs.dialog_Timetravel.activeSelf);
 		Assert.Equal(12, Stage.currentDay);
 		Assert.Equal((BigNumber)9, Player.diamond);
+	}
+
+	[Fact]
+	public void TimeMachineButtonTurnsOffWhenDiamondsDropBelowItsCost()
+	{
+		AtDay12(10);
+		Steps("frames:31");
+		UIButton button = UnityEngine.Object.FindObjectOfType<TimeTravel>().component_button;
+		Assert.True(button.enabled);
+		Steps("touch:0,0:Sprite_ShopTab", "release", "frames:30", "touch:0,0:Shop_Gold1", "release", "frames:120");
+		Assert.Equal((BigNumber)0, Player.diamond);
+		Assert.False(button.enabled);
+		Assert.Empty(Engine.Errors);
 	}
 
 	/// <summary>A finger drawn across the middle of the named cover.</summary>
@@ -257,6 +271,17 @@ public class CollectionTests : GameRun
 		GoldZombieCollection c = UnityEngine.Object.FindObjectOfType<GoldZombieCollection>();
 		Assert.Equal("goldenZombieCollectedPieces [ff0000]" + held + "[-] / 6", c.GoldenZombieButtonText.text);
 		Assert.Equal(held, c.pieceList.Count(p => p.activeSelf));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void GoldZombieDifficultyCountsTheHitsAtTheSlashLevel()
+	{
+		// Day 12's gold zombie holds 20.2 damage: a bit over 2 hits at slash level 20 (9.37 a hit).
+		AtDay12(0, 20);
+		Steps("call:TopUIController.OnClickGoldZombie", "frames:1");
+		GoldZombieCollection c = UnityEngine.Object.FindObjectOfType<GoldZombieCollection>();
+		Assert.Equal(new[] { false, true, false, false, false }, c.difficultyArray.Select(d => d.activeSelf));
 		Assert.Empty(Engine.Errors);
 	}
 }
