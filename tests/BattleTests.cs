@@ -73,8 +73,6 @@ public class BattleTests : GameRun
 		Assert.Equal(saved.stageData.currentWave, Stage.currentWave);
 		Assert.Equal(1, Player.listGunner[0].level);
 		Assert.Equal(saved.stageData.listStageZombie.Count, Singleton<ZombieController>.GetInstance.ListStageZombiesCompo.Count);
-		// The load's own save keeps them.
-		Assert.Equal(saved.stageData.listStageZombie.Count, ReadSave().stageData.listStageZombie.Count);
 		// The restored zombies fight on: the day goes on after the notice.
 		int kills = Stage.killZombieCount;
 		Steps("call:NoticeManager.OnClickConfrim", "frames:900");

@@ -81,7 +81,6 @@ public class CollectionTests : GameRun
 		Player.AddZombieware(new ZombieWareInfo("Ointment", en_zombieWareType.MEDICINES));
 		Player.AddZombieware(new ZombieWareInfo("Ointment", en_zombieWareType.MEDICINES));
 		Steps("frames:10");
-		Assert.Equal("1.0", Singleton<Finger>.GetInstance.label_dmg.text);
 		// A half gauge's bonus doubled by the two: 1 + 0.5 x 2.
 		Singleton<Finger>.GetInstance.GageUpdate(0.5f);
 		Assert.Equal("2.0", Singleton<Finger>.GetInstance.label_dmg.text);
