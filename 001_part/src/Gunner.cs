@@ -651,9 +651,9 @@ public class Gunner : MonoBehaviour
         AnimationGunner(status);
         gunnerAnim["reloadLoop"].speed = 0.5f;
         gunnerAnim["reload"].speed = 0.5f;
-        // Switches to the reload-finish clip so that it ends as reloadTime ends. If the clip is
-        // longer than reloadTime, the delay is negative.
-        Invoke("ReloadAnim", reloadTime - gunnerAnim["reload"].length);
+        // Switches to the reload-finish clip so that it ends as reloadTime ends. If the clip's
+        // play time is longer than reloadTime, the delay is negative.
+        Invoke("ReloadAnim", reloadTime - gunnerAnim["reload"].length / gunnerAnim["reload"].speed);
     }
     public void ReloadAnim()
     {
