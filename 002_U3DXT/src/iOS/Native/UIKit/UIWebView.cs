@@ -61,7 +61,7 @@ namespace U3DXT.iOS.Native.UIKit
 		/// <summary>
 		/// Loads the next item in the back-forward list and makes it the current page.
 		/// </summary>
-		public virtual void Go()
+		public virtual void GoForward()
 		{
 			UP_UIWebView_goForward(Uuid);
 		}
