@@ -1,4 +1,4 @@
-// An example caller of the iOS bridge library (002_U3DXT), run off device on the engine stand-in.
+// An example caller of the iOS bridge library (U3DXT), run off device on the engine stand-in.
 using System;
 using System.Collections.Generic;
 using System.Threading;
