@@ -21,7 +21,7 @@ public class TargetZombiePool : Singleton<TargetZombiePool> {
 		pool = this.transform;
 		this.zombiePrefab = obj;
 		for(int i = 0; i < poolSize; i++){
-			GameObject objZombie = Instantiate (obj) as GameObject;
+			GameObject objZombie = Instantiate (obj);
 			PushObject (objZombie);
 		}
 	}
@@ -34,7 +34,7 @@ public class TargetZombiePool : Singleton<TargetZombiePool> {
 			return popObj;
 		}
 		// An empty pool makes a new instance; it joins the pool only when pushed back.
-		return Instantiate (this.zombiePrefab) as GameObject;
+		return Instantiate (this.zombiePrefab);
 	}
 
 	public void PushObject(GameObject obj){

@@ -111,7 +111,7 @@ public class TopUIController : Singleton<TopUIController> {
 		// Cards are built here ahead of time and parked inactive, at 0.3 scale, on the Popup_top
 		// layer so they draw above the battle view.
 		for(int i = 0; i < ConfigGame.maxScratchCard; ++i){
-			GameObject instScratchCard = NGUITools.AddChild(scratchCardParent, scratchCard) as GameObject;
+			GameObject instScratchCard = NGUITools.AddChild(scratchCardParent, scratchCard);
 			instScratchCard.name = "scratchCard_" + i;
 			Singleton<GameUtil>.GetInstance.SetLayerRecursively(instScratchCard, en_layer.Popup_top);
 			instScratchCard.transform.localScale = new Vector3(0.3f,0.3f,0.3f);
@@ -306,7 +306,7 @@ public class TopUIController : Singleton<TopUIController> {
 					// day from being paid twice.
 					if(i > _player.lastGetCompensationDay) {
 
-						Singleton<GameServiceManager>.GetInstance.SetAchievement((GameServiceManager.en_achievement)(int)System.Enum.Parse(typeof(GameServiceManager.en_achievement), "SuccessClearDay" + i));
+						Singleton<GameServiceManager>.GetInstance.SetAchievement((GameServiceManager.en_achievement)System.Enum.Parse(typeof(GameServiceManager.en_achievement), "SuccessClearDay" + i));
 
 						//zombieware
 						if(_player.zwCandidate.Count > 0) {

@@ -146,7 +146,7 @@ public class TutoController : Singleton<TutoController>
     /// </summary>
     public void HideAllTutoBox()
     {
-        for(int i=0; i<(int)tutoArr.Length; i++)
+        for(int i=0; i<tutoArr.Length; i++)
         {
             tutoArr[i].SetActive(false);
         }

@@ -116,7 +116,7 @@ public class ZombieSlicerUpgrade : UpgradeItemController
 		
 		if (finger.level != 0 && runePoint > 0)
 		{
-			GameObject skillPointAnim = (GameObject) GameObject.Instantiate(Resources.Load("AnimationPrefab/RunePoint") as GameObject);
+			GameObject skillPointAnim = GameObject.Instantiate(Resources.Load("AnimationPrefab/RunePoint") as GameObject);
 
 			if (runePoint > 1)
 			{
