@@ -326,19 +326,19 @@ public class Zombie : MonoBehaviour {
 	/// it returns the current x with jitter.
 	/// </summary>
 	float GetTargetGunnerPosX () {
-		float zPos = zombieTrans.position.x;
+		float xPos = zombieTrans.position.x;
 
 		
-		float targetPos = zPos;
+		float targetPos = xPos;
 		float zombieMinDistance = 0;
 		float distance = 0;
 
 		for (int i = 0; i < Singleton<Player>.GetInstance.listGunner.Count; i++) {
 			if (Singleton<Player>.GetInstance.listGunner[i].status != en_gunnerStatus.groggy) {
-				if (zPos < Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x) {
-					distance = Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x - zPos;
+				if (xPos < Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x) {
+					distance = Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x - xPos;
 				} else {
-					distance = zPos - Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x;
+					distance = xPos - Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x;
 				}
 
 				// A distance of 0 doubles as "no candidate yet", so an exactly aligned gunner can
