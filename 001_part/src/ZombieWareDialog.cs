@@ -34,9 +34,9 @@ public class ZombieWareDialog : MonoBehaviour {
 		itemName.text = Localization.Get(temp_spriteName + "_title");
 		itemOption.text = Localization.Get(temp_spriteName + "_option");
 		
-		string[] arr_temp = image.spriteName.Split('_');
+		string[] spriteNameParts = image.spriteName.Split('_');
 		// The first two parts form the category key, for example "zw_Foods".
-		itemType.text = Localization.Get(arr_temp[0]+"_"+arr_temp[1]);
+		itemType.text = Localization.Get(spriteNameParts[0]+"_"+spriteNameParts[1]);
 		
 		itemDesc.text = Localization.Get(temp_spriteName + "_desc");
 
