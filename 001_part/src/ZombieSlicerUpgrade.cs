@@ -108,7 +108,7 @@ public class ZombieSlicerUpgrade : UpgradeItemController
 	public override void OnClickButtonEvent(int levelUp)
 	{
 		// 다음이 몇 레벨인지 체크
-		int runePoint = ((finger.level % 10) + levelUp) / 10;
+		int runePoint = ((finger.level % runePointLevel) + levelUp) / runePointLevel;
 		
 		finger.LevelUP(levelUp);
 		
