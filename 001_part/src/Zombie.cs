@@ -157,8 +157,8 @@ public class Zombie : MonoBehaviour {
 		isBoss = System.Convert.ToBoolean(zombieDict["isBoss"]);
 		isGoldZombie = System.Convert.ToBoolean(zombieDict["isGoldZombie"]);
 
-		string[] valArr = System.Convert.ToString(zombieDict["zombiePosition"]).Split('_');
-		zombiePosition = new Vector3(System.Convert.ToSingle(valArr[0]), 0, System.Convert.ToSingle(valArr[2]));
+		string[] positionParts = System.Convert.ToString(zombieDict["zombiePosition"]).Split('_');
+		zombiePosition = new Vector3(System.Convert.ToSingle(positionParts[0]), 0, System.Convert.ToSingle(positionParts[2]));
 
 		// Ten gauge steps at 0%, 10%, ... 90% of max health; e.g. healthPoint 1000 gives 0, 100,
 		// ..., 900.
