@@ -157,8 +157,8 @@ public class Zombie : MonoBehaviour {
 		isBoss = System.Convert.ToBoolean(zombieDict["isBoss"]);
 		isGoldZombie = System.Convert.ToBoolean(zombieDict["isGoldZombie"]);
 
-		string[] valArr = System.Convert.ToString(zombieDict["zombiePosition"]).Split('_');
-		zombiePosition = new Vector3(System.Convert.ToSingle(valArr[0]), 0, System.Convert.ToSingle(valArr[2]));
+		string[] positionParts = System.Convert.ToString(zombieDict["zombiePosition"]).Split('_');
+		zombiePosition = new Vector3(System.Convert.ToSingle(positionParts[0]), 0, System.Convert.ToSingle(positionParts[2]));
 
 		// Ten gauge steps at 0%, 10%, ... 90% of max health; e.g. healthPoint 1000 gives 0, 100,
 		// ..., 900.
@@ -326,19 +326,19 @@ public class Zombie : MonoBehaviour {
 	/// it returns the current x with jitter.
 	/// </summary>
 	float GetTargetGunnerPosX () {
-		float zPos = zombieTrans.position.x;
+		float xPos = zombieTrans.position.x;
 
 		
-		float targetPos = zPos;
+		float targetPos = xPos;
 		float zombieMinDistance = 0;
 		float distance = 0;
 
 		for (int i = 0; i < Singleton<Player>.GetInstance.listGunner.Count; i++) {
 			if (Singleton<Player>.GetInstance.listGunner[i].status != en_gunnerStatus.groggy) {
-				if (zPos < Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x) {
-					distance = Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x - zPos;
+				if (xPos < Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x) {
+					distance = Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x - xPos;
 				} else {
-					distance = zPos - Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x;
+					distance = xPos - Singleton<Player>.GetInstance.listGunner[i].gunnerTransform.position.x;
 				}
 
 				// A distance of 0 doubles as "no candidate yet", so an exactly aligned gunner can
