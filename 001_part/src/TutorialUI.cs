@@ -38,7 +38,7 @@ public class TutorialUI : MonoBehaviour
         // and shared ones are toggled.
         for (int i = 0; i < topUI.childCount; i++)
         {
-            if ((int)Singleton<StageController>.GetInstance.gameMode == 0)     // 일반 모드
+            if (Singleton<StageController>.GetInstance.gameMode == en_mode.NormalMode)     // 일반 모드
             {
                 if (!topUI.GetChild(i).CompareTag(en_mode.TraningMode.ToString()) )
                 {
