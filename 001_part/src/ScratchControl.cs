@@ -267,7 +267,7 @@ public class ScratchControl : MonoBehaviour
         // Coverage is 1 minus the sampled alpha over the maximum possible sampled alpha. Example:
         // 10000 pixels, precision 5, giving 2000 samples; a summed alpha of 255000 yields 1 -
         // 255000/510000 = 0.5.
-        scratchCompleted = 1f - ((float)numColor / (255L * data.Length / alphaCheckPrecision));
+        scratchCompleted = 1f - (numColor / (255L * data.Length / alphaCheckPrecision));
 
         //-->Use Scratch Card
         if (isUsedCard == false && ScratchCompleted >= 0.01f)
@@ -606,7 +606,7 @@ public class ScratchControl : MonoBehaviour
 
         sprite_icon.spriteName = ("icon_statue2_" + stateIndex + "_i");
         // For this reward the count field carries the piece's enum index, not a quantity.
-        _compensationCount = (long)stateIndex;
+        _compensationCount = stateIndex;
 
         item_count.text = "x1";
     }
@@ -702,11 +702,10 @@ public class ScratchControl : MonoBehaviour
     public void OnClickScratchCardBuyButton()
     {
         int cost = _configGame.initNormalScratchCardPrice;
-        Player player = _player;
 
-        if (player.diamond >= cost)
+        if (_player.diamond >= cost)
         {
-            player.UseDiamond (cost);
+            _player.UseDiamond (cost);
             _player.AddScratchCard (1);
 
             UpdateNumberOfScratchCard ();
@@ -718,11 +717,10 @@ public class ScratchControl : MonoBehaviour
     {
         // The ten-card bundle charges ten prices and grants 11 cards.
         int cost = _configGame.initNormalScratchCardPrice * 10;
-        Player player = _player;
 
-        if (player.diamond >= cost)
+        if (_player.diamond >= cost)
         {
-            player.UseDiamond (cost);
+            _player.UseDiamond (cost);
             _player.AddScratchCard (11);
 
             UpdateNumberOfScratchCard ();
