@@ -589,20 +589,20 @@ public class ScratchControl : MonoBehaviour
     {
         _compensationType = en_scratchCardType.goldZombiePiece;
 
-        List<en_goldZombie> tmp = new List<en_goldZombie>();
+        List<en_goldZombie> unownedPieces = new List<en_goldZombie>();
         foreach (en_goldZombie z in Enum.GetValues(typeof(en_goldZombie)))
         {
             // Collects only pieces the player does not yet own; if all are owned the list is empty
             // and the indexing below throws.
             if ((z != en_goldZombie.All) && ((_player.goldZombieCollection & z) != z))
             {
-                tmp.Add(z);
+                unownedPieces.Add(z);
             }
         }
 
         // General Variable Value
-        int _randZombieIndex = UnityEngine.Random.Range(0, tmp.Count);
-        int stateIndex = System.Array.IndexOf(Enum.GetValues(typeof(en_goldZombie)), tmp[_randZombieIndex]);
+        int _randZombieIndex = UnityEngine.Random.Range(0, unownedPieces.Count);
+        int stateIndex = System.Array.IndexOf(Enum.GetValues(typeof(en_goldZombie)), unownedPieces[_randZombieIndex]);
 
         sprite_icon.spriteName = ("icon_statue2_" + stateIndex + "_i");
         // For this reward the count field carries the piece's enum index, not a quantity.
