@@ -38,8 +38,8 @@ public class Skill_AirStrike : Skill
     public override void CalculationSkill()
     {
         // The ratio is 0.4 at level 0 and rises toward 0.8; at level 100 it is about 0.71.
-        airStrike_damageRatio = (BigNumber)(0.8f - 0.4f * Mathf.Pow(0.985f,level));
-        next_airStrike_damageRatio = (BigNumber)(0.8f - 0.4f * Mathf.Pow(0.985f, level+1));
+        airStrike_damageRatio = 0.8f - 0.4f * Mathf.Pow(0.985f,level);
+        next_airStrike_damageRatio = 0.8f - 0.4f * Mathf.Pow(0.985f, level+1);
     }
 
     /// <summary>스킬 발동</summary>
@@ -85,7 +85,7 @@ public class Skill_AirStrike : Skill
 
         Singleton<CameraController>.GetInstance.ShakeCamera(Vector3.one * 0.3f, 0.8f);
 
-        BigNumber damage = (BigNumber)0;
+        BigNumber damage = 0;
         for (int i = 0; i < Singleton<ZombieController>.GetInstance.ListStageZombiesCompo.Count; i++)
         {
             var zombie = Singleton<ZombieController>.GetInstance.ListStageZombiesCompo[i];

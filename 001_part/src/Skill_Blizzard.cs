@@ -79,7 +79,7 @@ public class Skill_Blizzard : Skill
 
     private IEnumerator AllDamage()
     {
-        BigNumber damage = (BigNumber)0L;
+        BigNumber damage = 0L;
 
         var waitSec = new WaitForSeconds(1.0f);
         // The first tick lands 2 s after the effect shows.

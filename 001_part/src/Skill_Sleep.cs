@@ -45,10 +45,10 @@ public class Skill_Sleep : Skill
 	{
 		// Level 0 gives 5 + 0 + (3 - 2) = 6 seconds; level 1 gives 6 + (3 - 1.8) = 7.2; the
 		// bracket tends to 3 as level grows.
-		timeSleep_time = 5 + level + (3f - 2f * Mathf.Pow (0.9f, (float)level));
+		timeSleep_time = 5 + level + (3f - 2f * Mathf.Pow (0.9f, level));
 		// The next-level preview adds one second but keeps the current level in the power term, so
 		// it is not exactly the next level's value.
-		next_timeSleep_time = 5 + level + 1 + (3f - 2f * Mathf.Pow (0.9f, (float)level));
+		next_timeSleep_time = 5 + level + 1 + (3f - 2f * Mathf.Pow (0.9f, level));
 	}
 
 	public override IEnumerator Use (Vector3 targetPos,GameObject effectONobj,GameObject effectOFFobj)
