@@ -553,7 +553,7 @@ public class StageController : Singleton<StageController>
 		StopCoroutine("CheckStage");
 		spawnStop = true;
 		_zombieController.ClearStageZombie();
-		BigNumber stageGold = (BigNumber)0L;
+		BigNumber stageGold = 0L;
 		// Gold is paid for every zombie of the current day that was not spawned yet.
 		for (int i = zombieSpawnCount; i < listSpawnSeq.Count; i++)
 		{
@@ -561,14 +561,13 @@ public class StageController : Singleton<StageController>
 		}
 		_player.AddGold(stageGold, false);
 		Singleton<AchievementsManager>.GetInstance.AddCount(en_achievememtId.killCount, listSpawnSeq.Count - zombieSpawnCount);
-		BigNumber rewardGold = (BigNumber)0L;
+		BigNumber rewardGold = 0L;
 		// For each skipped day after the current one, gold is the first default zombie's gold
 		// times 90. The whole sum is then paid times 5. Example: jumpDays 3 pays
 		// (g(d+1)+g(d+2))*90*5.
 		for (int j = 1; j < jumpDays; j++)
 		{
-			BigNumber oneDayRewardGold = (BigNumber)0L;
-			oneDayRewardGold = (BigNumber)_stageInfo.GetZombieGold(currentDay + j, _stageInfo.GetDefaultZombieType(currentDay + j)[0]);
+			BigNumber oneDayRewardGold = _stageInfo.GetZombieGold(currentDay + j, _stageInfo.GetDefaultZombieType(currentDay + j)[0]);
 			rewardGold += oneDayRewardGold * 90;
 		}
 		_player.AddGold(rewardGold * 5, false);
@@ -605,10 +604,10 @@ public class StageController : Singleton<StageController>
 	{
 		tzPool = Singleton<TargetZombiePool>.GetInstance;
 		WaitForSeconds waitSec = new WaitForSeconds(0.5f);
-		BigNumber gold = (BigNumber)_stageInfo.GetZombieGold(currentDay, en_zombieType.BoyZombie);
+		BigNumber gold = _stageInfo.GetZombieGold(currentDay, en_zombieType.BoyZombie);
 		// Target zombies give 10% of a BoyZombie's gold and 50% of its HP for the current day.
 		gold *= 0.10000000149011612;
-		BigNumber hp = (BigNumber)_stageInfo.GetZombieHp(currentDay, en_zombieType.BoyZombie);
+		BigNumber hp = _stageInfo.GetZombieHp(currentDay, en_zombieType.BoyZombie);
 		hp *= 0.5;
 		while (true)
 		{
