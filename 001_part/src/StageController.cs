@@ -105,17 +105,17 @@ public class StageController : Singleton<StageController>
 		AllData loadObject = Singleton<GameManager>.GetInstance.loadObject;
 		for (int i = 0; i < loadObject.stageData.listStageZombie.Count; i++)
 		{
-			string text = Convert.ToString(loadObject.stageData.listStageZombie[i]["zombieType"]);
-			int index = Convert.ToInt32(loadObject.stageData.listStageZombie[i]["zombieNumber"]);
+			string zombieType = Convert.ToString(loadObject.stageData.listStageZombie[i]["zombieType"]);
+			int zombieNumber = Convert.ToInt32(loadObject.stageData.listStageZombie[i]["zombieNumber"]);
 			// Prefab path is "3DModelPrefab/Zombies/<type>/<type><number>".
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("3DModelPrefab/Zombies/" + text + "/" + text + index) as GameObject);
-			gameObject.transform.parent = _zombieController.stageZombieTrans;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.GetComponent<Zombie>().InitZombie(loadObject.stageData.listStageZombie[i]);
-			_zombieController.ListStageZombiesCompo.Add(gameObject.GetComponent<Zombie>());
-			_zombieController.ListStageZombies.Add(gameObject.transform);
+			GameObject zombieObject = UnityEngine.Object.Instantiate(Resources.Load("3DModelPrefab/Zombies/" + zombieType + "/" + zombieType + zombieNumber) as GameObject);
+			zombieObject.transform.parent = _zombieController.stageZombieTrans;
+			zombieObject.transform.localPosition = Vector3.zero;
+			zombieObject.GetComponent<Zombie>().InitZombie(loadObject.stageData.listStageZombie[i]);
+			_zombieController.ListStageZombiesCompo.Add(zombieObject.GetComponent<Zombie>());
+			_zombieController.ListStageZombies.Add(zombieObject.transform);
 			// InitZombie leaves it immortal, as a spawn does until ZombieMoveStart.
-			StartCoroutine(ZombieMoveStart(gameObject.GetComponent<Zombie>()));
+			StartCoroutine(ZombieMoveStart(zombieObject.GetComponent<Zombie>()));
 		}
 	}
 
@@ -216,11 +216,11 @@ public class StageController : Singleton<StageController>
 		StopCoroutine("CheckStage");
 		if (_stageInfo.GetIsBossStae(currentDay) && isBossDead)
 		{
-			Zombie[] array = _zombieController.ListStageZombiesCompo.ToArray();
-			for (int i = 0; i < array.Length; i++)
+			Zombie[] stageZombies = _zombieController.ListStageZombiesCompo.ToArray();
+			for (int i = 0; i < stageZombies.Length; i++)
 			{
-				array[i].currentHealthPoint = 0L;
-				StartCoroutine(array[i].Death());
+				stageZombies[i].currentHealthPoint = 0L;
+				StartCoroutine(stageZombies[i].Death());
 			}
 		}
 		yield return StartCoroutine(_topUIController.AnimClearWave(currentWave));
@@ -630,10 +630,10 @@ public class StageController : Singleton<StageController>
 
 	public void PushAllTargetZombieToPool()
 	{
-		TargetZombie[] componentsInChildren = _zombieController.transform.GetComponentsInChildren<TargetZombie>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		TargetZombie[] targetZombies = _zombieController.transform.GetComponentsInChildren<TargetZombie>();
+		for (int i = 0; i < targetZombies.Length; i++)
 		{
-			tzPool.PushObject(componentsInChildren[i].gameObject);
+			tzPool.PushObject(targetZombies[i].gameObject);
 		}
 	}
 
