@@ -122,7 +122,7 @@ public class StageInfo : MonoBehaviour
             zombieStat.Add("moveSpeed", GetZombieSpeed(day, zombieList[i], false));
             zombieStat.Add("attackPoint", GetZombieAp(day, zombieList[i], false));
 
-            BigNumbers.BigNumber hp = (BigNumbers.BigNumber)GetZombieHp(day, zombieList[i], false);
+            BigNumbers.BigNumber hp = GetZombieHp(day, zombieList[i], false);
 
             zombieStat.Add("healthPoint", hp.ToString());
             zombieStat.Add("currentHealthPoint", hp.ToString());
@@ -156,7 +156,7 @@ public class StageInfo : MonoBehaviour
             bossStat.Add("attackPoint", GetZombieAp(day, bossType, true));
          
 
-            BigNumbers.BigNumber bossHp = (BigNumbers.BigNumber)GetZombieHp(day, bossType, true);
+            BigNumbers.BigNumber bossHp = GetZombieHp(day, bossType, true);
 
             bossStat.Add("healthPoint", bossHp.ToString());
             bossStat.Add("currentHealthPoint", bossHp.ToString());
@@ -192,10 +192,10 @@ public class StageInfo : MonoBehaviour
         }
 
         float[] typePower = new float[] {1, 0.8f, 0.6f, 1.1f, 1.1f, 1.3f, 1.2f, 1.3f, 2, 5};
-        BigNumbers.BigNumber difficulty = (BigNumbers.BigNumber)(1.4 + day * 0.00035f);
+        BigNumbers.BigNumber difficulty = 1.4 + day * 0.00035f;
         // Health is 5 times difficulty to the power (day - 1), truncated to an integer before the
         // type and boss multipliers are applied.
-        BigNumbers.BigNumber hp = (BigNumbers.BigNumber)((BigNumbers.BigNumber)5 * difficulty.Pow(day - 1)).ToIntString();
+        BigNumbers.BigNumber hp = (5 * difficulty.Pow(day - 1)).ToIntString();
         // The tables are indexed by the enum value, so every table here needs one entry per type
         // up to the last type used.
         BigNumbers.BigNumber zombieHp = hp * typePower[(int)zombieType] * (isBoss ? 15 : 1);
@@ -229,10 +229,10 @@ public class StageInfo : MonoBehaviour
 
     public BigNumbers.BigNumber GetBaseGold(int day)
     {
-        BigNumbers.BigNumber difficulty = (BigNumbers.BigNumber) 1.6;
+        BigNumbers.BigNumber difficulty = 1.6;
         // Base gold grows 1.6 times per day; for example day 3 gives 5 * 2.56 = 12.8, truncated to
         // 12.
-        BigNumbers.BigNumber baseGold = (BigNumbers.BigNumber)((BigNumbers.BigNumber)5 * difficulty.Pow(day - 1)).ToIntString();
+        BigNumbers.BigNumber baseGold = (5 * difficulty.Pow(day - 1)).ToIntString();
         return baseGold;
     }
 
