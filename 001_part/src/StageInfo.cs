@@ -37,13 +37,13 @@ public class StageInfo : MonoBehaviour
     {
         if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwCloths.Underwear.ToString()))
         {
-            int num = Singleton<Player>.GetInstance.zwCount[en_zwCloths.Underwear.ToString()];
+            int count = Singleton<Player>.GetInstance.zwCount[en_zwCloths.Underwear.ToString()];
             
-            if (num != 0)
+            if (count != 0)
             {
                 // Each owned Underwear item lowers the wave size, with two more taken off on top;
-                // for example num 3 gives 30 - 5 = 25.
-                return WAVE_ZOMBIE_COUNT - (num + 2);
+                // for example count 3 gives 30 - 5 = 25.
+                return WAVE_ZOMBIE_COUNT - (count + 2);
             }
         }
 
@@ -513,7 +513,7 @@ public class StageInfo : MonoBehaviour
         int defaultZombieNum = GetZombieNum(day)[1];
         // Both calls compute the same array; index 1 holds the default count and index 0 the
         // special count, and the two always add up to the wave size.
-        int faultZombieNum = GetZombieNum(day)[0];
+        int specialZombieNum = GetZombieNum(day)[0];
 
         en_zombieType [] defaultZombieType = GetDefaultZombieType(day);
         int [] defaultZombieVariation = GetDefaultZombieVariation(day);
@@ -522,11 +522,11 @@ public class StageInfo : MonoBehaviour
         for (int i = 0; i < WAVE_COUNT; i++)
         {
             List<en_zombieType> defaultZombieTypeList = GetRandZombieType(defaultZombieType, i + 1, false, defaultZombieNum);
-            List<en_zombieType> faultZombieTypeList = GetRandZombieType(null, 0, true, faultZombieNum);
+            List<en_zombieType> specialZombieTypeList = GetRandZombieType(null, 0, true, specialZombieNum);
 
-            for (int j = 0; j < faultZombieTypeList.Count; j++)
+            for (int j = 0; j < specialZombieTypeList.Count; j++)
             {
-                defaultZombieTypeList.Add(faultZombieTypeList[j]);
+                defaultZombieTypeList.Add(specialZombieTypeList[j]);
             }
             
             // 무작위로 섞음.
