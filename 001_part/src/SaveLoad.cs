@@ -28,8 +28,7 @@ public static class SaveLoad {
 	}
 
 	public static object Load(string fileName) {
-		object tmp = null;
-		return tmp;
+		return null;
 	}
 
 	public static void Delete(string fileName) {
