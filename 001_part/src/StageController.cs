@@ -105,17 +105,17 @@ public class StageController : Singleton<StageController>
 		AllData loadObject = Singleton<GameManager>.GetInstance.loadObject;
 		for (int i = 0; i < loadObject.stageData.listStageZombie.Count; i++)
 		{
-			string text = Convert.ToString(loadObject.stageData.listStageZombie[i]["zombieType"]);
-			int index = Convert.ToInt32(loadObject.stageData.listStageZombie[i]["zombieNumber"]);
+			string zombieType = Convert.ToString(loadObject.stageData.listStageZombie[i]["zombieType"]);
+			int zombieNumber = Convert.ToInt32(loadObject.stageData.listStageZombie[i]["zombieNumber"]);
 			// Prefab path is "3DModelPrefab/Zombies/<type>/<type><number>".
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("3DModelPrefab/Zombies/" + text + "/" + text + index) as GameObject);
-			gameObject.transform.parent = _zombieController.stageZombieTrans;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.GetComponent<Zombie>().InitZombie(loadObject.stageData.listStageZombie[i]);
-			_zombieController.ListStageZombiesCompo.Add(gameObject.GetComponent<Zombie>());
-			_zombieController.ListStageZombies.Add(gameObject.transform);
+			GameObject zombieObject = UnityEngine.Object.Instantiate(Resources.Load("3DModelPrefab/Zombies/" + zombieType + "/" + zombieType + zombieNumber) as GameObject);
+			zombieObject.transform.parent = _zombieController.stageZombieTrans;
+			zombieObject.transform.localPosition = Vector3.zero;
+			zombieObject.GetComponent<Zombie>().InitZombie(loadObject.stageData.listStageZombie[i]);
+			_zombieController.ListStageZombiesCompo.Add(zombieObject.GetComponent<Zombie>());
+			_zombieController.ListStageZombies.Add(zombieObject.transform);
 			// InitZombie leaves it immortal, as a spawn does until ZombieMoveStart.
-			StartCoroutine(ZombieMoveStart(gameObject.GetComponent<Zombie>()));
+			StartCoroutine(ZombieMoveStart(zombieObject.GetComponent<Zombie>()));
 		}
 	}
 
@@ -216,11 +216,11 @@ public class StageController : Singleton<StageController>
 		StopCoroutine("CheckStage");
 		if (_stageInfo.GetIsBossStae(currentDay) && isBossDead)
 		{
-			Zombie[] array = _zombieController.ListStageZombiesCompo.ToArray();
-			for (int i = 0; i < array.Length; i++)
+			Zombie[] stageZombies = _zombieController.ListStageZombiesCompo.ToArray();
+			for (int i = 0; i < stageZombies.Length; i++)
 			{
-				array[i].currentHealthPoint = 0L;
-				StartCoroutine(array[i].Death());
+				stageZombies[i].currentHealthPoint = 0L;
+				StartCoroutine(stageZombies[i].Death());
 			}
 		}
 		yield return StartCoroutine(_topUIController.AnimClearWave(currentWave));
@@ -553,7 +553,7 @@ public class StageController : Singleton<StageController>
 		StopCoroutine("CheckStage");
 		spawnStop = true;
 		_zombieController.ClearStageZombie();
-		BigNumber stageGold = (BigNumber)0L;
+		BigNumber stageGold = 0L;
 		// Gold is paid for every zombie of the current day that was not spawned yet.
 		for (int i = zombieSpawnCount; i < listSpawnSeq.Count; i++)
 		{
@@ -561,14 +561,13 @@ public class StageController : Singleton<StageController>
 		}
 		_player.AddGold(stageGold, false);
 		Singleton<AchievementsManager>.GetInstance.AddCount(en_achievememtId.killCount, listSpawnSeq.Count - zombieSpawnCount);
-		BigNumber rewardGold = (BigNumber)0L;
+		BigNumber rewardGold = 0L;
 		// For each skipped day after the current one, gold is the first default zombie's gold
 		// times 90. The whole sum is then paid times 5. Example: jumpDays 3 pays
 		// (g(d+1)+g(d+2))*90*5.
 		for (int j = 1; j < jumpDays; j++)
 		{
-			BigNumber oneDayRewardGold = (BigNumber)0L;
-			oneDayRewardGold = (BigNumber)_stageInfo.GetZombieGold(currentDay + j, _stageInfo.GetDefaultZombieType(currentDay + j)[0]);
+			BigNumber oneDayRewardGold = _stageInfo.GetZombieGold(currentDay + j, _stageInfo.GetDefaultZombieType(currentDay + j)[0]);
 			rewardGold += oneDayRewardGold * 90;
 		}
 		_player.AddGold(rewardGold * 5, false);
@@ -605,10 +604,10 @@ public class StageController : Singleton<StageController>
 	{
 		tzPool = Singleton<TargetZombiePool>.GetInstance;
 		WaitForSeconds waitSec = new WaitForSeconds(0.5f);
-		BigNumber gold = (BigNumber)_stageInfo.GetZombieGold(currentDay, en_zombieType.BoyZombie);
+		BigNumber gold = _stageInfo.GetZombieGold(currentDay, en_zombieType.BoyZombie);
 		// Target zombies give 10% of a BoyZombie's gold and 50% of its HP for the current day.
 		gold *= 0.10000000149011612;
-		BigNumber hp = (BigNumber)_stageInfo.GetZombieHp(currentDay, en_zombieType.BoyZombie);
+		BigNumber hp = _stageInfo.GetZombieHp(currentDay, en_zombieType.BoyZombie);
 		hp *= 0.5;
 		while (true)
 		{
@@ -631,10 +630,10 @@ public class StageController : Singleton<StageController>
 
 	public void PushAllTargetZombieToPool()
 	{
-		TargetZombie[] componentsInChildren = _zombieController.transform.GetComponentsInChildren<TargetZombie>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		TargetZombie[] targetZombies = _zombieController.transform.GetComponentsInChildren<TargetZombie>();
+		for (int i = 0; i < targetZombies.Length; i++)
 		{
-			tzPool.PushObject(componentsInChildren[i].gameObject);
+			tzPool.PushObject(targetZombies[i].gameObject);
 		}
 	}
 
