@@ -30,29 +30,29 @@ public class Coupon : Singleton<Coupon>
 	
 	private void RequestCouponCode()
 	{
-		NetworkManager NetItem = NetworkManager.GetInstance;
-		Dictionary<string, string> item0 = new Dictionary<string, string>();
+		NetworkManager network = NetworkManager.GetInstance;
+		Dictionary<string, string> postKeyValue = new Dictionary<string, string>();
 		
-		item0.Add("un", SystemInfo.deviceUniqueIdentifier);
-		item0.Add("game_type", "1");
+		postKeyValue.Add("un", SystemInfo.deviceUniqueIdentifier);
+		postKeyValue.Add("game_type", "1");
 		
-		NetItem.POSTCooupon(NetItem.COUPON_ADDRESS, item0, new NetworkManager.CouponCallback(ResponseCouponCode));
+		network.POSTCooupon(network.COUPON_ADDRESS, postKeyValue, new NetworkManager.CouponCallback(ResponseCouponCode));
 	}
 	
 	private void ResponseCouponCode(string result)
 	{
-		// No reply, or a response that is not a JSON object, makes item0 null and counts as a failure.
-		Dictionary<string, object> item0 = Json.Deserialize(result) as Dictionary<string, object>;
+		// No reply, or a response that is not a JSON object, makes the parsed reply null and counts as a failure.
+		Dictionary<string, object> reply = Json.Deserialize(result) as Dictionary<string, object>;
 		
-		int iResult = (item0 == null) ? -1 : 0;
+		int iResult = (reply == null) ? -1 : 0;
 		string sCode = string.Empty;
 		
-		if (item0 != null && item0.ContainsKey("rs")) {
-			iResult = Convert.ToInt32(item0 ["rs"]);
+		if (reply != null && reply.ContainsKey("rs")) {
+			iResult = Convert.ToInt32(reply ["rs"]);
 		}
 		
-		if (item0 != null && item0.ContainsKey("code")) {
-			sCode = item0 ["code"].ToString();
+		if (reply != null && reply.ContainsKey("code")) {
+			sCode = reply ["code"].ToString();
 		}
 		
 		// A missing "rs" counts as 0, so a reply with no result field is treated as success.
@@ -76,13 +76,13 @@ public class Coupon : Singleton<Coupon>
 	{
 		int length = 4;
 		
-		List<string> item0 = new List<string>();
+		List<string> chunks = new List<string>();
 		
 		for (int step = 0; step < code.Length; step+= length)
 		{
-			item0.Add(code.Substring(step, length));
+			chunks.Add(code.Substring(step, length));
 		}
-		return item0;
+		return chunks;
 	}
 	
 	private void ShowCouponDialog()
