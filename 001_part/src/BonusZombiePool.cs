@@ -26,7 +26,7 @@ public class BonusZombiePool : MonoBehaviour {
 		}
 		else
 		{
-			GameObject zombie = (GameObject)Instantiate(zombiePrefab);
+			GameObject zombie = Instantiate(zombiePrefab);
 
 			zombie.transform.parent = runway;
 			

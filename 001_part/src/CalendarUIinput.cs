@@ -38,7 +38,7 @@ public class CalendarUIinput : MonoBehaviour
 	{
 		if(caledarMng.controlMonth - 1 > 0)
 		{
-			caledarMng.UpdateCalendarUI(Convert.ToInt32(caledarMng.controlMonth - 1));
+			caledarMng.UpdateCalendarUI(caledarMng.controlMonth - 1);
 
 			if(isButtonOn)
 			{
@@ -55,7 +55,7 @@ public class CalendarUIinput : MonoBehaviour
 	{
 		if(caledarMng.controlMonth + 1 < 13)
 		{
-			caledarMng.UpdateCalendarUI(Convert.ToInt32(caledarMng.controlMonth + 1));
+			caledarMng.UpdateCalendarUI(caledarMng.controlMonth + 1);
 
 			if(isButtonOn)
 			{
