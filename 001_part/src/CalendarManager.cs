@@ -116,7 +116,7 @@ public class CalendarManager : Singleton<CalendarManager>
         sumDay = 0;
         for (int i = 0; i < days.Length; i++)
         {
-            dayInMonth = (int)(day - sumDay);
+            dayInMonth = day - sumDay;
             // Days past the end of the year fall through the loop and return a day counted from
             // the start of December.
             if (day <= (sumDay += days[i])) { break; }
@@ -175,7 +175,7 @@ public class CalendarManager : Singleton<CalendarManager>
 
     private List<ItemDayInfo> GetMonthList(int month)
     {
-        List<ItemDayInfo> arr = new List<ItemDayInfo>();
+        List<ItemDayInfo> monthList = new List<ItemDayInfo>();
         ItemDayInfo blnkObj;
         blnkObj = new ItemDayInfo();
         blnkObj.dayType = en_dayType.blankDay;
@@ -185,7 +185,7 @@ public class CalendarManager : Singleton<CalendarManager>
 
         for (int i = 0; i < blnkArr[month - 1]; i++)
         {
-            arr.Add(blnkObj);
+            monthList.Add(blnkObj);
         }
 
         int start = 0;
@@ -201,15 +201,15 @@ public class CalendarManager : Singleton<CalendarManager>
         // dayList must hold every day of the month, so ConfigGame.finalDay has to reach at least
         // the end of the last month shown.
         for (int i = 0; i < days[month - 1]; i++)
-            arr.Add(dayList[start + i]);
+            monthList.Add(dayList[start + i]);
         // Pads the grid to 6 rows of 7 cells. The loop only stops at exactly 42, so a month whose
         // blanks plus days already reach 42 never ends.
         do
         {
-            arr.Add(blnkObj);
-        } while (arr.Count != 42);
+            monthList.Add(blnkObj);
+        } while (monthList.Count != 42);
 
-        return arr;
+        return monthList;
     }
 
     public void Showcalendar()
