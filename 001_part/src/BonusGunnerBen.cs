@@ -19,10 +19,9 @@ public class BonusGunnerBen : BonusGunner
 	/// </summary>
 	public override IEnumerator FireEffect(Vector3 targetPos)
 	{
-		Vector3 targetPosition = targetPos;
 		missile.localPosition = missileInitPos;
 		missile.gameObject.SetActive(true);
-		iTween.MoveTo(missile.gameObject, iTween.Hash("position", targetPosition, "time", 0.2f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(missile.gameObject, iTween.Hash("position", targetPos, "time", 0.2f, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(0.2f);
 		missile.gameObject.SetActive(false);
 	}
