@@ -27,20 +27,20 @@ public class BonusCitizenPool : MonoBehaviour {
 	
 	BonusCitizen HasCitizen(en_citizen citizenType)
 	{
-		Transform zombiePool = transform;
-		BonusCitizen zombie = null;
+		Transform pool = transform;
+		BonusCitizen citizen = null;
 		
-		for(int i=0; i< zombiePool.childCount ;i++)
+		for(int i=0; i< pool.childCount ;i++)
 		{
-			BonusCitizen candidate = zombiePool.GetChild(i).GetComponent<BonusCitizen>();
+			BonusCitizen candidate = pool.GetChild(i).GetComponent<BonusCitizen>();
 			if(candidate!=null && citizenType == candidate.citizenType)
 			{
-				zombie = candidate;
+				citizen = candidate;
 				break;
 			}
 		}
 		
-		return zombie;
+		return citizen;
 	}
 	
 	void CreateCitizen(en_citizen citizenType)
