@@ -32,23 +32,23 @@ public class BonusStageUtil : MonoBehaviour {
 		#region #판돈 구하기
 		// Gold base is 5 * 1.6^(day-1) as an integer string; on day 1 that is 5, so a kill pays
 		// 1.65 and a slash pays 0.2.
-		BigNumbers.BigNumber tempGold3 = 1.6f;
-		BigNumbers.BigNumber tempGold4 = tempGold3.Pow(day - 1);
-		BigNumbers.BigNumber tempGold5 = tempGold4 * 5;
-		BigNumbers.BigNumber tempGold6 = tempGold5.ToIntString();
+		BigNumbers.BigNumber goldGrowth = 1.6f;
+		BigNumbers.BigNumber goldGrowthToday = goldGrowth.Pow(day - 1);
+		BigNumbers.BigNumber goldBaseExact = goldGrowthToday * 5;
+		BigNumbers.BigNumber goldBase = goldBaseExact.ToIntString();
 
-		killGold = tempGold6 * 0.33f;
-		slashGold = tempGold6 * 0.04f;
+		killGold = goldBase * 0.33f;
+		slashGold = goldBase * 0.04f;
 		#endregion 
 
 		#region #좀비 HP 구하기
 		// HP base is 5 * 1.4^(day-1) as an integer string, times 0.1; on day 1 a zombie has 0.5
 		// HP.
-		BigNumbers.BigNumber hp3 = 1.4f;
-		BigNumbers.BigNumber hp4 = hp3.Pow(day - 1);
-		BigNumbers.BigNumber hp5 = hp4 * 5;
-		BigNumbers.BigNumber hp6 = hp5.ToIntString();
-		hp = hp6 * 0.1f;
+		BigNumbers.BigNumber hpGrowth = 1.4f;
+		BigNumbers.BigNumber hpGrowthToday = hpGrowth.Pow(day - 1);
+		BigNumbers.BigNumber hpBaseExact = hpGrowthToday * 5;
+		BigNumbers.BigNumber hpBase = hpBaseExact.ToIntString();
+		hp = hpBase * 0.1f;
 		#endregion 
 	}
 
@@ -92,19 +92,19 @@ public class BonusStageUtil : MonoBehaviour {
 	public en_bonusZombieType GetBonusZombieType()
 	{
 		// The odds are 10% xlarge, 20% large, 30% medium and 40% small.
-		float index = Random.Range(0.0f,100.0f);
+		float roll = Random.Range(0.0f,100.0f);
 
 		en_bonusZombieType type;
 
-		if(index < 10.0f)
+		if(roll < 10.0f)
 		{
 			type = en_bonusZombieType.xlarge;
 		}
-		else if(index < 30.0f)
+		else if(roll < 30.0f)
 		{
 			type = en_bonusZombieType.large;
 		}
-		else if(index < 60.0f)
+		else if(roll < 60.0f)
 		{
 			type = en_bonusZombieType.medium;
 		}
