@@ -93,9 +93,9 @@ public class CutSceneController : MonoBehaviour {
 		yield return typeDelay;
 
 		// The day number is typed one digit per step. Day 12 shows "DAY-1" and then "DAY-12".
-		char[] arrChar = Singleton<StageController>.GetInstance.currentDay.ToString().ToCharArray();
-		for(int i = 0; i < arrChar.Length; i++){
-			_dayString.Append(arrChar[i]);
+		char[] dayDigits = Singleton<StageController>.GetInstance.currentDay.ToString().ToCharArray();
+		for(int i = 0; i < dayDigits.Length; i++){
+			_dayString.Append(dayDigits[i]);
 			_sound.PlaySFX(en_effectSound.typewriter);
 			label_day.text = _dayString.ToString();
 			yield return typeDelay;
@@ -108,7 +108,7 @@ public class CutSceneController : MonoBehaviour {
 		// The story key is "mainStory" plus the day, so day 3 reads "mainStory3".
 		string story = Localization.Get( "mainStory" + Singleton<StageController>.GetInstance.currentDay );
 
-		string temp = string.Empty;
+		string typedText = string.Empty;
 		for(int i = 0; i < story.Length; i++){
 			Singleton<SkillMana>.GetInstance.manaUIControl.SetVisibleBubble(false);
 
@@ -118,14 +118,14 @@ public class CutSceneController : MonoBehaviour {
 				break;
 			}
 
-			// The visible prefix is rebuilt from the start for every character, so temp always
+			// The visible prefix is rebuilt from the start for every character, so typedText always
 			// holds the text without the cursor.
 			_dayString.Length = 0;
 			for(int s = 0; s <= i; s++){
 				_dayString.Append(story[s]);
 			}
 
-			temp = _dayString.ToString();
+			typedText = _dayString.ToString();
 
 			// The cursor alternates between a plain underscore and one wrapped in NGUI [000000]
 			// colour markup. This makes it blink as characters appear.
@@ -143,7 +143,7 @@ public class CutSceneController : MonoBehaviour {
 			if( story[i].Equals('!') || story[i].Equals('.') || story[i].Equals(',') || story[i].Equals('?')){
 				for(int j = 0; j < 4; j++){
 					_dayString.Length = 0;
-					_dayString.Append(temp);
+					_dayString.Append(typedText);
 
 					if(j % 2 == 0) {
 						_dayString.Append("_");
