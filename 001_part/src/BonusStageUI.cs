@@ -108,7 +108,7 @@ public class BonusStageUI : MonoBehaviour {
 		// 1000 shows 50, 100 ... 1000.
 		goldArr = new string[20];
 
-		BigNumbers.BigNumber[] goldArr2 = new BigNumbers.BigNumber[20];
+		BigNumbers.BigNumber[] goldValueArr = new BigNumbers.BigNumber[20];
 
 		BigNumbers.BigNumber goldPart = totalGold * 0.05f;
 
@@ -116,17 +116,17 @@ public class BonusStageUI : MonoBehaviour {
 		{
 			if(i == 0)
 			{
-				goldArr2[i] = goldPart;
+				goldValueArr[i] = goldPart;
 			}
 			else
 			{
-				goldArr2[i] = goldArr2[i-1] + goldPart;
+				goldValueArr[i] = goldValueArr[i-1] + goldPart;
 			}
 		}
 
 		for(int i=0; i < goldArr.Length; i++)
 		{
-			goldArr[i] = util.GetNumberFormat(goldArr2[i]);
+			goldArr[i] = util.GetNumberFormat(goldValueArr[i]);
 		}
 
 		yield return StartCoroutine(GoldLabelAnim());

@@ -181,22 +181,22 @@ public class BossKillPopup : MonoBehaviour
         }
         else
         {
-            float temp_delay = 0;
+            float currentDelay = 0;
             float delay = 0.1f / _itemList.Count;
-            temp_delay = delay;
+            currentDelay = delay;
             // Four full laps of the slots, slowing down a little after each lap.
             for (int i = 0; i < _itemList.Count * 4; i++)
             {
                 _itemList[i % _itemList.Count].item_get.gameObject.SetActive(true);
                 _soundManager.PlaySFX(en_effectSound.se_itemSlot_result);
-                yield return new WaitForSeconds(temp_delay);
+                yield return new WaitForSeconds(currentDelay);
                 _itemList[i % _itemList.Count].item_get.gameObject.SetActive(false);
                 if (i != 0 && i % _itemList.Count == 0)
                 {
-                    temp_delay += delay / 2;
+                    currentDelay += delay / 2;
                 }
             }
-            temp_delay = 0.25f;
+            currentDelay = 0.25f;
 
             // The cursor stops on index (numberOfRound-1) % Count, and only that item is awarded.
             for (int i = 0; i < numberOfRound; i++)
@@ -205,7 +205,7 @@ public class BossKillPopup : MonoBehaviour
                 _itemList[i % _itemList.Count].item_get.gameObject.SetActive(true);
                 if (i != numberOfRound - 1)
                 {
-                    yield return new WaitForSeconds(temp_delay);
+                    yield return new WaitForSeconds(currentDelay);
                     _itemList[i % _itemList.Count].item_get.gameObject.SetActive(false);
                 }
                 else

@@ -248,9 +248,9 @@ public abstract class Citizen: MonoBehaviour
 				giftNum = 2 + Singleton<StageController>.GetInstance.currentDay * 0.2f;
 				break;
 			case GiftType.gold:
-				StageController instance = Singleton<StageController>.GetInstance;
+				StageController stageController = Singleton<StageController>.GetInstance;
 				// Thirty days' worth of base gold for the current day.
-				giftNum = instance._stageInfo.GetBaseGold(instance.currentDay) * 30;
+				giftNum = stageController._stageInfo.GetBaseGold(stageController.currentDay) * 30;
 				break;
 			case GiftType.scratchCard:
 				giftNum = 1;
