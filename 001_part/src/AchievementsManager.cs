@@ -230,11 +230,11 @@ public class AchievementsManager : Singleton<AchievementsManager>
 	public Dictionary<string, string[]> ChangeBigToStingAchive(Dictionary<string, BigNumber[]> _dict)
 	{
 		Dictionary<string, string[]> _stringDict = new Dictionary<string, string[]>();
-		string tempKey;
+		string key;
 		for(int i = 0; i < _dict.Count; i++)
 		{
-			tempKey = ((en_achievememtId)i).ToString();
-			_stringDict.Add(tempKey,new string[]{_dict[tempKey][0].ToString(), _dict[tempKey][1].ToString()});
+			key = ((en_achievememtId)i).ToString();
+			_stringDict.Add(key,new string[]{_dict[key][0].ToString(), _dict[key][1].ToString()});
 		}
 
 		return _stringDict;
@@ -243,11 +243,11 @@ public class AchievementsManager : Singleton<AchievementsManager>
 	public Dictionary<string, BigNumber[]> ChangeStringToBigAchive(Dictionary<string, string[]> _dict)
 	{
 		Dictionary<string, BigNumber[]> _bigDict = new Dictionary<string, BigNumber[]>();
-		string tempKey;
+		string key;
 		for(int i = 0; i<_dict.Count; i++)
 		{
-			tempKey = ((en_achievememtId)i).ToString();
-			_bigDict.Add(tempKey,new BigNumber[]{(BigNumber)_dict[tempKey][0], (BigNumber)_dict[tempKey][1]});
+			key = ((en_achievememtId)i).ToString();
+			_bigDict.Add(key,new BigNumber[]{(BigNumber)_dict[key][0], (BigNumber)_dict[key][1]});
 		}
 
 		return _bigDict;
