@@ -115,7 +115,7 @@ public class GunnerUpgrade : UpgradeItemController
 
 		if (gunner_component.level != 0 && skillPoint > 0)
 		{
-			GameObject skillPointAnim = (GameObject) GameObject.Instantiate(Resources.Load("AnimationPrefab/SkillPoint") as GameObject);
+			GameObject skillPointAnim = GameObject.Instantiate(Resources.Load("AnimationPrefab/SkillPoint") as GameObject);
 
 			if (skillPoint > 1)
 			{

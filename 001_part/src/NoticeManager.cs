@@ -55,7 +55,7 @@ public class NoticeManager : Singleton<NoticeManager>
             // Each entry must be a dictionary holding "url" and "link" keys, or this throws.
             string textureUrl = noticeData["url"].ToString();
             string link = noticeData["link"].ToString();
-            GameObject banner = (GameObject)Instantiate(bannerPrefab);
+            GameObject banner = Instantiate(bannerPrefab);
             StartCoroutine(SetBannerTexture(banner.GetComponent<UITexture>(), textureUrl));
             List<EventDelegate> clickEvent = new List<EventDelegate>();
             EventDelegate eventDelegate = new EventDelegate(this, "OnClickBanner");

@@ -1077,7 +1077,7 @@ public class Player : Singleton<Player>
 
 		// Diamonds are charged only when the current day is at or past the highest day.
 		if (stageCtrl.currentDay >= stageCtrl.highestDay)
-			UseDiamond((int)ConfigGame.timeTravelCost);
+			UseDiamond(ConfigGame.timeTravelCost);
 
 		// Rewards are computed before any Rebirth call below. Moved after them, they would read
 		// whatever those calls leave in currentDay.

@@ -92,7 +92,7 @@ public class PostManager : Singleton<PostManager>
 	
 	void CreatePost(Dictionary<string, object> item)
 	{
-		GameObject post = Instantiate(postPrefab) as GameObject;
+		GameObject post = Instantiate(postPrefab);
 		post.GetComponent<ItemPost>().SetValue(item);
 		post.transform.parent = gridPost.transform;
 		post.transform.localScale = Vector3.one;

@@ -641,7 +641,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
         // 엔진단에서 이넘 벨류가 정확히 순서대로 쌓여있는지 체크하지 못해서 복잡한 캐스팅으로 정확한 이넘 값에서 인덱스를 가져온다.
         var targetValue = System.Array.IndexOf(System.Enum.GetValues(typeof(en_goldZombie)), target);
         sprite_icon.spriteName = "icon_statue2_" + targetValue + "_i";
-        _compensationCount = (int)targetValue;
+        _compensationCount = targetValue;
         item_count.text = "x1";
     }
 

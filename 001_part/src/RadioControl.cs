@@ -31,7 +31,7 @@ public class RadioControl : MonoBehaviour {
 			
 			// The int Random.Range upper bound is exclusive, so this gives 1 to 4. Tip keys run 1
 			// to 11 and the others 1 to 10.
-			switch(Random.Range(1, (int)4+1)) {
+			switch(Random.Range(1, 4+1)) {
 			case 1: // DIARY
 				radioString.Append("radio_diary_");
 				radioString.Append(Random.Range(1, 11));
