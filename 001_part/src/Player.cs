@@ -922,10 +922,10 @@ public class Player : Singleton<Player>
 		// 좀비웨어 - TV
 		if (zwCount.ContainsKey (en_zwElectronics.TV.ToString()))
 		{
-			int temp = zwCount [en_zwElectronics.TV.ToString()];
+			int tvCount = zwCount [en_zwElectronics.TV.ToString()];
 			// TV bonus of 15% per item owned, for example 3 TVs give 1.45x. The result may have a
 			// fraction; AddGold cuts it off through ToIntString.
-			return bossGold * (double)(1f + (0.15f * temp));
+			return bossGold * (double)(1f + (0.15f * tvCount));
 		}
 		else
 		{
@@ -941,10 +941,10 @@ public class Player : Singleton<Player>
 		// 좀비웨어 - TV
 		if (zwCount.ContainsKey (en_zwElectronics.TV.ToString()))
 		{
-			int temp = zwCount [en_zwElectronics.TV.ToString()];
+			int tvCount = zwCount [en_zwElectronics.TV.ToString()];
 			// Each TV adds 15%. zwCount never exceeds 5, so the multiplier runs from 1.15 up to
 			// 1.75, and the cast drops the fraction.
-			return (int)(addBrain * (1f + (0.15f * temp)));
+			return (int)(addBrain * (1f + (0.15f * tvCount)));
 		}
 		else
 		{
@@ -960,8 +960,8 @@ public class Player : Singleton<Player>
 		// 좀비웨어 - TV
 		if (zwCount.ContainsKey (en_zwElectronics.TV.ToString()))
 		{
-			int temp = zwCount [en_zwElectronics.TV.ToString()];
-			return (BigNumber)(addDNA * (double)(1f + (0.15f * temp))).ToIntString();
+			int tvCount = zwCount [en_zwElectronics.TV.ToString()];
+			return (BigNumber)(addDNA * (double)(1f + (0.15f * tvCount))).ToIntString();
 		}
 		else
 		{
@@ -1001,14 +1001,14 @@ public class Player : Singleton<Player>
 			}
 			// Shows the zombie that caused the wipe in the Popup_3D layer, at 1.3x scale when it
 			// is a boss.
-			GameObject temp = Singleton<ContentLoader>.GetInstance.CreateZombies(zombieCompo.zombieType, zombieCompo.zombieNumber);
-			temp.transform.parent = Singleton<StageResetUI>.GetInstance.zombie.transform;
-			gameUtil.SetLayerRecursively(temp, en_layer.Popup_3D);
-			temp.GetComponent<Animation>().playAutomatically = true;
-			temp.transform.localPosition = Vector3.zero;
+			GameObject zombieObj = Singleton<ContentLoader>.GetInstance.CreateZombies(zombieCompo.zombieType, zombieCompo.zombieNumber);
+			zombieObj.transform.parent = Singleton<StageResetUI>.GetInstance.zombie.transform;
+			gameUtil.SetLayerRecursively(zombieObj, en_layer.Popup_3D);
+			zombieObj.GetComponent<Animation>().playAutomatically = true;
+			zombieObj.transform.localPosition = Vector3.zero;
 			if (zombieCompo.isBoss)
-				temp.transform.localScale = Vector3.one * 1.3f;
-			temp.SetActive(true);
+				zombieObj.transform.localScale = Vector3.one * 1.3f;
+			zombieObj.SetActive(true);
 
 			StartCoroutine(StartTraningMode(true));
 		}
@@ -1082,7 +1082,7 @@ public class Player : Singleton<Player>
 		// Rewards are computed before any Rebirth call below. Moved after them, they would read
 		// whatever those calls leave in currentDay.
 		BigNumber addZombieBrain = TimeTravelZombieBrain();
-        int addScratchCard = TimeTravelClearTicket();
+        int addClearTicket = TimeTravelClearTicket();
 
 		sound.PlaySFX(en_effectSound.timetravel);
 
@@ -1124,9 +1124,9 @@ public class Player : Singleton<Player>
 		}
 		for (int i = 0; i < randomSkillCount && randList.Count > 0; i++)
 		{
-			int num = UnityEngine.Random.Range(0, randList.Count);
-			resultList.Add(randList[num]);
-			randList.RemoveAt(num);
+			int index = UnityEngine.Random.Range(0, randList.Count);
+			resultList.Add(randList[index]);
+			randList.RemoveAt(index);
 		}
 		for (int i = 0; i < resultList.Count; i++)
 		{
@@ -1136,7 +1136,7 @@ public class Player : Singleton<Player>
 
 		Player.GetInstance.AddZombieBrain(addZombieBrain);
 		// Even with zero tickets, this still turns the calendar badge on.
-		Player.GetInstance.AddClearTicket(addScratchCard);
+		Player.GetInstance.AddClearTicket(addClearTicket);
 		// Turning the tab off and on makes Unity run its OnDisable and OnEnable again.
 		bottomUI.status_tab.SetActive(false);
 		bottomUI.status_tab.SetActive(true);
@@ -1155,8 +1155,8 @@ public class Player : Singleton<Player>
 		// 좀비웨어 - 반지
 		if (zwCount.ContainsKey (en_zwAccessorys.CoupleRing.ToString()))
 		{
-			int temp = zwCount [en_zwAccessorys.CoupleRing.ToString()];
-			return (BigNumber)(addZombieBrain * (double)(1f + (0.15f * temp))).ToIntString();
+			int ringCount = zwCount [en_zwAccessorys.CoupleRing.ToString()];
+			return (BigNumber)(addZombieBrain * (double)(1f + (0.15f * ringCount))).ToIntString();
 		}
 		else
 		{
