@@ -193,8 +193,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
         else
         {
             var price = _configGame.initPremiumScratchCardPrice;
-            var position = _player;
-            if (position.diamond >= price * 10)
+            if (_player.diamond >= price * 10)
             {
                 buyButton_1.GetComponent<UISprite>().color = new Color32(22, 255, 230, 255);
                 buyButton_1.GetComponent<UIButton>().defaultColor = new Color32(22, 255, 230, 255);
@@ -202,7 +201,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
                 buyButton_10.GetComponent<UISprite>().color = new Color32(22, 255, 230, 255);
                 buyButton_10.GetComponent<UIButton>().defaultColor = new Color32(22, 255, 230, 255);
             }
-            else if (position.diamond >= price)
+            else if (_player.diamond >= price)
             {
                 buyButton_1.GetComponent<UISprite>().color = new Color32(22, 255, 230, 255);
                 buyButton_1.GetComponent<UIButton>().defaultColor = new Color32(22, 255, 230, 255);
@@ -354,13 +353,13 @@ public class PremiumScratchCardControl : MonoBehaviour {
     void ClearImage()
     {
         currentIdx = 1;
-        Color[] color = tex.GetPixels();
-        Color[] color2 = new Color[color.Length];
-        for (int i = 0; i < color2.Length; i++)
+        Color[] pixels = tex.GetPixels();
+        Color[] clearedPixels = new Color[pixels.Length];
+        for (int i = 0; i < clearedPixels.Length; i++)
         {
-            color2[i] = brush;
+            clearedPixels[i] = brush;
         }
-        tex.SetPixels(color2);
+        tex.SetPixels(clearedPixels);
         tex.Apply();
 
         currentIdx = 0;
@@ -815,10 +814,9 @@ public class PremiumScratchCardControl : MonoBehaviour {
     public void OnClickScratchCardBuyButton()
     {
         int price = _configGame.initPremiumScratchCardPrice;
-        var position = _player;
-        if (position.diamond >= price)
+        if (_player.diamond >= price)
         {
-            position.UseDiamond(price);
+            _player.UseDiamond(price);
             _player.AddPremiumScratchCard(1);
             UpdateDiamondUI();
             UpdateNumberOfScratchCard();
@@ -833,10 +831,9 @@ public class PremiumScratchCardControl : MonoBehaviour {
     public void OnClickScratchCardBuyButton_10()
     {
         int price = _configGame.initPremiumScratchCardPrice * 10;
-        var position = _player;
-        if (position.diamond >= price)
+        if (_player.diamond >= price)
         {
-            position.UseDiamond(price);
+            _player.UseDiamond(price);
             // The ten-card pack costs ten times the single price but adds 11 cards.
             _player.AddPremiumScratchCard(11);
             UpdateDiamondUI();
@@ -924,7 +921,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
 
         int cycle = 0;
         Vector2 currentPosition = oldPosition;
-        Vector2 vector2 = (position - currentPosition).normalized;
+        Vector2 direction = (position - currentPosition).normalized;
 
         // Jumps longer than maxCycleByInterpolation pixels are not filled in. Only the anchor
         // moves and the target is painted, which avoids drawing a line across the card.
@@ -941,7 +938,7 @@ public class PremiumScratchCardControl : MonoBehaviour {
             {
                 oldPosition = position;
                 scratchPoint(currentPosition);
-                currentPosition += vector2;
+                currentPosition += direction;
                 cycle++;
                 if (cycle > maxCycleByInterpolation)
                     break;
