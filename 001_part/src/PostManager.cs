@@ -128,9 +128,9 @@ public class PostManager : Singleton<PostManager>
 	//===========Button Event==========
 	public void ClosePostBox()
 	{
-		foreach(Transform a in gridPost.transform)
+		foreach(Transform child in gridPost.transform)
 		{
-			Destroy(a.gameObject);
+			Destroy(child.gameObject);
 		}
 		SetVIsibleNewIcon(CheckNewPost());
 	}

@@ -84,15 +84,15 @@ public class PostUtil : MonoBehaviour
 
 	public string TimeSpaneToString(TimeSpan timeSpan)
 	{
-		string[] str1 = timeSpan.ToString().Split(':');
-		string[] str2 = str1[0].Split('.');
+		string[] timeParts = timeSpan.ToString().Split(':');
+		string[] dayAndHours = timeParts[0].Split('.');
 		string remainDay = string.Empty;
 		
-		if(str2.Length>1)
+		if(dayAndHours.Length>1)
 		{
-			remainDay = " " + str2[0] + Localization.Get("Day");
-			str1[0] = str2[1];
+			remainDay = " " + dayAndHours[0] + Localization.Get("Day");
+			timeParts[0] = dayAndHours[1];
 		}
-		return remainDay + " " +str1[0] + Localization.Get("Hours") + " " +str1[1] + Localization.Get("Minute");
+		return remainDay + " " +timeParts[0] + Localization.Get("Hours") + " " +timeParts[1] + Localization.Get("Minute");
 	}
 }
