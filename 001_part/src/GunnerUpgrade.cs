@@ -98,13 +98,13 @@ public class GunnerUpgrade : UpgradeItemController
 		if(_player.zwCount.ContainsKey(en_zwHousehold.Flash.ToString()))
 		{
 			int count = _player.zwCount[en_zwHousehold.Flash.ToString()];
-			int tempSkill = 0;
+			int rolledSkillPoint = 0;
 			
 			for(int i = 0; i < skillPoint; ++i)
 			{
-				tempSkill += GetDoubleSkillPoint(count);
+				rolledSkillPoint += GetDoubleSkillPoint(count);
 			}
-			skillPoint = tempSkill;
+			skillPoint = rolledSkillPoint;
 		}
 			
 		// The point count is taken before leveling up, because GunnerLevelUP changes the level the
@@ -147,16 +147,16 @@ public class GunnerUpgrade : UpgradeItemController
 	private int GetDoubleSkillPoint(int count)
 	{
 		// 기본 확률
-		int temp = 15;
+		int chance = 15;
 		
 		if(count != 0)
 		{
 			// 등급 별 늘어나는 확률
 			int random = Random.Range(0, 100);
 			
-			temp += (count * 5);
+			chance += (count * 5);
 			
-			if(random < temp)
+			if(random < chance)
 			{
 				return 2;
 			}
