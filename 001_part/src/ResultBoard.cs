@@ -266,21 +266,21 @@ public class ResultBoard : MonoBehaviour {
 			// The fast spin runs four laps, and each lap after the first adds half the base delay
 			// to the wait.
 			float delay = 0.1f / _itemList.Count;
-			float tempDelay = delay;
+			float stepDelay = delay;
 			for(int i = 0; i < _itemList.Count * 4; i++)
 			{
 				_itemList[i%_itemList.Count].item_get.gameObject.SetActive(true);
 				_sound.PlaySFX(en_effectSound.se_itemSlot_result);
-				yield return new WaitForSeconds(tempDelay);
+				yield return new WaitForSeconds(stepDelay);
 				_itemList[i%_itemList.Count].item_get.gameObject.SetActive(false);
 				
 				if(i != 0 && i % _itemList.Count == 0)
 				{
-					tempDelay += delay / 2.0f;
+					stepDelay += delay / 2.0f;
 				}
 			}
 			
-			tempDelay = 0.25f;
+			stepDelay = 0.25f;
 			// The slow pass stops on index (numberOfRound - 1) % count, and that item is awarded.
 			for(int i = 0; i < numberOfRound; i++)
 			{
@@ -289,7 +289,7 @@ public class ResultBoard : MonoBehaviour {
 				_itemList[i%_itemList.Count].item_get.gameObject.SetActive(true);
 				if(i != numberOfRound - 1)
 				{
-					yield return new WaitForSeconds(tempDelay);
+					yield return new WaitForSeconds(stepDelay);
 					_itemList[i%_itemList.Count].item_get.gameObject.SetActive(false);
 				}else
 				{
