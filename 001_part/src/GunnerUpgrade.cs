@@ -92,7 +92,7 @@ public class GunnerUpgrade : UpgradeItemController
 	public override void OnClickButtonEvent (int levelUp)
 	{
 		// 다음이 몇 레벨인지 체크
-		int skillPoint = ((gunner_component.level % 10) + levelUp) / 10;
+		int skillPoint = ((gunner_component.level % skillPointLevel) + levelUp) / skillPointLevel;
 		
 		// With the Flash count present, each point rolls separately and may become 2.
 		if(_player.zwCount.ContainsKey(en_zwHousehold.Flash.ToString()))
