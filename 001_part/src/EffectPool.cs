@@ -83,19 +83,19 @@ using UnityEngine;
 		if(Application.loadedLevelName.Equals("BonusStage2"))
 			return;
 		
-			Transform tmep = GameObject.Find ("HeadshotDamageGroup").transform;
-			for( int i = 0 ; i < tmep.childCount; i ++){
-				headshotDamageArr [i] = tmep.GetChild (i).GetComponent<UILabel> ();
-				headshotPosition[i] = tmep.GetChild (i).GetComponent<TweenPosition> ();
-				headshotAlpha[i] = tmep.GetChild (i).GetComponent<TweenAlpha> ();
+			Transform headshotGroup = GameObject.Find ("HeadshotDamageGroup").transform;
+			for( int i = 0 ; i < headshotGroup.childCount; i ++){
+				headshotDamageArr [i] = headshotGroup.GetChild (i).GetComponent<UILabel> ();
+				headshotPosition[i] = headshotGroup.GetChild (i).GetComponent<TweenPosition> ();
+				headshotAlpha[i] = headshotGroup.GetChild (i).GetComponent<TweenAlpha> ();
 			}
 
 			missPosition = new TweenPosition[5];
 			missAlpha = new TweenAlpha[5];
-			Transform tmep2 = GameObject.Find ("MissShotGroup").transform;
-			for( int i = 0 ; i < tmep2.childCount; i ++){
-				missPosition[i] = tmep2.GetChild (i).GetComponent<TweenPosition> ();
-				missAlpha[i] = tmep2.GetChild (i).GetComponent<TweenAlpha> ();
+			Transform missGroup = GameObject.Find ("MissShotGroup").transform;
+			for( int i = 0 ; i < missGroup.childCount; i ++){
+				missPosition[i] = missGroup.GetChild (i).GetComponent<TweenPosition> ();
+				missAlpha[i] = missGroup.GetChild (i).GetComponent<TweenAlpha> ();
 			}
 		
 		}
