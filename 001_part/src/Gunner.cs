@@ -293,9 +293,9 @@ public class Gunner : MonoBehaviour
 
     public void Rebirth()
     {
-        // Type 0 restarts at level 1 and revives; every other type restarts at level 0 and stays
+        // DoctorDan restarts at level 1 and revives; every other type restarts at level 0 and stays
         // hidden.
-        if ((int)gunnerBaseStats[(int)grade].gunnertype == 0)
+        if (gunnerBaseStats[(int)grade].gunnertype == en_gunners.DoctorDan)
         {
             level = 1;
         }
@@ -365,24 +365,24 @@ public class Gunner : MonoBehaviour
     //타겟 찾기
     public void SearchTarget()
     {
-        List<Transform> trfms = ZombieController.GetInstance.ListStageZombies;
+        List<Transform> zombies = ZombieController.GetInstance.ListStageZombies;
 
-        for (int i = 0; i < trfms.Count; i++)
+        for (int i = 0; i < zombies.Count; i++)
         {
             if (i == 0)
             {
                 // Squared distances avoid a square root per zombie; only the winner is rooted
                 // afterwards. With an empty list, the previous closeDistance is rooted again.
-                closeDistance = (trfms[i].position - gunnerTransform.position).sqrMagnitude;
-                target = trfms[i];
+                closeDistance = (zombies[i].position - gunnerTransform.position).sqrMagnitude;
+                target = zombies[i];
                 targetZombieCompo = target.GetComponent<Zombie>();
             }
             else
             {
-                if ((trfms[i].position - gunnerTransform.position).sqrMagnitude < closeDistance)
+                if ((zombies[i].position - gunnerTransform.position).sqrMagnitude < closeDistance)
                 {
-                    closeDistance = (trfms[i].position - gunnerTransform.position).sqrMagnitude;
-                    target = trfms[i];
+                    closeDistance = (zombies[i].position - gunnerTransform.position).sqrMagnitude;
+                    target = zombies[i];
                     targetZombieCompo = target.GetComponent<Zombie>();
                 }
             }
@@ -871,7 +871,7 @@ public class Gunner : MonoBehaviour
     public BigNumber GetStatsUpgradePrice()
     {
         // Price is round(50 × 1.4^level_Stats): 50 at level 0, 70 at level 1, 98 at level 2.
-        return Mathf.Round(50f * Mathf.Pow(1.4f, (float)level_Stats));  //지수함수 증가
+        return Mathf.Round(50f * Mathf.Pow(1.4f, level_Stats));  //지수함수 증가
     }
     #endregion
     #region 거너 정보 갱신
@@ -897,7 +897,7 @@ public class Gunner : MonoBehaviour
         // Extra attack grows exponentially with the sub-grade through 1.4^(table value − 1). The
         // table is indexed by grade_sub, so grade_sub must stay within the 30 entries of
         // GUNNEREXTRAATTACKVALUE. The bonus is scaled by grade 0's shot interval for every grade.
-        extraAttackPoint = (BigNumber)(5 * pow.Pow(GUNNEREXTRAATTACKVALUE[grade_sub] - 1f) * 40 * 0.001f * gunnerBaseStats[0].base_shotinterval).ToIntString(); ;     //총기 등급에 따른 추가 공격력
+        extraAttackPoint = (BigNumber)(5 * pow.Pow(GUNNEREXTRAATTACKVALUE[grade_sub] - 1f) * 40 * 0.001f * gunnerBaseStats[0].base_shotinterval).ToIntString();     //총기 등급에 따른 추가 공격력
 
         // Attack is base × coefficient^(level − 1) plus the sub-grade bonus, so at level 1 the
         // multiplier is coefficient^0 = 1 and attack equals the base plus the bonus. At level 0
@@ -965,7 +965,7 @@ public class Gunner : MonoBehaviour
     {
         // Splash radius starts at the base value at level 0 and approaches 3× the base as
         // level_splashArea rises. For example, level 1 gives 3 − 1.8 = 1.2× the base.
-        splashArea = gunnerBaseStats[(int)grade].base_splasharea * (3f - 2f * Mathf.Pow(0.9f, (float)level_splashArea));
+        splashArea = gunnerBaseStats[(int)grade].base_splasharea * (3f - 2f * Mathf.Pow(0.9f, level_splashArea));
     }
     void Calculation_Rounds()
     {
