@@ -54,7 +54,7 @@ public class Finger : Singleton<Finger>
     private float addColor_R = 255;
     private float addColor_G;
     private float addColor_B;
-    private Vector3 temp;
+    private Vector3 trailLocalPosition;
 
     private float gageSuffix;
 
@@ -159,8 +159,8 @@ public class Finger : Singleton<Finger>
             gageSuffix = 0.00005f;
             if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwMedicines.TransfusionPack.ToString()))
             {
-                var item = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.TransfusionPack.ToString()];
-                gageSuffix = gageSuffix*(1+0.1f*item);
+                var count = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.TransfusionPack.ToString()];
+                gageSuffix = gageSuffix*(1+0.1f*count);
             }
         }
         else
@@ -406,10 +406,10 @@ public class Finger : Singleton<Finger>
 
         if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwMedicines.Ointment.ToString()))
         {
-            var item = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.Ointment.ToString()];
+            var count = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.Ointment.ToString()];
             // Shows the damage multiplier as feverAttackPoint below applies it; gauge 0.5 with one
             // Ointment gives 1 + 0.5 * 1.5 = 1.75, shown as "1.8".
-            label_dmg.text = string.Format("{0:#0.0}", gage*(1+0.5f*item) + 1);
+            label_dmg.text = string.Format("{0:#0.0}", gage*(1+0.5f*count) + 1);
         }
         else
         {
@@ -419,7 +419,7 @@ public class Finger : Singleton<Finger>
         slashGage.value = gage;
 
         // The trail's local position is saved and restored around the material and width changes.
-        temp = trailRenderTransform.localPosition;
+        trailLocalPosition = trailRenderTransform.localPosition;
         // Four bands of 0.25 blend the tint red to yellow to green to cyan to blue; a slope of 4
         // spans each band.
         if (gage < 0.25f)
@@ -480,14 +480,14 @@ public class Finger : Singleton<Finger>
         }
         trailRender.material.SetColor("_TintColor", new Color(addColor_R,addColor_G,addColor_B));
         trailRender.startWidth = gage * 0.07f;
-        trailRenderTransform.localPosition = temp;
+        trailRenderTransform.localPosition = trailLocalPosition;
         
         if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwMedicines.Ointment.ToString()))
         {
-            var item = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.Ointment.ToString()];
+            var count = Singleton<Player>.GetInstance.zwCount[en_zwMedicines.Ointment.ToString()];
             // Bonus damage is currentAttackPoint times the gauge, so a full gauge doubles the
             // slash; each Ointment adds 50% more to the bonus.
-            feverAttackPoint = (currentAttackPoint * gage) * (1+0.5f*item);
+            feverAttackPoint = (currentAttackPoint * gage) * (1+0.5f*count);
         }
         else
         {

@@ -38,8 +38,8 @@ public class GameStartReward : MonoBehaviour
 
         if (Singleton<Player>.GetInstance.zwCount.ContainsKey(en_zwAccessorys.Headsets.ToString()))
         {
-            var item = Singleton<Player>.GetInstance.zwCount[en_zwAccessorys.Headsets.ToString()];
-            rewardGold = rewardGold*(1+0.5f*item);
+            var count = Singleton<Player>.GetInstance.zwCount[en_zwAccessorys.Headsets.ToString()];
+            rewardGold = rewardGold*(1+0.5f*count);
         }
 
         Singleton<DialogManager>.GetInstance.BackPressDialog();
