@@ -63,7 +63,7 @@ public class DragSkill_Gas : Skill
 		
 		if (Player.GetInstance.zwCount.ContainsKey(en_zwHousehold.Lotion.ToString())) {
 			int count = Player.GetInstance.zwCount[en_zwHousehold.Lotion.ToString()];
-			float prob = (float)count * 5f + 15f;
+			float prob = count * 5f + 15f;
 			if (count != 0 && Random.Range(0f, 100f) < prob)
 			{
 				status = en_status.wait;
