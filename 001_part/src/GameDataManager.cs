@@ -34,12 +34,10 @@ public class GameDataManager : Singleton<GameDataManager>
 
     public AllData Load()
     {
-        AllData allData = null;
-
         string dataString = EncryptedPlayerPrefs.GetString(ConfigGame.gameDataName);
         if (dataString != null)
         {
-          return  allData = Deserialize<AllData>(dataString);
+          return  Deserialize<AllData>(dataString);
         }
 
         return null;
@@ -69,11 +67,11 @@ public class GameDataManager : Singleton<GameDataManager>
         }
     }
 
-    public static T Deserialize<T>(string xmlText)
+    public static T Deserialize<T>(string dataString)
     {
-        if ((xmlText != null) && (xmlText != String.Empty))
+        if ((dataString != null) && (dataString != String.Empty))
         {
-            byte[] byteData = Convert.FromBase64String(xmlText);
+            byte[] byteData = Convert.FromBase64String(dataString);
             using (MemoryStream memoryStream = new MemoryStream(byteData))
             {
                 IFormatter formatter = new BinaryFormatter();
