@@ -39,9 +39,9 @@ public class GoldZombieListManager : MonoBehaviour
 		{
 			// When the pool is empty, one zombie is instantiated into the pool and the call
 			// recurses, so this method never returns null.
-			GameObject goldZombieTemp2 = Instantiate(goldZombiePrefab) as GameObject;
-			goldZombieTemp2.transform.parent = poolObject;
-			poolZombieList.Add(goldZombieTemp2.GetComponent<BonusGoldZombie>());
+			GameObject newGoldZombie = Instantiate(goldZombiePrefab) as GameObject;
+			newGoldZombie.transform.parent = poolObject;
+			poolZombieList.Add(newGoldZombie.GetComponent<BonusGoldZombie>());
 			return MoveZombieToStage();
 		}
 
