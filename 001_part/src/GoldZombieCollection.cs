@@ -119,7 +119,7 @@ public class GoldZombieCollection : MonoBehaviour
     void UpdateZombiePieceUI()
     {
         int j = 0;
-        // Picks one of the messages goenZombieMSG_1 to _20. The upper bound of the int
+        // Picks one of the messages goldenZombieMSG_1 to _20. The upper bound of the int
         // Random.Range is exclusive.
         string GoldZombieMSG = Localization.Get("goldenZombieMSG_" + UnityEngine.Random.Range(1, 21));
         string collectedPieces = Localization.Get("goldenZombieCollectedPieces");
