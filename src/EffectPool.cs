@@ -234,7 +234,7 @@ using UnityEngine;
 		}
 
 	ParticleSystem CopyEffect( ParticleSystem _effect){
-			return (ParticleSystem)Instantiate(_effect);		
+			return Instantiate(_effect);		
 		}
 
 		

@@ -10,7 +10,6 @@ public class GoldZombieGenerator : MonoBehaviour
 
 	public Transform GenerateGoldZombie()
 	{
-		GameObject goldZombieTemp = Instantiate(goldZombiePrefab) as GameObject;
-		return goldZombieTemp.transform;
+		return Instantiate(goldZombiePrefab).transform;
 	}
 }

@@ -39,7 +39,7 @@ public class GoldZombieListManager : MonoBehaviour
 		{
 			// When the pool is empty, one zombie is instantiated into the pool and the call
 			// recurses, so this method never returns null.
-			GameObject newGoldZombie = Instantiate(goldZombiePrefab) as GameObject;
+			GameObject newGoldZombie = Instantiate(goldZombiePrefab);
 			newGoldZombie.transform.parent = poolObject;
 			poolZombieList.Add(newGoldZombie.GetComponent<BonusGoldZombie>());
 			return MoveZombieToStage();

@@ -58,7 +58,7 @@ public class QuickZombieButton : MonoBehaviour {
 		try {
 			// Gives 1, 2 and 4 for indexes 0 to 2. The spawn multiplier goes the opposite way: 1,
 			// 0.5 and 0.25.
-			advenceSpeed = Mathf.Pow(2f, (float)CurrentSpeedIndex);
+			advenceSpeed = Mathf.Pow(2f, CurrentSpeedIndex);
 			advenceSpawnSpeed = _speedArr[CurrentSpeedIndex];
 			
 			buttonSprite.spriteName = _buttonSpriteArr[CurrentSpeedIndex];
