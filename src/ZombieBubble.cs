@@ -15,20 +15,20 @@ public class ZombieBubble : MonoBehaviour {
 	/// </summary>
 	IEnumerator ShowZombieBubble () {
 		List<Zombie> zombies = Singleton<ZombieController>.GetInstance.ListStageZombiesCompo;
-		List<Zombie> zombieTemp = new List<Zombie>();
+		List<Zombie> candidates = new List<Zombie>();
 
 		while (true) {
-			zombieTemp.Clear();
+			candidates.Clear();
 			for (int i = 0; i < zombies.Count; i++) {
 				// Only enemies beyond this depth are picked.
 				if (zombies[i].zombieTrans.localPosition.z < -4) {
-					zombieTemp.Add(zombies[i]);
+					candidates.Add(zombies[i]);
 				}
 			}
 
-			if (zombieTemp.Count >= 1) {
-				Zombie tempZombie = zombieTemp[UnityEngine.Random.Range(0, zombieTemp.Count)];
-				StartCoroutine(tempZombie.zombieUICompo.ShowBubble(BubbleKey.GetZombieBubbleKey(tempZombie.zombieType)));
+			if (candidates.Count >= 1) {
+				Zombie zombie = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+				StartCoroutine(zombie.zombieUICompo.ShowBubble(BubbleKey.GetZombieBubbleKey(zombie.zombieType)));
 			}
 			yield return new WaitForSeconds(UnityEngine.Random.Range(2, 7));
 		}
