@@ -39,17 +39,17 @@ public class Skill_Jackpot : Skill
     public override void CalculationSkill()
     {
 
-        BigNumber gravity = 1.3;
+        BigNumber goldGrowth = 1.3;
         // The base grows by 1.3 per day from 5 on day 1; on day 3 it is 5 × 1.69 = 8.45.
-        BigNumber fiveWave = 5 *gravity.Pow(Singleton<StageController>.GetInstance.currentDay-1);
+        BigNumber baseGold = 5 *goldGrowth.Pow(Singleton<StageController>.GetInstance.currentDay-1);
 
         // The base is cut to a whole number before scaling.
-        fiveWave = fiveWave.ToIntString();
+        baseGold = baseGold.ToIntString();
 
         // Gold grows as the square root of level; at level 4 it is base × 2 / 3, and at level 0 it
         // is zero.
-        jackPotTime_gold = fiveWave * Mathf.Pow(level, 0.5f) / 3;
-        next_jackPotTime_gold = fiveWave * Mathf.Pow(level+1, 0.5f) / 3;
+        jackPotTime_gold = baseGold * Mathf.Pow(level, 0.5f) / 3;
+        next_jackPotTime_gold = baseGold * Mathf.Pow(level+1, 0.5f) / 3;
     }
 
     /// <summary>스킬 발동</summary>

@@ -116,22 +116,22 @@ public class ZombieSlicerUpgrade : UpgradeItemController
 		
 		if (finger.level != 0 && runePoint > 0)
 		{
-			GameObject skillPointAnim = GameObject.Instantiate(Resources.Load("AnimationPrefab/RunePoint") as GameObject);
+			GameObject runePointAnim = GameObject.Instantiate(Resources.Load("AnimationPrefab/RunePoint") as GameObject);
 
 			if (runePoint > 1)
 			{
-				skillPointAnim.GetComponentInChildren<UILabel>().text = "x" + runePoint;	
+				runePointAnim.GetComponentInChildren<UILabel>().text = "x" + runePoint;	
 			}
 			else
 			{
-				skillPointAnim.GetComponentInChildren<UILabel>().text = string.Empty;
+				runePointAnim.GetComponentInChildren<UILabel>().text = string.Empty;
 			}
-			skillPointAnim.transform.parent = lb_button_title.gameObject.transform;
-			skillPointAnim.transform.localPosition = Vector3.zero;
-			skillPointAnim.transform.localScale = Vector3.one * 0.5f;
+			runePointAnim.transform.parent = lb_button_title.gameObject.transform;
+			runePointAnim.transform.localPosition = Vector3.zero;
+			runePointAnim.transform.localScale = Vector3.one * 0.5f;
 
-			skillPointAnim.transform.parent = GameObject.Find("RunePointParents").transform;
-			skillPointAnim.SetActive(true);
+			runePointAnim.transform.parent = GameObject.Find("RunePointParents").transform;
+			runePointAnim.SetActive(true);
 
 			_soundManager.PlaySFX(en_effectSound.getItem);
 			
