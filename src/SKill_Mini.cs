@@ -85,7 +85,7 @@ public class SKill_Mini : Skill
 
             // With Lotion, the chance to skip the cooldown is 15 + 5 per item; 3 items give 30%. A
             // count of zero always cools down.
-            if (!(count == 0) && UnityEngine.Random.Range(0f, 100f) < prob) status = en_status.wait;
+            if (count != 0 && UnityEngine.Random.Range(0f, 100f) < prob) status = en_status.wait;
             else yield return StartCoroutine(CoolTimer());
         }
         else yield return StartCoroutine(CoolTimer());

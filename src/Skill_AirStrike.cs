@@ -67,7 +67,7 @@ public class Skill_AirStrike : Skill
             int count = Singleton<Player>.GetInstance.zwCount[en_zwHousehold.Lotion.ToString()];
             float prob = (count * 5) + 15f;
 
-            if (!(count == 0) && UnityEngine.Random.Range(0f, 100f) < prob) status = en_status.wait;
+            if (count != 0 && UnityEngine.Random.Range(0f, 100f) < prob) status = en_status.wait;
             else yield return StartCoroutine(CoolTimer());
         }
         else yield return StartCoroutine(CoolTimer());
